@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class CoinBeggar : MonoBehaviour
+{
+
+    public Transform MyTransform;
+    public GameObject MyGameObject;
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CoinPackAnimator : MonoBehaviour
+{
+
+    public ShipmentCoinPack MyCoinPack;
+
+
+    public void EndAnimation()
+    {
+        MyCoinPack.Deactive();
+    }
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Coro : MonoBehaviour
+{
+    
+    void Start()
+    {
+        
+    }
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyOnLoadScript : MonoBehaviour {
+    public GameObject MyGameObject;
+    private void Start()
+    {
+        DontDestroyOnLoad(MyGameObject);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DriverAnimatorEventer : MonoBehaviour {
+
+	public void End(){
+		DriverController.Instance.DriverPickedUpFinish ();
+	}
+}

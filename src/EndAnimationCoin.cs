@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EndAnimationCoin : MonoBehaviour
+{
+    public Coin MyCoin;
+
+    public void EndAnimation()
+    {
+        MyCoin.Deactive();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EnvironsSystem : MonoBehaviour {
+
+    void OnCollisionEnter(Collision collision) {
+        
+
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class StoreItems {
+
+    public string id;
+    public bool isConsumable;
+}

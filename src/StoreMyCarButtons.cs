@@ -1,0 +1,21 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using EasyMobile;
+using Tools;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StoreMyCarButtons : MonoBehaviour
+{
+    public int Number;
+    public StoreTabMyCars MyTab;
+    public UnityEngine.UI.Button MyImage;
+    public void SetValue(int number, StoreTabMyCars tab)
+    {
+        Number = number;
+        MyTab = tab;
+    }
+    public void OnClickMe()
+    {
+        MyTab.OnClickCarsButton(Number);
+    }
+}

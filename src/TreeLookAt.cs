@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TreeLookAt : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+	
+	void Update () {
+	
+	}
+}
