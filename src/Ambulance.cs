@@ -328,26 +328,3 @@ public class Ambulance : EnvironmentObject
     }
     #endregion movement info
 }
-
-
-
-
-public enum EmergencyCarType
-{
-    Ambulance,
-    Ravi,
-    FireTruck
-}
-
-
-
-public enum ObstacleCarState
-{
-	Normal,
-	ChangingLine,
-	HighSpeed,
-	LowSpeed,
-	Crash ,
-    Flash
-
-}

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 

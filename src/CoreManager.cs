@@ -578,7 +578,7 @@ public class CoreManager : MonoBehaviour
         if (Nim_Manager.Instance.MinigameIsRun)
         {
             Debug.Log("MinigameIsRun");
-            if (Nim_Manager.Instance.CurrentMinigame == NimMinigame.Pursuit)
+            if (Nim_Manager.Instance.CurrentMinigame == StoryLine.StoryMiniGames.Pursuit)
             {
                 IsMinigamePersuit = true;
                 IsMinigameEscape = false;

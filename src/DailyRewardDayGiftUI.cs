@@ -48,7 +48,7 @@ public class DailyRewardDayGiftUI : MonoBehaviour {
         TitleText.text = RTLService.RTL.GetText(DailyRewardSystem.Instance.DailyRewards[MyBaseDayNumber].FarsiName,RTLService.RTL.NumberFormat.Persian,false,0);
 
 
-        if (DailyRewardSystem.Instance.DailyRewards[MyBaseDayNumber].Type== TypeGifts.Coin)
+        if (DailyRewardSystem.Instance.DailyRewards[MyBaseDayNumber].Type== DailyRewardSystem.DailyRewardCat.Coin)
         {
             TitleText.text+=" "+MathHelper.GetStringWithComma(DailyRewardSystem.Instance.DailyRewards[MyBaseDayNumber].Value);
 

@@ -13,7 +13,8 @@ public class FlatTureNut : MonoBehaviour
     {
         OnScrew,
         OnHold,
-        InBox
+        InBox,
+        AtWheel
     }
 
     public enum OpenClose

@@ -72,7 +72,7 @@ public class FlatTyreWrench : MonoBehaviour
                 break;
             case State.Rotate:
                 
-                if (MyNut.CurrentType == FlatTureNut.CloseType.Open)
+                if (MyNut.CurrentType == FlatTureNut.OpenClose.Opening)
                 {
                     RotatorTransform.position = pos;
                     _lastDegree = _currentDegree;
@@ -137,7 +137,7 @@ public class FlatTyreWrench : MonoBehaviour
         _index = -1;
         if (MyNut != null)
         {
-            if (MyNut.CurrentType == FlatTureNut.CloseType.Open)
+            if (MyNut.CurrentType == FlatTureNut.OpenClose.Opening)
             {
                 if (MyNut.HardnessValue < 0.1f)
                 {

@@ -44,7 +44,7 @@ public enum FloatType :int
     Equals
 }
 /// <summary>
-/// None is 0, so an uninitialised ObstacleType field reads as None; EasterEgg is the highest at 13.
+/// None is 0, so an uninitialised ObstacleType field reads as None; Static is the highest at 14.
 /// </summary>
 public enum ObstacleType
 {
@@ -61,7 +61,8 @@ public enum ObstacleType
     Beggar,
     Coin,
     PoliceCar,
-    EasterEgg
+    EasterEgg,
+    Static
 }
 public enum ObstacleField
 {
@@ -81,7 +82,8 @@ public enum SectionType
     Alley,
     EndTrip,
     JumpRoad,
-    None
+    None,
+    Block
 }
 public enum GameMode
 { 
@@ -135,7 +137,7 @@ public enum ParkState
  Parked
 }
 /// <summary>
-/// Fifteen states, from Off at 0 through NIM_Freeze at 14, with Off as the default.
+/// Seventeen states, from Off at 0 through Nothing at 16, with Off as the default.
 /// </summary>
 public enum CarState
 {
@@ -153,7 +155,9 @@ public enum CarState
     Wasted,
     DriverOut,
     NIM_EndDay,
-    NIM_Freeze
+    NIM_Freeze,
+    Skiper,
+    Nothing
 }
 /// <summary>
 /// A separate, shorter type from CarState. Idle is 2 and Braking is 4 in both, and Moving at 3
@@ -491,7 +495,8 @@ public enum CarAudioType: int
 public enum CarMusicMode
 { 
  All,
- One
+ One,
+ Shuffle
 }
 public enum RadioState
 {
@@ -650,7 +655,8 @@ public enum SpeakersType
  Phone_Ahmad_FirstMan,
  Ahmad_Soltan,
  Ahmad_Jafar,
- Story
+ Story,
+ Ahmad_2
 }
 public enum EmergencyCarType
 { 

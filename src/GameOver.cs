@@ -27,7 +27,7 @@ public class GameOver : MonoBehaviour
         if (CoreManager.Instance.IsMinigame)
         {
             DontShowInMinigame.SetActive(false);
-            if (Nim_Manager.Instance.CurrentMinigame == MinigameType.Persuit)
+            if (Nim_Manager.Instance.CurrentMinigame == StoryLine.StoryMiniGames.Pursuit)
             {
                 ShowInPersuitMinigame.SetActive(true);
                 ShowInMinigameEscape.SetActive(false);

@@ -67,7 +67,7 @@ public class HUDSectionPreview : MonoBehaviour
 			HideTrafficBoard (CurrentSection);
 		}
 
-		if(CurrentSection.Chunk != null && CurrentSection.Type == TrafficBoardType.CrossRoad && ThisTrafficLight != CurrentSection.Chunk.MyCurrentTrafficLightState)
+		if(CurrentSection.Chunk != null && CurrentSection.Type == SectionType.CrossRoad && ThisTrafficLight != CurrentSection.Chunk.MyCurrentTrafficLightState)
 		{
 			SetTrafficLightState (CurrentSection.Chunk.MyCurrentTrafficLightState);
 			BorderColorSystem.Instance.Show (CurrentSection.Chunk.MyCurrentTrafficLightState);
@@ -146,7 +146,7 @@ public class HUDSectionPreview : MonoBehaviour
 
 	public void HideTrafficBoard (EnvironmentAdmin.Section s)
 	{
-		if(s.Type == TrafficBoardType.CrossRoad)
+		if(s.Type == SectionType.CrossRoad)
 		{
 			MileAnimator.SetBool ("Show",false);
 		}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DgadUnity.UI;
-using GetFree;
 using UnityEngine;
 
 public class Nim_MainMenuManager : MonoBehaviour {

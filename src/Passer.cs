@@ -186,7 +186,7 @@ public class Passer : Obstacle {
         }else{
             _targetPos = ModelTransfrom.position.x - 6;
         }
-        t = 0;
+        this.t = 0;
         TargetLine = destination;
         _changeLine = true;
         _startPos = ModelTransfrom.position.x;

@@ -72,7 +72,7 @@ public class RadioPlayer : MonoBehaviour {
 		CurrentState = state;
 		switch ( state ) {
 		case RadioState.Music:
-			if ( MainManager.Instance.CarMusicModes == CarMusicModes.Shuffle ) {
+			if ( MainManager.Instance.CarMusicModes == CarMusicMode.Shuffle ) {
 				if ( _startMusicNumberRandom < MyMusics.Count - 1 ) {
 					_startMusicNumberRandom++;
 				} else {
@@ -123,7 +123,7 @@ public class RadioPlayer : MonoBehaviour {
 		string[] playd = RadioPlayed.Split( ','.ToString().ToCharArray() );
 		List<RadioPart> list = new List<RadioPart>();
 		if ( FeaturesSystem.Instance.GetCurrentFeatures().EidRadioDaySensitive &&
-		CalendarSystem.Instance.CurrentDay != CurrentDay.None ) {
+		CalendarSystem.Instance.CurrentDay != CalendarSystem.EidDay.None ) {
 			for ( int i = 0; i < RadioSystem.Instance.EidRadioVoices.Count; i++ ) {
 				list.Add( RadioSystem.Instance.EidRadioVoices[i] );
 			}
@@ -150,7 +150,7 @@ public class RadioPlayer : MonoBehaviour {
 		MyRadioPardsss = list.ToArray();
 		int y = UnityEngine.Random.Range( 0, list.Count );
 		if ( FeaturesSystem.Instance.GetCurrentFeatures().EidRadioDaySensitive &&
-		CalendarSystem.Instance.CurrentDay != CurrentDay.None ) {
+		CalendarSystem.Instance.CurrentDay != CalendarSystem.EidDay.None ) {
 			y = 0;
 		}
 		RadioPlayed += list[y].name + ",";

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DataBase;
+using static DataBase;
 
 public class StoreCarShop : StoreTab
 {
@@ -62,7 +62,7 @@ public class StoreCarShop : StoreTab
     public void Start()
     {
         InputManager.InputCamerasArr = MyCameras;
-        InputManager.SetActiveUIGroups(UiGroups.General);
+        InputManager.SetActiveUIGroups(new UiGroups[] { UiGroups.General });
         StoreScene.Instance.TapLoaded(this);
         SubDialogSystem.Instance.OnSubDialogClick += Instance_OnSubDialogClick;
         float percentS = ((float)Screen.width / (float)Screen.height);
@@ -70,11 +70,11 @@ public class StoreCarShop : StoreTab
         Vector3 k = CylandrTransform.position;
         k.x = Mathf.Lerp(minX, maxX, percentS);
         CylandrTransform.position = k;
-        for (int i = 0; i < DataBase.DataBase.Instance.Car.Length; i++)
+        for (int i = 0; i < DataBase.Instance.Car.Length; i++)
         {
-            if (DataBase.DataBase.Instance.Car[i].AvailableInStore && DataBase.DataBase.Instance.Car[i].Price != 0)
+            if (DataBase.Instance.Car[i].AvailableInStore && DataBase.Instance.Car[i].Price != 0)
             {
-                MyCars.Add(DataBase.DataBase.Instance.Car[i]);
+                MyCars.Add(DataBase.Instance.Car[i]);
             }
         }
         MaxSpeedRange = MyCars[0].MaxSpeed;
@@ -148,7 +148,7 @@ public class StoreCarShop : StoreTab
         {
             if (StoreScene.TabItemId != -1)
             {
-                if (StoreScene.TabItemId < DataBase.DataBase.Instance.Horns.Length)
+                if (StoreScene.TabItemId < DataBase.Instance.Horns.Length)
                 {
                     CurrentShowedCarNumber = StoreScene.TabItemId;
                 }
@@ -215,7 +215,7 @@ public class StoreCarShop : StoreTab
 
         if (TimerSabtenam.activeSelf)
         {
-            TimerSabtenamText.text = Tools.Tools.Instance.TimeToString(PlayerInformation.Instance.TimeToSabtenamCar(CurrentShowedCarNumber));
+            TimerSabtenamText.text = Tools.Instance.TimeToString(PlayerInformation.Instance.TimeToSabtenamCar(CurrentShowedCarNumber));
             if (PlayerInformation.Instance.TimeToSabtenamCar(CurrentShowedCarNumber) == 0)
             {
                 MakeNewCar(CurrentShowedCarNumber);
@@ -339,7 +339,7 @@ public class StoreCarShop : StoreTab
 
     public void OnRoznameClick()
     {
-        DataBase.DataBase.Instance.CheckTimeForRefreshRozname();
+        DataBase.Instance.CheckTimeForRefreshRozname();
         Rozname.SetActive(true);
         RoznameAnimator.SetInteger("Random", Random.Range(0, 2));
         RoznameAnimator.SetBool("Show", true);

@@ -1,6 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using EasyMobile;
-using Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DataBase;
+using static DataBase;
 public class StoreMyCarRepairPage : MonoBehaviour
 {
     public StoreTabMyCars MYTab;
@@ -17,18 +17,18 @@ public class StoreMyCarRepairPage : MonoBehaviour
     void OnEnable()
 
     {
-        myRK = new RapirmanKadr[DataBase.DataBase.Instance.MyRepairMans.Length];
-        TamirkarParent.sizeDelta = new Vector2(0, DataBase.DataBase.Instance.MyRepairMans.Length * 155 + 50);
+        myRK = new RapirmanKadr[DataBase.Instance.MyRepairMans.Length];
+        TamirkarParent.sizeDelta = new Vector2(0, DataBase.Instance.MyRepairMans.Length * 155 + 50);
         TamirkarParent.anchoredPosition = new Vector2(0, 0);
-        for (int i = 0; i < DataBase.DataBase.Instance.MyRepairMans.Length; i++)
+        for (int i = 0; i < DataBase.Instance.MyRepairMans.Length; i++)
         {
             myRK[i] = GameObject.Instantiate(TamirkarPrefabUi).GetComponent<RapirmanKadr>();
             myRK[i].MyTransform.parent = TamikarParentT;
             myRK[i].MyTransform.localScale = new Vector3(1f, 1f, 1f);
             myRK[i].MyTransform.sizeDelta = new Vector2(0f, 150);
-            myRK[i].Init(MYTab, i, DataBase.DataBase.Instance.MyRepairMans[i].Name, DataBase.DataBase.Instance.MyRepairMans[i].Price,
-                DataBase.DataBase.Instance.MyRepairMans[i].Ratio, DataBase.DataBase.Instance.MyRepairMans[i].Avatar);
-            if (i == DataBase.DataBase.Instance.MyRepairMans.Length - 1)
+            myRK[i].Init(MYTab, i, DataBase.Instance.MyRepairMans[i].Name, DataBase.Instance.MyRepairMans[i].Price,
+                DataBase.Instance.MyRepairMans[i].Ratio, DataBase.Instance.MyRepairMans[i].Avatar);
+            if (i == DataBase.Instance.MyRepairMans.Length - 1)
             {
                 myRK[i].MyLine.SetActive(false);
             }
@@ -56,7 +56,7 @@ public class StoreMyCarRepairPage : MonoBehaviour
     }
     private void StoreMyCarRepairPage_OnClickBuy(int obj)
     {
-        DataBase.DataBase.Instance.CurrentRepairMan = obj;
+        DataBase.Instance.CurrentRepairMan = obj;
         float newprice = 0;
         switch (MYTab.CurrentConsumable)
         {
@@ -75,7 +75,7 @@ public class StoreMyCarRepairPage : MonoBehaviour
             default:
                 break;
         }
-        newprice *= DataBase.DataBase.Instance.MyRepairMans[obj].Price;
+        newprice *= DataBase.Instance.MyRepairMans[obj].Price;
         switch (MYTab.CurrentConsumable)
         {
             case Consumables.Pile:
@@ -96,7 +96,7 @@ public class StoreMyCarRepairPage : MonoBehaviour
                 if ((int)MainManager.Instance.Coin - newprice >= 0)
                 {
                     MainManager.Instance.Coin -= Mathf.RoundToInt(newprice);
-                    if (PlayerInformation.Instance.PlayerCar[MYTab.CurrentShowedCarNumber].TireValue + DataBase.DataBase.Instance.MyRepairMans[obj].Ratio <= 100f)
+                    if (PlayerInformation.Instance.PlayerCar[MYTab.CurrentShowedCarNumber].TireValue + DataBase.Instance.MyRepairMans[obj].Ratio <= 100f)
                     {
                         PlayerInformation.Instance.PlayerCar[MYTab.CurrentShowedCarNumber].TireValue = 100f;
                     }

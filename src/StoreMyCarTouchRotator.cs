@@ -1,5 +1,4 @@
 using UnityEngine;
-using DgadUnity;
 
 public class StoreMyCarTouchRotator : MonoBehaviour
 {

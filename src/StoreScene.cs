@@ -1,5 +1,4 @@
 using System.Collections;
-using RTLengher.Extentions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;

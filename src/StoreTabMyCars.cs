@@ -1,4 +1,4 @@
-using DataBase;
+using static DataBase;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

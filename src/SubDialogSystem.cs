@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using RTLTMPro;
 
 public class SubDialogSystem : MonoBehaviour
 {

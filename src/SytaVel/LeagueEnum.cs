@@ -7,7 +7,8 @@ namespace SytaVel
 	{
 		NotAvailble,
 		Registered,
-		NotRegister
+		NotRegister,
+		Loading
 	}
 
 	public enum FuncErrorState
@@ -22,6 +23,7 @@ namespace SytaVel
 	public enum LeagueState
 	{
 		Current,
-		Last
+		Last,
+		Ended
 	}
 }

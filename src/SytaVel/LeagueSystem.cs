@@ -457,14 +457,14 @@ namespace SytaVel
         public string GetLastScoreWeekName()
         {
             int w = GetLastWeekInt();
-            string Name = "MatchInfo" + (w + 1).ToString();
+            string Name = "MatchScore" + (w + 1).ToString();
             return Name;
         }
 
         public string GetLastScoreWeekName(DateTime dateTime)
         {
             int w = GetLastWeekInt(dateTime);
-            string Name = "MatchInfo" + (w + 1).ToString();
+            string Name = "MatchScore" + (w + 1).ToString();
             return Name;
         }
 

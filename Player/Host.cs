@@ -1,0 +1,86 @@
+// The start: what the Unity player does for this game and no more. It registers each scene the code loads as the
+// list of the game's scripts that sit in it, loads the boot scene and runs the frame loop, playing the few animation
+// clips the scripts wait on (the boot splash and the black page between scenes).
+using System;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Host
+{
+    // The store tabs (StoreScene.MyStoreTabs names) and the script of each Store_<tab> scene.
+    static readonly (string, Type)[] storeTabs =
+    {
+        ("MyCars", typeof(StoreTabMyCars)), ("ShopCar", typeof(StoreCarShop)), ("Driver", typeof(StoreTabDriver)),
+        ("SpecialItems", typeof(StoreTabSpecialThings)), ("Decorations", typeof(StoreTabDecorations)),
+        ("Musics", typeof(StoreTabMusics)), ("Horns", typeof(StoreTabHorn)), ("Clothes", typeof(StoreTabClothes)),
+    };
+
+    static bool _blackPageShown;
+
+    public static void RegisterScenes()
+    {
+        Engine.RegisterScene("Boot", new[] { typeof(SceneLoader), typeof(ElroriaBlackPageAnimatorScript) }, typeof(FirstLoading));
+        // Loader: one object that keeps itself (DontDestroyOnLoadScript) carrying the persistent singletons.
+        Engine.RegisterScene("Loader", new[]
+        {
+            typeof(DontDestroyOnLoadScript), typeof(MainManager), typeof(DataBase), typeof(PlayerInformation),
+            typeof(UserManager), typeof(NecessaryInfo), typeof(QuestManager), typeof(QuestSettings),
+            typeof(SytaVel.LeagueSystem), typeof(SytaVel.TimeService), typeof(LeagueRewards), typeof(CoinSystem),
+            typeof(SubDialogSystem), typeof(SettingsInformation), typeof(StatisticsData), typeof(Unique),
+            typeof(CalendarSystem), typeof(WorldTime), typeof(DailyRewardSystem), typeof(FeaturesSystem),
+            typeof(InAppPurchases), typeof(InterestialAdManager), typeof(DgAdHelper), typeof(Nim_Manager),
+            typeof(StoryManager), typeof(StoryLine), typeof(GameTimeManager), typeof(RadioSystem),
+            typeof(NickNameSettings), typeof(Tools), typeof(ShowThingsSystem), typeof(ExtraRewards), typeof(GiftBase),
+            typeof(OfferMaker), typeof(RepairBodySystem), typeof(RepairPageUI), typeof(MenuMusic),
+            typeof(PlayfabDictionary), typeof(SytaVel.FetchGifts),
+        }, typeof(AndroidBridge));
+        Engine.RegisterScene("Menu", typeof(MenuScene), typeof(Nim_MainMenuManager));
+        Engine.RegisterScene("Map", typeof(CoreManager));
+        Engine.RegisterScene("Store", typeof(StoreScene), typeof(IAmLoaded));
+        foreach ((string tab, Type script) in storeTabs)
+            Engine.RegisterScene("Store_" + tab, script);
+    }
+
+    /// <summary>Registers the scenes and loads the boot scene, as the player does at launch.</summary>
+    public static void Boot()
+    {
+        _blackPageShown = false;
+        RegisterScenes();
+        SceneManager.LoadScene(0);
+    }
+
+    /// <summary>One frame, then the clips' events that fall in it.</summary>
+    public static void Frame()
+    {
+        Engine.Step();
+        FirstLoading splash = UnityEngine.Object.FindObjectOfType<FirstLoading>();
+        if (splash != null)
+            splash.EndAnimation = true; // the splash clip sets it at its end
+        SceneLoader loader = SceneLoader.Instance;
+        if (loader == null)
+            return;
+        ElroriaBlackPageAnimatorScript blackPage = loader.GetComponent<ElroriaBlackPageAnimatorScript>();
+        bool show = loader.BlackPageAnimator.GetBool("Show");
+        if (show != _blackPageShown)
+        {
+            _blackPageShown = show;
+            if (show)
+                blackPage.EndShowing();
+            else
+                blackPage.EndHiding();
+        }
+    }
+
+    /// <summary>Runs frames until Application.Quit or the count; returns the frames run.</summary>
+    public static int Run(int frames)
+    {
+        int n = 0;
+        while (n < frames && !Engine.QuitRequested)
+        {
+            Frame();
+            n++;
+        }
+        return n;
+    }
+}

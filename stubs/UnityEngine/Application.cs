@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Application: a desktop player of the game's version 125 (the code tells builds above 124
+// apart, MainManager.CanPlayTutorial); Quit asks StandIn.Engine to stop; no URL is opened.
+using System.IO;
+using StandIn;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+
+        public static string version { get { return "125"; } }
+
+        // Beside the PlayerPrefs file, so that a test's temporary PlayerPrefs file brings its own folder.
+        public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)); } }
+
+        public static void Quit() { Engine.QuitRequested = true; }
+
+        public static void OpenURL(string url) { }
+
+        public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
+    }
+}
