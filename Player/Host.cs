@@ -8,12 +8,15 @@ using UnityEngine.SceneManagement;
 
 public static class Host
 {
-    // The store tabs (StoreScene.MyStoreTabs names) and the script of each Store_<tab> scene.
-    static readonly (string, Type)[] storeTabs =
+    // The store tabs (StoreScene.MyStoreTabs names) and the scripts of each Store_<tab> scene: the tab, then the
+    // panels it opens (the repair page; the newspaper and the visit of a second-hand car).
+    static readonly (string, Type[])[] storeTabs =
     {
-        ("MyCars", typeof(StoreTabMyCars)), ("ShopCar", typeof(StoreCarShop)), ("Driver", typeof(StoreTabDriver)),
-        ("SpecialItems", typeof(StoreTabSpecialThings)), ("Decorations", typeof(StoreTabDecorations)),
-        ("Musics", typeof(StoreTabMusics)), ("Horns", typeof(StoreTabHorn)), ("Clothes", typeof(StoreTabClothes)),
+        ("MyCars", new[] { typeof(StoreTabMyCars), typeof(StoreMyCarRepairPage) }),
+        ("ShopCar", new[] { typeof(StoreCarShop), typeof(Rozname), typeof(StoreVisit) }),
+        ("Driver", new[] { typeof(StoreTabDriver) }), ("SpecialItems", new[] { typeof(StoreTabSpecialThings) }),
+        ("Decorations", new[] { typeof(StoreTabDecorations) }), ("Musics", new[] { typeof(StoreTabMusics) }),
+        ("Horns", new[] { typeof(StoreTabHorn) }), ("Clothes", new[] { typeof(StoreTabClothes) }),
     };
 
     static bool _blackPageShown;
@@ -29,17 +32,22 @@ public static class Host
             typeof(SytaVel.LeagueSystem), typeof(SytaVel.TimeService), typeof(LeagueRewards), typeof(CoinSystem),
             typeof(SubDialogSystem), typeof(SettingsInformation), typeof(StatisticsData), typeof(Unique),
             typeof(CalendarSystem), typeof(WorldTime), typeof(DailyRewardSystem), typeof(FeaturesSystem),
-            typeof(InAppPurchases), typeof(InterestialAdManager), typeof(DgAdHelper), typeof(Nim_Manager),
+            typeof(InterestialAdManager), typeof(DgAdHelper), typeof(Nim_Manager),
             typeof(StoryManager), typeof(StoryLine), typeof(GameTimeManager), typeof(RadioSystem),
             typeof(NickNameSettings), typeof(Tools), typeof(ShowThingsSystem), typeof(ExtraRewards), typeof(GiftBase),
             typeof(OfferMaker), typeof(RepairBodySystem), typeof(RepairPageUI), typeof(MenuMusic),
             typeof(PlayfabDictionary), typeof(SytaVel.FetchGifts),
-        }, typeof(AndroidBridge));
-        Engine.RegisterScene("Menu", typeof(MenuScene), typeof(Nim_MainMenuManager));
-        Engine.RegisterScene("Map", typeof(CoreManager));
+        }, new[] { typeof(AndroidBridge), typeof(InAppPurchases) });
+        Engine.RegisterScene("Menu", typeof(MenuScene), typeof(Nim_MainMenuManager), typeof(LeagueManager), typeof(AsgharManager),
+            typeof(LoginPageMenu), typeof(LogoPageScript), typeof(MenuFirstPageScript), typeof(SelectCarPanel), typeof(SettingsPage_ui_nim));
+        // Map: CoreManager (its fields bring the environment, HUDs, swipe and tutorial) and the singletons the run reaches
+        // through Instance alone; the swipe area carries its TouchPad.
+        Engine.RegisterScene("Map", typeof(CoreManager), typeof(AudioManager), typeof(CarAudioSystem), typeof(DriverVoices),
+            typeof(MulctManager), typeof(BumpNotfication), typeof(CoinAudio), typeof(BorderColorSystem),
+            new[] { typeof(SwipeSystem), typeof(TouchPad) });
         Engine.RegisterScene("Store", typeof(StoreScene), typeof(IAmLoaded));
-        foreach ((string tab, Type script) in storeTabs)
-            Engine.RegisterScene("Store_" + tab, script);
+        foreach ((string tab, Type[] scripts) in storeTabs)
+            Engine.RegisterScene("Store_" + tab, scripts);
     }
 
     /// <summary>Registers the scenes and loads the boot scene, as the player does at launch.</summary>

@@ -6,33 +6,33 @@ using UnityEngine;
 
 public class AlarmSystem : MonoBehaviour
 {
-	public Ambulance CurrentAmbulance;
+	Ambulance _currentAmbulance;
 	Transform _ambulanceTransform;
 
 	public void GiveAlarmRoad(Transform t, Ambulance a)
 	{
 		StopAlarmRoad();
 		_ambulanceTransform = t;
-		CurrentAmbulance = a;
-		CurrentAmbulance.MyAlarmRoad.MyGameObject.SetActive(true);
+		_currentAmbulance = a;
+		_currentAmbulance.MyAlarmRoad.MyGameObject.SetActive(true);
 	}
 
 	public void StopAlarmRoad()
 	{
-		if (CurrentAmbulance != null)
+		if (_currentAmbulance != null)
 		{
-			CurrentAmbulance.MyAlarmRoad.MyGameObject.SetActive(false);
+			_currentAmbulance.MyAlarmRoad.MyGameObject.SetActive(false);
 		}
-		CurrentAmbulance = null;
+		_currentAmbulance = null;
 		_ambulanceTransform = null;
 	}
 
 	void Update()
 	{
-		if (CurrentAmbulance == null)
+		if (_currentAmbulance == null)
 			return;
-		if (!CurrentAmbulance.Active
-			|| CurrentAmbulance.CurrentState == ObstacleCarState.Crash
+		if (!_currentAmbulance.Active
+			|| _currentAmbulance.CurrentState == ObstacleCarState.Crash
 			|| _ambulanceTransform.position.z > CarControler.Instance.CarTransform.position.z)
 		{
 			StopAlarmRoad();

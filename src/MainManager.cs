@@ -109,11 +109,8 @@ public class MainManager : MonoBehaviour
     void LeagueSystem_OnPlayerWinInLeague(LeagueState State, int Rank)
     {
         Debug.Log("Win In League with rank :" + Rank);
-        if (State == LeagueState.Ended)
-        {
-            LeagueEnded = true;
-            LeagueEndedRanking = Rank;
-        }
+        LeagueEnded = true;
+        LeagueEndedRanking = Rank;
 
         if (Rank == 1)
         {

@@ -320,6 +320,7 @@ public class UserManager : MonoBehaviour
 
         n.TryGetValue("PhoneNumber", out o);
 
+        PhoneNumber = o.ToString();
         MyPhone = int.Parse(o.ToString());
 
         if (MyPhone != 0)

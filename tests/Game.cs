@@ -1,6 +1,7 @@
 // Starts the game the way Player does (Host), with PlayerPrefs and the PlayFab stand-in's file in a new folder.
 using System;
 using System.IO;
+using System.Reflection;
 using StandIn;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -23,6 +24,11 @@ public static class Game
     public static void Restart()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Folder, "playerprefs.json"));
+        // A new run starts with no handlers on the game's static events (the last run's dead objects hold them otherwise).
+        foreach (Type t in typeof(MainManager).Assembly.GetTypes())
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !t.IsGenericTypeDefinition && !f.IsInitOnly && !f.IsLiteral)
+                    f.SetValue(null, null);
         Engine.Reset();
         Host.Boot();
         RunUntil(() => SceneManager.GetActiveScene().name == "Menu");

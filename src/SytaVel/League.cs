@@ -14,6 +14,7 @@ using UnityEngine;
 
 namespace SytaVel
 {
+    [Serializable]
     public class League
     {
         [Serializable]

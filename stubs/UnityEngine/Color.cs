@@ -25,7 +25,8 @@ namespace UnityEngine
 
         public static bool operator ==(Color a, Color b)
         {
-            return Math.Abs(a.r - b.r) < 1e-5f && Math.Abs(a.g - b.g) < 1e-5f && Math.Abs(a.b - b.b) < 1e-5f && Math.Abs(a.a - b.a) < 1e-5f;
+            float dr = a.r - b.r, dg = a.g - b.g, db = a.b - b.b, da = a.a - b.a;
+            return dr * dr + dg * dg + db * db + da * da < 1e-10f;
         }
 
         public static bool operator !=(Color a, Color b) { return !(a == b); }

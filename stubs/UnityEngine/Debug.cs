@@ -15,7 +15,11 @@ namespace UnityEngine
 
         public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
 
-        public static void LogException(Exception exception) { Console.WriteLine(exception); }
+        public static void LogException(Exception exception)
+        {
+            StandIn.Engine.ExceptionsLogged++;
+            Console.WriteLine(exception);
+        }
 
         public static void ClearDeveloperConsole() { }
 

@@ -25,6 +25,9 @@ namespace StandIn
 
         public static bool QuitRequested { get; set; }
 
+        // The exceptions printed since the last Reset, as the player's log shows them.
+        public static int ExceptionsLogged { get; set; }
+
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static int building;
@@ -111,6 +114,7 @@ namespace StandIn
             Time.deltaTime = FrameStep;
             PlayerPrefs.Reload();
             QuitRequested = false;
+            ExceptionsLogged = 0;
         }
 
         // What the player sends every active script when the application loses (true) or gets back (false) the focus,

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Space = 32,
         A = 97, B = 98, C = 99, E = 101, H = 104, I = 105, K = 107, O = 111, P = 112, Q = 113,

@@ -65,7 +65,7 @@ namespace UnityEngine
             degrees %= 360f;
             if (degrees < 0f)
                 degrees += 360f;
-            return degrees;
+            return degrees + 0f; // no -0
         }
 
         public static Quaternion Inverse(Quaternion q)

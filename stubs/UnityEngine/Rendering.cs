@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { Off, On }
 
-    public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
+    public enum ReflectionProbeUsage { Off, BlendProbes }
 }
 
 namespace UnityEngine
@@ -50,18 +50,7 @@ namespace UnityEngine
         public bool useLightProbes = true;
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public Rendering.ReflectionProbeUsage reflectionProbeUsage = Rendering.ReflectionProbeUsage.BlendProbes;
-        public Material sharedMaterial;
-
-        public Material material
-        {
-            get
-            {
-                if (sharedMaterial == null)
-                    sharedMaterial = new Material();
-                return sharedMaterial;
-            }
-            set { sharedMaterial = value; }
-        }
+        public Material material;
 
         // Nothing is drawn; an enabled renderer on an active object counts as in view.
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }

@@ -105,9 +105,12 @@ namespace UnityEngine.SceneManagement
                 {
                     // A Type is an object of its own; a Type[] is one object carrying several scripts, named after the first.
                     Type[] group = entry as Type[] ?? new[] { (Type)entry };
+                    // A script another one requires is on the object once, with the scene's values.
                     GameObject go = new GameObject(group[0].Name);
                     foreach (Type t in group)
-                        scripts.Add(go.AddComponent(t));
+                        if (!go.components.Exists(c => c.GetType() == t))
+                            go.AddComponent(t);
+                    scripts.AddRange(go.components.FindAll(c => !Serialization.IsEngineType(c.GetType())));
                 }
                 foreach (Component c in scripts)
                 {

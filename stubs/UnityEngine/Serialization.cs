@@ -2,8 +2,9 @@
 // fields what a scene would have set (see DESIGN.md): arrays and lists empty, [Serializable] classes created, strings
 // "", each Unity-object reference a blank placeholder (a child GameObject of the script's own object; for a field of
 // one of the game's scripts, an existing instance if there is one); the scene data files and Resources give values
-// with Newtonsoft.Json, where a GameObject (a prefab) is written as its scripts and their values; Cloner is
-// Object.Instantiate's copy.
+// with Newtonsoft.Json, where a GameObject (a prefab) is written as its scripts and their values, "self" and
+// "m_IsActive" meaning there what they mean for a scene's script (in a data file, a script's name instead stands for the
+// scene's object carrying that script); Cloner is Object.Instantiate's copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -61,8 +62,8 @@ namespace StandIn
             HashSet<string> names = new HashSet<string>();
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
             {
-                if (IsEngineType(t) && typeof(Object).IsAssignableFrom(t))
-                    break;
+                if (IsEngineType(t) && typeof(Object).IsAssignableFrom(t) && !IsEngineType(type))
+                    break; // a script's own fields; an engine component's public ones (a slider's range in a prefab)
                 foreach (FieldInfo f in t.GetFields(Declared))
                     if (IsSerialized(f) && names.Add(f.Name))
                         list.Add(f);
@@ -139,15 +140,17 @@ namespace StandIn
                 return;
             try
             {
-                // Two things a scene sets that JSON can't say: "self" for a field that is the script's own object
-                // (or its component of the field's type), and "m_IsActive" for an object the scene keeps inactive.
+                // Three things a scene sets that JSON can't say: "self" for a field that is the script's own object
+                // (or its component of the field's type), the name of a script for the scene's object carrying it, and
+                // "m_IsActive" for an object the scene keeps inactive.
                 JObject data = JObject.Parse(File.ReadAllText(path));
                 foreach (JProperty p in new List<JProperty>(data.Properties()))
                 {
                     FieldInfo f = script.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (p.Value.Type == JTokenType.String && (string)p.Value == "self" && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
+                    if (p.Value.Type == JTokenType.String && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
                     {
-                        f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)script.gameObject : script.GetComponent(f.FieldType));
+                        Component owner = (string)p.Value == "self" ? script : FindExisting(ComponentType((string)p.Value), script.gameObject);
+                        f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)owner.gameObject : owner.GetComponent(f.FieldType));
                         p.Remove();
                     }
                     else if (p.Name == "m_IsActive")
@@ -283,6 +286,16 @@ namespace StandIn
             if (data != null && (type == typeof(GameObject) || scriptsForm))
                 foreach (JProperty p in data.Properties())
                 {
+                    if (p.Name == "m_IsActive")
+                    {
+                        go.activeFlag = (bool)p.Value; // a prefab (a pool's object) kept inactive
+                        continue;
+                    }
+                    if (p.Name == "m_Name")
+                    {
+                        go.name = (string)p.Value; // the prefab's own name, where the scripts tell prefabs apart by it
+                        continue;
+                    }
                     Type t = ComponentType(p.Name);
                     if (t == null)
                     {
@@ -291,6 +304,16 @@ namespace StandIn
                     }
                     Component c = go.GetComponent(t) ?? go.AddComponent(t);
                     JObject values = p.Value as JObject;
+                    if (values != null)
+                        foreach (JProperty v in new List<JProperty>(values.Properties()))
+                        {
+                            FieldInfo f = t.GetField(v.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                            if (v.Value.Type == JTokenType.String && (string)v.Value == "self" && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
+                            {
+                                f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(f.FieldType));
+                                v.Remove();
+                            }
+                        }
                     if (values != null && values.HasValues)
                         s.Populate(values.CreateReader(), c);
                 }

@@ -211,6 +211,9 @@ namespace PlayFab
                         store.PhoneNumbers.Remove(deletedPhone);
                     break;
                 case "VideoAdsView":
+                    // A count of the videos watched, per ad network (HavaSsValue), in the player's data.
+                    string views = "VideoAdsView" + (int)parameter["HavaSsValue"];
+                    SetData(caller, views, ((DataValue(caller, views) == null ? 0 : int.Parse(DataValue(caller, views))) + 1).ToString());
                     break;
                 default:
                     throw new ServerError("No cloud script function named " + request.FunctionName);

@@ -1,0 +1,25 @@
+// The store and garage (J14-J21): the Store scene reached from the menu's store button, its tabs and their handlers.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StoreTests
+{
+    // The menu's store button, then frames until the Store scene has reported itself loaded.
+    static StoreScene OpenStore()
+    {
+        Game.Start();
+        Nim_MainMenuManager.Instance.OnStoreClick();
+        Game.RunUntil(() => SceneLoader.Instance.AvailbeScene == Scenes.Store && StoreScene.Instance != null);
+        Game.Frames(5);
+        return StoreScene.Instance;
+    }
+
+    [Fact]
+    public void J14_Explore()
+    {
+        StoreScene store = OpenStore();
+        Assert.Equal("Store", SceneManager.GetActiveScene().name);
+    }
+}
