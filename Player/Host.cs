@@ -37,17 +37,22 @@ public static class Host
             typeof(NickNameSettings), typeof(Tools), typeof(ShowThingsSystem), typeof(ExtraRewards), typeof(GiftBase),
             typeof(OfferMaker), typeof(RepairBodySystem), typeof(RepairPageUI), typeof(MenuMusic),
             typeof(PlayfabDictionary), typeof(SytaVel.FetchGifts),
-        }, new[] { typeof(AndroidBridge), typeof(InAppPurchases) });
+        }, new[] { typeof(AndroidBridge), typeof(InAppPurchases) },
+            new[] { typeof(StoreCoinTab), typeof(DontDestroyOnLoadScript) }); // the coin store's packs (CoinStore.ShopTab)
         Engine.RegisterScene("Menu", typeof(MenuScene), typeof(Nim_MainMenuManager), typeof(LeagueManager), typeof(AsgharManager),
             typeof(LoginPageMenu), typeof(LogoPageScript), typeof(MenuFirstPageScript), typeof(SelectCarPanel), typeof(SettingsPage_ui_nim));
         // Map: CoreManager (its fields bring the environment, HUDs, swipe and tutorial) and the singletons the run reaches
         // through Instance alone; the swipe area carries its TouchPad.
         Engine.RegisterScene("Map", typeof(CoreManager), typeof(AudioManager), typeof(CarAudioSystem), typeof(DriverVoices),
-            typeof(MulctManager), typeof(BumpNotfication), typeof(CoinAudio), typeof(BorderColorSystem),
+            typeof(MulctManager), typeof(BumpNotfication), typeof(CoinAudio), typeof(BorderColorSystem), typeof(Avatar),
             new[] { typeof(SwipeSystem), typeof(TouchPad) });
         Engine.RegisterScene("Store", typeof(StoreScene), typeof(IAmLoaded));
         foreach ((string tab, Type[] scripts) in storeTabs)
             Engine.RegisterScene("Store_" + tab, scripts);
+        // The minigames no game scene loads, each a scene of its own; a touch area carries its UiObject and collider.
+        Engine.RegisterScene("Park", typeof(ParkMiniGame), typeof(ParkAnimator));
+        Engine.RegisterScene("TopDown", typeof(TopDownGamePlay), typeof(TopDownCarMove),
+            new[] { typeof(TopDownCarController), typeof(UiObject), typeof(BoxCollider) }, typeof(TopDownObstacle));
     }
 
     /// <summary>Registers the scenes and loads the boot scene, as the player does at launch.</summary>

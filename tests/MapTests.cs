@@ -4,26 +4,99 @@ using Xunit;
 
 public static class MapGame
 {
-    /// <summary>From the start to a taxi run: the street menu's free-mode car pick, then the Map scene up.</summary>
-    public static CoreManager Enter()
+    /// <summary>From the start to a taxi run: the street menu's free-mode car pick, then the Map scene up.
+    /// tutorialDone marks the tutorial as seen (a second run); false leaves a first player's run, with the tutorial.</summary>
+    public static CoreManager Enter(bool tutorialDone = true)
     {
         Game.Start();
+        if (tutorialDone)
+            MainManager.Instance.TutorialShowed = true;
         Object.FindObjectOfType<Nim_UI_SelectCarPage>().SelectCarAndGoToFreeMode();
         Nim_MainMenuManager.Instance.EndGoingDownCharacterAndCarGo(); // the character's walk down ends with it
         Game.RunUntil(() => CoreManager.Instance != null && SceneManager.GetActiveScene().name == "Map");
         Game.Frames(5);
         return CoreManager.Instance;
     }
+
+    /// <summary>Gas pressed until the engine starts, then held: the car drives for the given frames.</summary>
+    public static void Drive(CoreManager core, int frames)
+    {
+        core.MyGamePlayHUD.OnGasAccButtonClick_Down();
+        Game.RunUntil(() => core.MyCarController.CurrentCarState == CarState.Idle, 600);
+        Game.Frames(60); // the engine settles
+        core.MyGamePlayHUD.OnGasAccButtonClick_Down();
+        Game.Frames(frames);
+    }
 }
 
 public class MapTests
 {
     [Fact]
-    public void J6_Explore()
+    public void J6_TheTaxiDrivesTheDistanceGrowsAndThePartsWear()
     {
         CoreManager core = MapGame.Enter();
-        System.Console.WriteLine("EXC " + StandIn.Engine.ExceptionsLogged);
-        Game.Frames(100);
-        System.Console.WriteLine("EXC " + StandIn.Engine.ExceptionsLogged + " z=" + core.MyCarController.CarTransform.position.z);
+        DataBase.CarItem car = core.MatchDetails.Car;
+        float oil = car.OilValue, tire = car.TireValue, pile = car.PileValue;
+        MapGame.Drive(core, 300);
+        Assert.Equal(CarState.SpeedUp, core.MyCarController.CurrentCarState);
+        Assert.True(core.MyCarController.CarTransform.position.z > 0);
+        Assert.True(core.MyCarController.TotalDistance > 30);
+        Assert.True(car.OilValue < oil && car.TireValue < tire && car.PileValue < pile);
+    }
+
+    [Fact]
+    public void J7_ATrafficFineTakesItsPriceFromTheCoins()
+    {
+        CoreManager core = MapGame.Enter();
+        MainManager.Instance.Coin = 1000;
+        core.PlayerAbused(Abuse.CrossRoad);
+        Assert.Equal(850, (int)MainManager.Instance.Coin);
+        Assert.Equal(Abuse.CrossRoad, MulctManager.Instance.PlayerAbuses[0].Type);
+    }
+
+    [Fact]
+    public void J8_TheSecondChanceIsRefusedWithoutCoinsAndBoughtWithThem()
+    {
+        CoreManager core = MapGame.Enter();
+        core.PlayerWasted();
+        Game.Frames(3);
+        Repechage repechage = core.MySystemHUD.MyRepechage;
+        MainManager.Instance.Coin = 10;
+        repechage.OnClickPayCoin();
+        Assert.Equal(10, (int)MainManager.Instance.Coin);
+        Assert.Equal(GameState.Repechage, core.CurrentGameState);
+        MainManager.Instance.Coin = 1000;
+        repechage.OnClickPayCoin();
+        Assert.Equal(1000 - repechage.RepechagePrice, (int)MainManager.Instance.Coin);
+        Assert.Equal(GameState.Play, core.CurrentGameState);
+    }
+
+    [Fact]
+    public void J8_J9_WithoutARetryTheRunIsScoredAndSaved()
+    {
+        CoreManager core = MapGame.Enter();
+        MapGame.Drive(core, 100);
+        int distance = Mathf.RoundToInt(core.MyCarController.TotalDistance);
+        int scored = -1;
+        LeagueRewards.Instance.OnAddValue += (type, value) => { if (type == LeagueRewards.LeagueType.TotalDistanceMatch) scored = value; };
+        core.PlayerWasted();
+        Game.Frames(3);
+        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the countdown ends
+        Game.Frames(5);
+        Assert.Equal(distance, scored);
+        Assert.True(PlayerPrefs.GetFloat("SD-TotalDistance-SavedValue", 0) > 0);
+        Assert.Equal(GameState.GameOver, core.CurrentGameState);
+    }
+
+    [Fact]
+    public void J9_PauseResumesAndTheMenuButtonLoadsTheMenu()
+    {
+        CoreManager core = MapGame.Enter();
+        core.MySystemHUD.OnPauseClick();
+        Assert.Equal(0f, Time.timeScale);
+        core.MySystemHUD.OnResumeClick();
+        Assert.Equal(1f, Time.timeScale);
+        core.MySystemHUD.OnMainMenuClick();
+        Game.RunUntil(() => SceneManager.GetActiveScene().name == "Menu");
     }
 }

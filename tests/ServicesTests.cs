@@ -2,10 +2,13 @@
 // and the scripts no game scene loads (J31): the flat-tyre, parking and top-down minigames.
 using System;
 using System.IO;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using SytaVel;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class ServicesTests
 {
@@ -89,6 +92,17 @@ public class ServicesTests
     }
 
     [Fact]
+    public void J27_TitleDataSwitchesOffOnlyTheNetworksOfItsMask()
+    {
+        FieldInfo dgadOff = typeof(InterestialAdManager).GetField("_dgadDisabled", BindingFlags.Instance | BindingFlags.NonPublic);
+        RestartWithTitleData("disableAdSystems", "5"); // tapsell and tapligh
+        Assert.False((bool)dgadOff.GetValue(InterestialAdManager.Instance));
+        RestartWithTitleData("disableAdSystems", "2"); // dgad
+        Assert.True((bool)dgadOff.GetValue(InterestialAdManager.Instance));
+        Assert.False(InterestialAdManager.Instance.IsAdAvailable);
+    }
+
+    [Fact]
     public void J28_FirstLoginMakesAndRegistersThePhoneNumber_ThenAFriendIsCalled()
     {
         Game.Start();
@@ -108,5 +122,158 @@ public class ServicesTests
         Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.ServerSuccesfull);
         Assert.Equal(user.MyUsers.PlayfabId, UserData("F00D", "Friendrequest1"));
         Assert.Equal("1", UserData("F00D", "Friendrequest1Use"));
+    }
+
+    [Fact]
+    public void J28_ThePhoneCallsOnly0934NumbersOfElevenDigits()
+    {
+        Game.Start();
+        UserManager user = UserManager.Instance;
+        Game.RunUntil(() => user.RegisteredPhone);
+        int responses = 0;
+        user.OnServerResponse += code => responses++;
+        Dial("09351234567");
+        Dial("0934123456");
+        Dial("093412345678");
+        Game.Frames(50);
+        Assert.Equal(0, responses);
+
+        Dial("0934" + user.MyPhone);
+        Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.ServerYourNumberInput);
+        Dial("09347654321"); // no player has it
+        Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.ServerNoAvailbeNumber);
+    }
+
+    [Fact]
+    public void J29_TheFirstPageOffersTheNewVersionAndRating()
+    {
+        RestartWithTitleData("version", "126");
+        PlayerData.SetFloat("TP", 10 * 60); // ten minutes played in earlier runs
+        MenuScene.Instance.ChangePanel(UIPanel.FirstPage); // the logo page's tap
+        Assert.Equal(SubDialogTypes.GameUpdate, SubDialogSystem.Instance.CurrentSubDialog);
+        Assert.True(SubDialogSystem.Instance.myWindow.gameObject.activeSelf);
+        Game.RunUntil(() => MainManager.Instance.LastSuggestTime == 1); // 1.75 s later
+        Assert.True(MenuScene.Instance.RateDialog.activeSelf);
+
+        // Other games: the list can't be fetched here.
+        SytaVelProduct products = new GameObject("SytaVel").AddComponent<SytaVelProduct>();
+        Game.Frames(5);
+        Assert.Empty(products.Games);
+        Assert.False(products.IsReady);
+    }
+
+    [Fact]
+    public void J29_RatingIsSuggestedAtEachPlayTimeOfTheListOnce()
+    {
+        Game.Start();
+        MainManager main = MainManager.Instance;
+        PlayerData.SetFloat("TP", 10 * 60 - 1);
+        Assert.False(main.IsTimeToSuggestRate());
+        PlayerData.SetFloat("TP", 10 * 60);
+        Assert.True(main.IsTimeToSuggestRate());
+        main.LastSuggestTime = 1;
+        Assert.False(main.IsTimeToSuggestRate());
+        PlayerData.SetFloat("TP", 60 * 60);
+        Assert.True(main.IsTimeToSuggestRate());
+        main.LastSuggestTime = 2;
+        PlayerData.SetFloat("TP", 1000 * 60);
+        Assert.False(main.IsTimeToSuggestRate());
+    }
+
+    [Fact]
+    public void J30_PersianDateFromTheServersTimeAndTheEidDay()
+    {
+        Game.Start();
+        string later = null;
+        string now = MainManager.Instance.MyPersianTime.GetTime(s => later = s);
+        Game.RunUntil(() => later != null);
+        Console.WriteLine(now + " | " + later);
+        DateTime tehran = DateTime.UtcNow.AddSeconds(12600);
+        System.Globalization.PersianCalendar pc = new System.Globalization.PersianCalendar();
+        Assert.StartsWith(pc.GetYear(tehran) + "/" + pc.GetMonth(tehran) + "/" + pc.GetDayOfMonth(tehran) + "   ", later);
+
+        CalendarSystem calendar = CalendarSystem.Instance;
+        Game.RunUntil(() => calendar.LastRefreshTime != default(DateTime)); // its first check, five seconds in
+        Assert.Equal(calendar.Check(calendar.LastRefreshTime), calendar.CurrentDay);
+    }
+
+    [Fact]
+    public void J30_TimesInPersianWordsAndTheEidDays()
+    {
+        Game.Start();
+        Tools tools = Tools.Instance;
+        Assert.Equal("ﻪﯿﻧﺎﺛ 5 و ﻪﻘﯿﻗﺩ 2 و ﺖﻋﺎﺳ 1", tools.TimeToStringFarsi(3725, true));
+        Assert.Equal("ﻪﻘﯿﻗﺩ 2 و ﺖﻋﺎﺳ 1", tools.TimeToStringFarsi(3725));
+        Assert.Null(tools.TimeToStringFarsi(45));
+
+        CalendarSystem calendar = CalendarSystem.Instance;
+        CalendarSystem.EidDaysDate soori = calendar.CharshanbeSooriDate, sizdah = calendar.SizdebedarDate;
+        Assert.Equal(CalendarSystem.EidDay.CharshanbeSoori, calendar.Check(new DateTime(soori.Year, soori.Month, soori.Day)));
+        Assert.Equal(CalendarSystem.EidDay.EidDay, calendar.Check(new DateTime(soori.Year, soori.Month, soori.Day + 1)));
+        Assert.Equal(CalendarSystem.EidDay.EidDay, calendar.Check(new DateTime(sizdah.Year, sizdah.Month, sizdah.Day - 1)));
+        Assert.Equal(CalendarSystem.EidDay.Sizdahbedar, calendar.Check(new DateTime(sizdah.Year, sizdah.Month, sizdah.Day)));
+        Assert.Equal(CalendarSystem.EidDay.None, calendar.Check(new DateTime(sizdah.Year, sizdah.Month, sizdah.Day + 1)));
+        Assert.Equal(CalendarSystem.EidDay.None, calendar.Check(new DateTime(sizdah.Year, 6, 1)));
+    }
+
+    // A touch on a UiObject's collider, as InputManager reports what the camera's ray hit.
+    static void Touch(Component area, MouseOrTouchType type, Vector3 pos, int index = 0)
+    {
+        Delegate input = (Delegate)typeof(InputManager).GetField("OnMouseOrTouchEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        input.DynamicInvoke(area.GetComponent<Collider>(), new MouseOrTouchEvent { type = type, pos = pos, mouseOrTouchIndex = index });
+    }
+
+    static void LoadScene(string name)
+    {
+        SceneManager.LoadScene(name);
+        Game.RunUntil(() => SceneManager.GetActiveScene().name == name);
+        Game.Frames(1);
+    }
+
+    [Fact]
+    public void J31_ParkingRunsToParkedOrCrashed()
+    {
+        Game.Start();
+        LoadScene("Park");
+        ParkMiniGame park = Object.FindObjectOfType<ParkMiniGame>();
+        ParkAnimator animator = Object.FindObjectOfType<ParkAnimator>();
+        Game.Frames(10);
+        Assert.True(park.MyTransform.position.z > 0);
+        park.Park(); // the park button
+        Game.Frames(2);
+        Assert.True(park.MyAnimator.GetBool("Park"));
+        animator.EndPark(); // the park clip's end
+        Assert.Equal(ParkState.Parked, park.CurrentParkState);
+        Assert.True(park.GameOverPanel.activeSelf);
+
+        park.Refresh(); // again
+        Assert.Equal(park.StartPos, park.MyTransform.position);
+        Assert.True(park.GamePlayPanel.activeSelf);
+        animator.gameObject.SendMessage("OnTriggerEnter", new Collider()); // the physics engine: the car touches a parked one
+        Game.Frames(1);
+        Assert.Equal(ParkState.Crash, park.CurrentParkState);
+        Assert.Equal(0f, park.MyAnimator.speed);
+    }
+
+    [Fact]
+    public void J31_TopDownCarFollowsTheFingerUntilItHitsAnObstacle()
+    {
+        Game.Start();
+        LoadScene("TopDown");
+        TopDownGamePlay game = Object.FindObjectOfType<TopDownGamePlay>();
+        TopDownCarMove car = game.Mymove;
+        TopDownCarController pad = car.MyController;
+        Game.Frames(10);
+        Assert.True(car.MyTransform.position.z > 0);
+        Touch(pad, MouseOrTouchType.TouchOrMouseDown, new Vector3(2.75f, 0, 0));
+        Touch(pad, MouseOrTouchType.TouchingOrHold, new Vector3(2.75f, 0, 0));
+        Game.Frames(15);
+        Assert.Equal(2.75f, car.MyTransform.position.x);
+
+        Object.FindObjectOfType<TopDownObstacle>().gameObject.SendMessage("OnTriggerEnter", pad.GetComponent<Collider>()); // the physics engine
+        Assert.True(game.GameOverPage.activeSelf);
+        float z = car.MyTransform.position.z;
+        Game.Frames(5);
+        Assert.Equal(z, car.MyTransform.position.z);
     }
 }

@@ -3,7 +3,7 @@
 // "", each Unity-object reference a blank placeholder (a child GameObject of the script's own object; for a field of
 // one of the game's scripts, an existing instance if there is one); the scene data files and Resources give values
 // with Newtonsoft.Json, where a GameObject (a prefab) is written as its scripts and their values, "self" and
-// "m_IsActive" meaning there what they mean for a scene's script (in a data file, a script's name instead stands for the
+// "m_IsActive" meaning there what they mean for a scene's script; null keeps a reference None (in a data file, a script's name instead stands for the
 // scene's object carrying that script); Cloner is Object.Instantiate's copy.
 using System;
 using System.Collections;
@@ -25,6 +25,7 @@ namespace StandIn
         static readonly Assembly engineAssembly = typeof(Object).Assembly;
         static readonly Dictionary<Type, FieldInfo[]> serializedFields = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
+        static readonly HashSet<(object, string)> leftEmpty = new HashSet<(object, string)>();
         static JsonSerializer serializer;
 
         internal static JsonSerializer Serializer
@@ -153,6 +154,11 @@ namespace StandIn
                         f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)owner.gameObject : owner.GetComponent(f.FieldType));
                         p.Remove();
                     }
+                    else if (p.Value.Type == JTokenType.Null && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
+                    {
+                        leftEmpty.Add((script, f.Name)); // a reference the scene leaves None, set by the script at run time
+                        p.Remove();
+                    }
                     else if (p.Name == "m_IsActive")
                     {
                         script.gameObject.SetActive((bool)p.Value);
@@ -171,6 +177,8 @@ namespace StandIn
         {
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
+                if (leftEmpty.Remove((target, f.Name)))
+                    continue;
                 object v = f.GetValue(target);
                 object filled = FillValue(v, f.FieldType, owner, f.Name, depth);
                 if (!ReferenceEquals(v, filled) || f.FieldType.IsValueType)
@@ -362,6 +370,8 @@ namespace StandIn
 
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
+                if (IsEngineType(objectType) && typeof(Object).IsAssignableFrom(objectType) && !typeof(Component).IsAssignableFrom(objectType))
+                    return new List<MemberInfo>(objectType.GetFields(BindingFlags.Instance | BindingFlags.Public)); // an engine asset's own values (a clip's length)
                 return new List<MemberInfo>(SerializedFields(objectType));
             }
 
