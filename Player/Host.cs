@@ -50,6 +50,10 @@ public static class Host
         foreach ((string tab, Type[] scripts) in storeTabs)
             Engine.RegisterScene("Store_" + tab, scripts);
         // The minigames no game scene loads, each a scene of its own; a touch area carries its UiObject and collider.
+        Engine.RegisterScene("FlatTyre", typeof(FlatTire), typeof(FlatTyreCameraManager), typeof(FlatTyreMiniGame), typeof(JackHint),
+            new[] { typeof(FlatTyreJackModel), typeof(UiObject), typeof(BoxCollider) }, new[] { typeof(JackTouchPad), typeof(UiObject), typeof(BoxCollider) },
+            new[] { typeof(FlatTyreWrench), typeof(UiObject), typeof(BoxCollider) }, new[] { typeof(Ghoti), typeof(UiObject), typeof(BoxCollider) },
+            new[] { typeof(FlatTireObejct), typeof(UiObject), typeof(BoxCollider) }, new[] { typeof(NewTire), typeof(UiObject), typeof(BoxCollider) });
         Engine.RegisterScene("Park", typeof(ParkMiniGame), typeof(ParkAnimator));
         Engine.RegisterScene("TopDown", typeof(TopDownGamePlay), typeof(TopDownCarMove),
             new[] { typeof(TopDownCarController), typeof(UiObject), typeof(BoxCollider) }, typeof(TopDownObstacle));

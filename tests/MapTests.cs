@@ -76,15 +76,16 @@ public class MapTests
     {
         CoreManager core = MapGame.Enter();
         MapGame.Drive(core, 100);
-        int distance = Mathf.RoundToInt(core.MyCarController.TotalDistance);
         int scored = -1;
         LeagueRewards.Instance.OnAddValue += (type, value) => { if (type == LeagueRewards.LeagueType.TotalDistanceMatch) scored = value; };
         core.PlayerWasted();
         Game.Frames(3);
+        int distance = Mathf.RoundToInt(core.MyCarController.TotalDistance);
+        Assert.True(distance > 0);
         core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the countdown ends
         Game.Frames(5);
         Assert.Equal(distance, scored);
-        Assert.True(PlayerPrefs.GetFloat("SD-TotalDistance-SavedValue", 0) > 0);
+        Assert.True(PlayerData.GetFloat("SD-TotalDistance-SavedValue") >= distance);
         Assert.Equal(GameState.GameOver, core.CurrentGameState);
     }
 

@@ -20,14 +20,13 @@ public class MenuTests
     }
 
     // Types a name on the login page and signs in, as the player does after the start.
-    static LoginPageMenu SignIn(string name, int gender)
+    static void SignIn(string name, int gender)
     {
         Game.Frames(30);
         LoginPageMenu login = Object.FindObjectOfType<LoginPageMenu>();
         login.InputName.text = name;
         login.GenderSet(gender);
         login.SignIn();
-        return login;
     }
 
     [Fact]
@@ -41,8 +40,9 @@ public class MenuTests
         Assert.Equal(UIPanel.LogoPage, MenuScene.Instance.CurrentPanel);
         Assert.True(MenuScene.Instance.LogoPanel.activeSelf);
         Game.Frames(10);
-        Assert.Equal("Ali", Server().Item2["Name"].Value);
-        Assert.Equal("1", Server().Item2["Gender"].Value);
+        Dictionary<string, UserDataRecord> data = Server().Item2;
+        Assert.Equal("Ali", data["Name"].Value);
+        Assert.Equal("1", data["Gender"].Value);
 
         Game.Restart(); // the next start renames the player on the server and skips the login page
         Game.Frames(30);

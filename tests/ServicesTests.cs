@@ -231,6 +231,28 @@ public class ServicesTests
     }
 
     [Fact]
+    public void J31_FlatTyreTheJackGoesUnderTheCarAndLiftsIt()
+    {
+        Game.Start();
+        LoadScene("FlatTyre");
+        FlatTire game = FlatTire.Instance;
+        Game.RunUntil(() => game.CurrentState == FlatTire.MiniGameState.PickUpJack); // a second in
+        Assert.True(game.MyJackFake.MyGameObject.activeSelf);
+        Touch(game.MyJackFake, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
+        Touch(game.MyJackFake, MouseOrTouchType.TouchingOrHold, Vector3.zero); // dragged onto the jack's place
+        Assert.Equal(FlatTire.MiniGameState.UseJack, game.CurrentState);
+        Assert.False(game.MyJackFake.MyGameObject.activeSelf);
+
+        Touch(game.MyJack.ktc, MouseOrTouchType.TouchOrMouseDown, new Vector3(1, 0, 0));
+        Touch(game.MyJack.ktc, MouseOrTouchType.TouchingOrHold, new Vector3(0, 1, 0)); // the handle turned up
+        Assert.Equal(0.3f, game.MyJack.MyAnimator.GetFloat("Speed"));
+        game.MyJack.JackUped(); // the jack clip's end
+        Assert.Equal(FlatTire.MiniGameState.UseWrench, game.CurrentState);
+        Assert.Equal(Ghoti.LocState.Inpos, game.MyGhoti.CurrentState);
+        Assert.False(game.MyJack.SwitchOn);
+    }
+
+    [Fact]
     public void J31_ParkingRunsToParkedOrCrashed()
     {
         Game.Start();

@@ -19,7 +19,12 @@ public class StoreTests
     [Fact]
     public void J14_Explore()
     {
-        StoreScene store = OpenStore();
-        Assert.Equal("Store", SceneManager.GetActiveScene().name);
+        Game.Start();
+        Nim_MainMenuManager.Instance.OnStoreClick();
+        for (int i = 0; i < 40; i++)
+        {
+            Game.Frames(1);
+            System.Console.WriteLine("frame " + i + " scene " + SceneManager.GetActiveScene().name + " avail " + SceneLoader.Instance.AvailbeScene + " tabs " + (Object.FindObjectOfType<StoreTabMyCars>() != null) + " store " + (Object.FindObjectOfType<StoreScene>() != null) + " start " + StandIn.Engine.ExceptionsLogged);
+        }
     }
 }

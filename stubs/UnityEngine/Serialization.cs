@@ -150,7 +150,8 @@ namespace StandIn
                     FieldInfo f = script.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (p.Value.Type == JTokenType.String && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
                     {
-                        Component owner = (string)p.Value == "self" ? script : FindExisting(ComponentType((string)p.Value), script.gameObject);
+                        Component owner = (string)p.Value == "self" ? script : FindExisting(ComponentType((string)p.Value), script.gameObject)
+                            ?? (Component)Placeholder(ComponentType((string)p.Value), script.gameObject, p.Name); // not built yet: built here
                         f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)owner.gameObject : owner.GetComponent(f.FieldType));
                         p.Remove();
                     }
@@ -319,6 +320,11 @@ namespace StandIn
                             if (v.Value.Type == JTokenType.String && (string)v.Value == "self" && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
                             {
                                 f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(f.FieldType));
+                                v.Remove();
+                            }
+                            else if (v.Value.Type == JTokenType.Null && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
+                            {
+                                leftEmpty.Add((c, f.Name));
                                 v.Remove();
                             }
                         }
