@@ -42,10 +42,10 @@ public static class Host
         Engine.RegisterScene("Menu", typeof(MenuScene), typeof(Nim_MainMenuManager), typeof(LeagueManager), typeof(AsgharManager),
             typeof(LoginPageMenu), typeof(LogoPageScript), typeof(MenuFirstPageScript), typeof(SelectCarPanel), typeof(SettingsPage_ui_nim));
         // Map: CoreManager (its fields bring the environment, HUDs, swipe and tutorial) and the singletons the run reaches
-        // through Instance alone; the swipe area carries its TouchPad.
+        // through Instance alone; the swipe area (a UI rect) carries its TouchPad.
         Engine.RegisterScene("Map", typeof(CoreManager), typeof(AudioManager), typeof(CarAudioSystem), typeof(DriverVoices),
             typeof(MulctManager), typeof(BumpNotfication), typeof(CoinAudio), typeof(BorderColorSystem), typeof(Avatar),
-            new[] { typeof(SwipeSystem), typeof(TouchPad) });
+            new[] { typeof(RectTransform), typeof(SwipeSystem), typeof(TouchPad) });
         Engine.RegisterScene("Store", typeof(StoreScene), typeof(IAmLoaded));
         foreach ((string tab, Type[] scripts) in storeTabs)
             Engine.RegisterScene("Store_" + tab, scripts);

@@ -404,7 +404,7 @@ public class StoreCarShop : StoreTab
             if ((int)MainManager.Instance.Coin - MyCars[CurrentShowedCarNumber].Price * NecessaryInfo.Instance.SabteNamBaTAkhirTakhfifRatio >= 0)
             {
                 MainManager.Instance.Coin -= Mathf.RoundToInt(MyCars[CurrentShowedCarNumber].Price * NecessaryInfo.Instance.SabteNamBaTAkhirTakhfifRatio);
-                PlayerInformation.Instance.AddSabteNamCar(MyCars[CurrentShowedCarNumber].MyType, CurrentShowedCarNumber);
+                PlayerInformation.Instance.AddSabteNamCar(MyCars[CurrentShowedCarNumber].MyType, System.Array.IndexOf(DataBase.Instance.Car, MyCars[CurrentShowedCarNumber]));
                 MakeNewCar(CurrentShowedCarNumber);
                 StoreScene.Instance.ShowTabMyCarItemCar(PlayerInformation.Instance.PlayerCar.Count - 1);
                 SubDialogSystem.Instance.ShowSubDialog(SubDialogTypes.SabteNamCarSuccesful);

@@ -5,8 +5,106 @@ using Xunit;
 
 public class MapExtrasTests
 {
+    // ---- J10 easter eggs
+
+    /// <summary>A run with the given eggs picked up, ended without a retry: the reward page up with one egg a pick.</summary>
+    static EasterEggRewardUIBase EggPage(params int[] eggs)
+    {
+        CoreManager core = MapGame.Enter();
+        foreach (int egg in eggs)
+            core.AddEasterNumber(egg); // what EasterEgg.Interact calls when the taxi drives through an egg
+        core.PlayerWasted();
+        Game.Frames(3);
+        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
+        Game.Frames(2);
+        Assert.Equal(GameState.EasterEgg, core.CurrentGameState);
+        return core.MySystemHUD.MyEasterEggGiftPage;
+    }
+
+    /// <summary>Picks an egg (its button), shows the gift given, ends the egg's clip (its event) and taps the button.</summary>
+    static void Collect(EasterEggRewardUIBase page, int egg, CoreManager.EasterGift gift)
+    {
+        page.MyEggs[egg].OnClick();
+        if (gift != null)
+            page.CurrentEgg.Show(gift);
+        page.CurrentEgg.GetComponent<EasterEggRewardEventHandler>().OnEnd();
+        Assert.True(page.CorrectButtonObj.activeSelf);
+        page.OnCorrectClick();
+    }
+
     [Fact]
-    public void J12_Explore()
+    public void J10_TheEggsOfARunAreOpenedAtItsEndAndTheGameOverFollows()
+    {
+        EasterEggRewardUIBase page = EggPage(0, 2);
+        Assert.True(page.MyGameObject.activeSelf);
+        Assert.Equal(2, page.MyEggs.Count);
+        int coins = (int)MainManager.Instance.Coin;
+        Collect(page, 0, null);
+        Assert.True(page.MyGameObject.activeSelf);
+        Collect(page, 1, null);
+        Assert.False(page.MyGameObject.activeSelf);
+        Assert.Equal(GameState.GameOver, CoreManager.Instance.CurrentGameState);
+        Assert.True((int)MainManager.Instance.Coin >= coins);
+    }
+
+    [Fact]
+    public void J10_EachGiftKindGivesItsReward()
+    {
+        EasterEggRewardUIBase page = EggPage(0, 1, 2, 3);
+        int coins = (int)MainManager.Instance.Coin;
+        Collect(page, 0, new CoreManager.EasterGift { Type = CoreManager.GiftBase.Coin, Value = 700 });
+        Assert.Equal(coins + 700, (int)MainManager.Instance.Coin);
+
+        Collect(page, 1, new CoreManager.EasterGift { Type = CoreManager.GiftBase.RepairConsmer, RepairConsumables = Consumables.Oil });
+        Assert.Equal(1, PlayerInformation.Instance.GetEasterEggConsumbaleNumber(Consumables.Oil));
+
+        Assert.False(DataBase.Instance.DMirror[1].Purchased);
+        Collect(page, 2, new CoreManager.EasterGift { Type = CoreManager.GiftBase.Decoration, DecorationGifted = DataBase.DecorationsType.Mirror });
+        Assert.True(DataBase.Instance.DMirror[1].Purchased);
+        Assert.Equal(1, DataBase.Instance.CurrentDMirror);
+
+        Collect(page, 3, new CoreManager.EasterGift { Type = CoreManager.GiftBase.Nothing });
+        Assert.Equal(coins + 700, (int)MainManager.Instance.Coin);
+        Assert.Equal(GameState.GameOver, CoreManager.Instance.CurrentGameState);
+    }
+
+    [Fact]
+    public void J10_ADecorationIsGivenOnlyWhileANextTierIsLeft()
+    {
+        CoreManager core = MapGame.Enter();
+        System.Func<CoreManager.GiftBase[]> gifts = () => Enumerable.Range(0, 400).Select(i => core.GetEasterGift().Type).ToArray();
+        Assert.Contains(CoreManager.GiftBase.Decoration, gifts());
+        DataBase db = DataBase.Instance;
+        db.CurrentDChairCover = db.CurrentDRadio = db.CurrentDBogir = db.CurrentDMirror = db.CurrentDDFarmon = 1; // every top tier owned
+        Assert.DoesNotContain(CoreManager.GiftBase.Decoration, gifts());
+    }
+
+    // ---- J11 tutorial
+
+    [Fact]
+    public void J11_TheFirstRunPlaysTheTutorialOnceAndLeavingItReloadsTheMap()
+    {
+        CoreManager core = MapGame.Enter(false);
+        TutorialClass tutorial = core.MyTutorialClass;
+        Assert.True(MainManager.Instance.TutorialShowed);
+        Assert.True(tutorial.MyGameObject.activeSelf);
+        Assert.Equal(TutorialClass.State.WellCome, tutorial.CurrentState);
+        Assert.False(QuestManager.Instance.IsCounting);
+
+        tutorial.OnExitClick();
+        Assert.Equal(SubDialogTypes.WantExitTutorial, SubDialogSystem.Instance.CurrentSubDialog);
+        SubDialogSystem.Instance.myWindow.OnPositiveButtonClick();
+        Game.RunUntil(() => CoreManager.Instance != null && CoreManager.Instance != core);
+        Game.Frames(5);
+        Assert.Equal("Map", SceneManager.GetActiveScene().name);
+        Assert.False(CoreManager.Instance.MyTutorialClass.MyGameObject.activeSelf);
+        Assert.True(QuestManager.Instance.IsCounting);
+    }
+
+    // ---- J12 story minigames
+
+    /// <summary>A saved story at its pursuit part (part 4), then the street menu's story pick: the Map scene with the minigame.</summary>
+    static CoreManager EnterStoryMinigame()
     {
         Game.Start();
         string line = StoryManager.Instance.ActiveStoryLine.name;
@@ -20,12 +118,78 @@ public class MapExtrasTests
         Game.RunUntil(() => CoreManager.Instance != null && SceneManager.GetActiveScene().name == "Map");
         Game.Frames(5);
         CoreManager core = CoreManager.Instance;
-        System.Console.WriteLine("line=" + line + " t=" + Time.time + " mg " + Nim_Manager.Instance.MinigameIsRun + " p=" + core.IsMinigamePersuit + " full=" + Nim_Manager.Instance.MinigamesFullDistance + " car=" + core.MinigamePersuitCar + " EXC " + StandIn.Engine.ExceptionsLogged);
-        core.MyGamePlayHUD.OnGasAccButtonClick_Down();
-        for (int i = 0; i < 30; i++)
+        core.MyGamePlayHUD.OnGasAccButtonClick_Down(); // the engine starts
+        Game.RunUntil(() => core.MyCarController.CurrentCarState == CarState.Idle, 600);
+        return core;
+    }
+
+    [Fact]
+    public void J12_KeepingThePursuedCarInSightToTheGoalDoesTheStoryPart()
+    {
+        CoreManager core = EnterStoryMinigame();
+        Assert.True(core.IsMinigamePersuit);
+        Assert.Equal(100f, Nim_Manager.Instance.MinigamesFullDistance);
+        Assert.False(core.FreezeNimMinigamePersuit);
+        ObstacleCar chased = core.MinigamePersuitCar;
+        Game.RunUntil(() =>
         {
-            Game.Frames(50);
-            System.Console.WriteLine("t=" + Time.time + " d=" + core.Minigame_CurrentDistance + " cs=" + core.MyCarController.CurrentCarState + " z=" + core.MyCarController.CarTransform.position.z + " oz=" + core.MinigamePersuitCar.MyTransform.position.z + " freeze=" + core.FreezeNimMinigamePersuit + " gs=" + core.CurrentGameState + " story=" + StoryManager.Instance.ActiveStoryLine.CurrentStory + " timer=" + core.TimerMinigame.MyGameObejct.activeSelf);
-        }
+            if (StoryManager.Instance.ActiveStoryLine.CurrentStory != 3)
+                return true;
+            Assert.Equal(GameState.Play, core.CurrentGameState);
+            float gap = chased.MyTransform.position.z - core.MyCarController.CarTransform.position.z;
+            bool gas = core.MyCarController.CurrentCarState == CarState.SpeedUp;
+            if (gap > 16 && !gas)
+                core.MyGamePlayHUD.OnGasAccButtonClick_Down(); // the player keeps the car in sight
+            else if (gap < 14 && gas)
+                core.MyGamePlayHUD.OnGasAccButtonClick_Up();
+            return false;
+        }, 3000);
+        Assert.Equal(4, StoryManager.Instance.ActiveStoryLine.CurrentStory);
+        Game.RunUntil(() => CoreManager.Instance != core && CoreManager.Instance != null); // the next part, the escape, reloads the Map
+        Game.Frames(2);
+        Assert.True(CoreManager.Instance.IsMinigameEscape);
+    }
+
+    [Fact]
+    public void J12_TheChaseIsLostFiveSecondsOutOfRange()
+    {
+        CoreManager core = EnterStoryMinigame();
+        Game.Frames(100); // idling, the pursued car pulls away
+        Assert.True(core.TimerMinigame.MyGameObejct.activeSelf);
+        Assert.Equal(GameState.Play, core.CurrentGameState);
+        Game.RunUntil(() => core.CurrentGameState == GameState.GameOver, 400);
+        Assert.Equal(ObstacleCar.Nim_MinigamePersuit_CarState.Far, core.MinigamePersuitGameOverResult);
+        Assert.Equal(3, StoryManager.Instance.ActiveStoryLine.CurrentStory);
+    }
+
+    // ---- J13 radio
+
+    [Fact]
+    public void J13_TheRadioPlaysFromTheEngineStartAndSkipsOnTheButton()
+    {
+        CoreManager core = MapGame.Enter();
+        RadioSystem radios = RadioSystem.Instance;
+        Assert.Equal(new[] { "Music1", "Music2" }, radios.RadioMusics.Select(p => p.name));
+        Assert.Equal(new[] { "Voice1", "Voice2" }, radios.RadioVoices.Select(p => p.name));
+        Assert.Equal(new[] { "EidVoice1" }, radios.EidRadioVoices.Select(p => p.name));
+
+        RadioPlayer radio = core.MyRadioPlayer;
+        core.MyGamePlayHUD.OnGasAccButtonClick_Down();
+        Game.RunUntil(() => radio.TurnOn, 600); // the engine started: CoreManager.StartMovingCar
+        AudioSource source = radio.MyAudioSource;
+        Assert.Same(DataBase.Instance.Musics[DataBase.Instance.CurrentMusicSelected].AudioClip, source.clip);
+        Assert.True(source.isPlaying);
+        Game.Frames(50);
+        core.MySystemHUD.ChangeMusic();
+        Assert.False(source.isPlaying);
+        Game.Frames(1);
+        Assert.True(source.isPlaying); // before the radio's time the music starts again
+        Assert.Equal(RadioState.Music, radio.CurrentState);
+
+        // the voices come in turn, none again before the other, and the key keeps the last ones
+        string first = radio.GetRadioRandom().name, second = radio.GetRadioRandom().name;
+        Assert.NotEqual(first, second);
+        Assert.Equal(second + ",", PlayerData.GetString("RadioPlayList", ""));
+        Assert.Equal(first, radio.GetRadioRandom().name);
     }
 }

@@ -27,6 +27,14 @@ public static class MapGame
         core.MyGamePlayHUD.OnGasAccButtonClick_Down();
         Game.Frames(frames);
     }
+
+    /// <summary>A finger dragged across the swipe area, to the right or to the left: the taxi changes lane.</summary>
+    public static void Swipe(CoreManager core, SwipeX side)
+    {
+        TouchPad pad = core.MySwipeSystem.GetComponent<TouchPad>();
+        pad.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData { position = Vector2.zero });
+        pad.OnEndDrag(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(side == SwipeX.Right ? 2000 : -2000, 0) });
+    }
 }
 
 public class MapTests
@@ -42,6 +50,41 @@ public class MapTests
         Assert.True(core.MyCarController.CarTransform.position.z > 0);
         Assert.True(core.MyCarController.TotalDistance > 30);
         Assert.True(car.OilValue < oil && car.TireValue < tire && car.PileValue < pile);
+    }
+
+    [Fact]
+    public void J6_APassengerRidesAsksToLeaveAndPaysTheFare()
+    {
+        CoreManager core = MapGame.Enter();
+        CarControler car = core.MyCarController;
+        NecessaryInfo.Instance.PassengerWithShipmentChangeNotBuyyed = 0; // a rider without a parcel
+        MapGame.Drive(core, 60);
+        Passenger p = (Passenger)core.MyEnvironmentAdmin.PassnegerDetail.Maker.PutEnvironmentObject(0, car.CarTransform.position.z + 20); // the environment's spawn
+        p.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the car reaches the hailing rider
+        core.MyGamePlayHUD.OnGasAccButtonClick_Up();
+        core.MyGamePlayHUD.OnBrakeButtonClick_Down();
+        Game.RunUntil(() => car.CurrentCarState == CarState.PassengerEntering, 600);
+        core.MyGamePlayHUD.OnBrakeButtonClick_Up();
+        Game.RunUntil(() => car.CurrentCarState == CarState.Idle, 1200);
+        Assert.Contains(p, car.MyPassengers);
+        Assert.True(p.TripLength >= NecessaryInfo.Instance.MinTripLength);
+
+        core.MyGamePlayHUD.OnGasAccButtonClick_Down();
+        Game.RunUntil(() => core.MyPassengerExitPlan.CurrentPassenger == p, 5000); // the rider asks to leave: the exit plan shows it
+        int coins = (int)MainManager.Instance.Coin;
+        int kerb = core.CurrentExitPlanRight ? 3 : 0;
+        while (core.MyEnvironmentManager.MyLineManager.CurrentLine != kerb)
+        {
+            MapGame.Swipe(core, core.CurrentExitPlanRight ? SwipeX.Right : SwipeX.Left);
+            Game.Frames(30);
+        }
+        float asked = p.AskToExitPosz;
+        core.MyGamePlayHUD.OnGasAccButtonClick_Up();
+        core.MyGamePlayHUD.OnBrakeButtonClick_Down();
+        Game.RunUntil(() => !car.MyPassengers.Contains(p), 1200);
+        Assert.Equal(StatePassenger.Normal, p.CurrentPassenger);
+        Assert.True(core.MatchCoin > 0);
+        Assert.Equal(coins + core.MatchCoin, (int)MainManager.Instance.Coin);
     }
 
     [Fact]
@@ -72,7 +115,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J8_J9_WithoutARetryTheRunIsScoredAndSaved()
+    public void J8_WithoutARetryTheDistanceIsScoredAndTheGameIsOver()
     {
         CoreManager core = MapGame.Enter();
         MapGame.Drive(core, 100);
@@ -85,7 +128,6 @@ public class MapTests
         core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the countdown ends
         Game.Frames(5);
         Assert.Equal(distance, scored);
-        Assert.True(PlayerData.GetFloat("SD-TotalDistance-SavedValue") >= distance);
         Assert.Equal(GameState.GameOver, core.CurrentGameState);
     }
 

@@ -305,6 +305,11 @@ namespace StandIn
                         go.name = (string)p.Value; // the prefab's own name, where the scripts tell prefabs apart by it
                         continue;
                     }
+                    if (p.Name == "m_TagString")
+                    {
+                        go.tag = (string)p.Value; // the prefab's tag, which the triggers check ("Player")
+                        continue;
+                    }
                     Type t = ComponentType(p.Name);
                     if (t == null)
                     {
