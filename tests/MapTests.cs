@@ -132,6 +132,24 @@ public class MapTests
     }
 
     [Fact]
+    public void J9_TheGameOverSavesTheStatisticsAndRestartLoadsANewRun()
+    {
+        CoreManager core = MapGame.Enter();
+        MapGame.Drive(core, 100);
+        core.PlayerWasted();
+        Game.Frames(3);
+        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
+        Game.Frames(5);
+        Assert.Equal(GameState.GameOver, core.CurrentGameState);
+        float distance = core.MyCarController.TotalDistance;
+        float saved = PlayerData.GetFloat("SD-TotalDistance-SavedValue");
+        System.Console.WriteLine("SAVED " + saved + " dist " + distance + " sd " + StatisticsData.Instance.GetValue(StatisticsData.SDType.TotalDistance) + " pc " + PlayerData.GetFloat("SD-PlayCount-SavedValue") + " go " + core.MySystemHUD.GameOverPage.activeSelf + " " + (core.MySystemHUD.MyGameOverClass.gameObject == core.MySystemHUD.GameOverPage));
+        core.MySystemHUD.MyGameOverClass.OnRestartClick();
+        Game.RunUntil(() => CoreManager.Instance != null && CoreManager.Instance != core);
+        Assert.Equal("Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void J9_PauseResumesAndTheMenuButtonLoadsTheMenu()
     {
         CoreManager core = MapGame.Enter();

@@ -11,6 +11,7 @@ public class StoreTests
     static StoreScene OpenStore(int coins, Action before = null)
     {
         Game.Start();
+        StoreTabMyCars.ShowSpecialCar = false; // a static a new launch starts without
         MainManager.Instance.Coin = coins;
         if (before != null)
             before();
