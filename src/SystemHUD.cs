@@ -231,8 +231,6 @@ public class SystemHUD : MonoBehaviour
     private void MyRepechage_OnEndRepechage(bool obj)
     {
         RepechagePage.SetActive(false);
-        // Statistics are saved before either branch, so a retry does not skip saving.
-        MyGameOverClass.SaveStatistics();
         if (obj)
         {
             CoreManager.Instance.TryAgain();

@@ -71,6 +71,8 @@ public class MapTests
 
         core.MyGamePlayHUD.OnGasAccButtonClick_Down();
         Game.RunUntil(() => core.MyPassengerExitPlan.CurrentPassenger == p, 5000); // the rider asks to leave: the exit plan shows it
+        Assert.True(core.MyPassengerExitPlan.MyGameObject.activeSelf);
+        Assert.Equal(core.CurrentExitPlanRight, core.MyPassengerExitPlan.RightSide.activeSelf); // the kerb to stop at
         int coins = (int)MainManager.Instance.Coin;
         int kerb = core.CurrentExitPlanRight ? 3 : 0;
         while (core.MyEnvironmentManager.MyLineManager.CurrentLine != kerb)
@@ -78,13 +80,46 @@ public class MapTests
             MapGame.Swipe(core, core.CurrentExitPlanRight ? SwipeX.Right : SwipeX.Left);
             Game.Frames(30);
         }
-        float asked = p.AskToExitPosz;
         core.MyGamePlayHUD.OnGasAccButtonClick_Up();
         core.MyGamePlayHUD.OnBrakeButtonClick_Down();
         Game.RunUntil(() => !car.MyPassengers.Contains(p), 1200);
+        Game.Frames(2);
         Assert.Equal(StatePassenger.Normal, p.CurrentPassenger);
+        Assert.False(core.MyPassengerExitPlan.MyGameObject.activeSelf);
         Assert.True(core.MatchCoin > 0);
         Assert.Equal(coins + core.MatchCoin, (int)MainManager.Instance.Coin);
+        Assert.Equal(core.MatchCoin, StatisticsData.Instance.GetValue(StatisticsData.SDType.TaxiFare));
+    }
+
+    [Fact]
+    public void J6_TheFareFallsWithTheBandPassedAndScalesWithTheCarAndMapRatios()
+    {
+        CoreManager core = MapGame.Enter();
+        NecessaryInfo info = NecessaryInfo.Instance;
+        MainManager.Instance.CurrentMacth.Car.RatioCarForPassenger = 1.5f;
+        MainManager.Instance.CurrentMacth.CurrentMap.PassengerPriceRatio = 2f;
+        float z = core.MyCarController.CarTransform.position.z;
+        float deco = DataBase.Instance.GetDecorationsRatio();
+        (float passed, ExitingMode band, float ratio)[] cases =
+        {
+            (info.GreenLenghTripEnd - 1, ExitingMode.Green, info.GreenAreaRatio),
+            (info.YellowLengthTripEnd - 1, ExitingMode.Yellow, info.YellowAreaRatio),
+            (info.RedLengthTripEnd - 1, ExitingMode.Red, info.RedAreaRatio),
+            (info.RedLengthTripEnd + 1, ExitingMode.OutOfLentgh, 0f),
+        };
+        foreach (var c in cases)
+        {
+            Passenger p = (Passenger)core.MyEnvironmentAdmin.PassnegerDetail.Maker.PutEnvironmentObject(0, z + 20);
+            p.TripLength = 100;
+            p.AskToExitPosz = z - c.passed; // where the rider asked to leave
+            Assert.Equal(c.band, p.CurrentMode());
+            int coins = (int)MainManager.Instance.Coin;
+            p.PayMoney();
+            p.PayMoney(); // a rider pays once
+            int fare = Mathf.RoundToInt(2f * Mathf.RoundToInt(100 * info.EveryMeterPrice * 1.5f * deco * c.ratio));
+            Assert.Equal(coins + fare, (int)MainManager.Instance.Coin);
+            p.Deactive();
+        }
     }
 
     [Fact]
@@ -131,22 +166,41 @@ public class MapTests
         Assert.Equal(GameState.GameOver, core.CurrentGameState);
     }
 
-    [Fact]
-    public void J9_TheGameOverSavesTheStatisticsAndRestartLoadsANewRun()
+    /// <summary>A run that ends without a retry: the second chance's countdown runs out and the game over page opens.</summary>
+    static GameOver GameOverPage(CoreManager core)
     {
-        CoreManager core = MapGame.Enter();
         MapGame.Drive(core, 100);
         core.PlayerWasted();
         Game.Frames(3);
-        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
+        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true);
         Game.Frames(5);
         Assert.Equal(GameState.GameOver, core.CurrentGameState);
-        float distance = core.MyCarController.TotalDistance;
-        float saved = PlayerData.GetFloat("SD-TotalDistance-SavedValue");
-        System.Console.WriteLine("SAVED " + saved + " dist " + distance + " sd " + StatisticsData.Instance.GetValue(StatisticsData.SDType.TotalDistance) + " pc " + PlayerData.GetFloat("SD-PlayCount-SavedValue") + " go " + core.MySystemHUD.GameOverPage.activeSelf + " " + (core.MySystemHUD.MyGameOverClass.gameObject == core.MySystemHUD.GameOverPage));
-        core.MySystemHUD.MyGameOverClass.OnRestartClick();
+        return core.MySystemHUD.MyGameOverClass;
+    }
+
+    [Fact]
+    public void J9_TheGameOverSavesTheStatisticsOnceAndRestartLoadsANewRun()
+    {
+        CoreManager core = MapGame.Enter();
+        GameOver page = GameOverPage(core);
+        float shown = float.Parse(page.MyScoreText.text, System.Globalization.CultureInfo.InvariantCulture);
+        Assert.True(shown > 0);
+        Assert.Equal(shown, PlayerData.GetFloat("SD-TotalDistance-SavedValue"), 1); // the run's distance, counted once
+        Assert.Equal(1f, PlayerData.GetFloat("SD-PlayCount-SavedValue"));
+        page.OnRestartClick();
         Game.RunUntil(() => CoreManager.Instance != null && CoreManager.Instance != core);
-        Assert.Equal("Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Map", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void J9_TheGameOverStoreAndMenuButtonsLoadTheirScenes()
+    {
+        GameOver page = GameOverPage(MapGame.Enter());
+        page.OnStoreClick();
+        Game.RunUntil(() => SceneManager.GetActiveScene().name == "Store");
+        page = GameOverPage(MapGame.Enter());
+        page.OnMainMenuClick();
+        Game.RunUntil(() => SceneManager.GetActiveScene().name == "Menu");
     }
 
     [Fact]

@@ -313,4 +313,105 @@ public class StoreTests
         Assert.True(PlayerInformation.Instance.TelegramGiftTaked);
         Assert.True(store.TelegramTick.activeSelf);
     }
+
+    // A Map run (MapGame.Enter) with a second car advertised as the garage's advert leaves it (J17_AdvertiseACarForSale).
+    static DataBase.CarItem EnterWithAdvertisedCar()
+    {
+        MapGame.Enter();
+        PlayerInformation info = PlayerInformation.Instance;
+        info.AddCar(CarType.TaxiPeugeot405);
+        DataBase.CarItem car = info.PlayerCar[1];
+        car.CurrentAvailblity = DataBase.CarAvailblity.IsAdvertised;
+        info.Adveritised = true;
+        info.CurrentAds.CarName = car.Name;
+        info.RefreshCurrentAds();
+        return car;
+    }
+
+    // The run ends without a retry once the buyer's answer time has come: the game over opens the phone's chat.
+    static PhoneTelegramPanel GameOverWithTheBuyer()
+    {
+        CoreManager core = CoreManager.Instance;
+        PlayerInformation.Instance.CurrentAds.SetedTime -= PlayerInformation.Instance.CurrentAds.EndTimeLength;
+        core.PlayerWasted();
+        Game.Frames(3);
+        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
+        Game.Frames(2);
+        Assert.Equal(GameState.Telegram, core.CurrentGameState);
+        return core.MySystemHUD.TelegramGameObject;
+    }
+
+    // The chat's "OK" after the player's answer: the game over goes on; restart brings the next run.
+    static void CloseAndPlayAgain(PhoneTelegramPanel chat)
+    {
+        CoreManager core = CoreManager.Instance;
+        chat.CloseOkButton.OnClikcMe();
+        Assert.Equal(GameState.GameOver, core.CurrentGameState);
+        core.MySystemHUD.MyGameOverClass.OnRestartClick();
+        Game.RunUntil(() => CoreManager.Instance != null && CoreManager.Instance != core);
+        Game.Frames(5);
+    }
+
+    // The bargaining wheel: the top digit's up button once, then OK.
+    static int AskMore(PhoneTelegramPanel chat)
+    {
+        chat.OnChooneClick();
+        Game.Frames(2);
+        ChooneNumbersSystem wheel = chat.MyChooneSystem.MyNumberSystem;
+        wheel.Numbers[wheel.Numbers.Length - 1].OnUpButtonClick();
+        chat.MyChooneSystem.OnButtonClick();
+        return wheel.MyNumber;
+    }
+
+    [Fact]
+    public void J17_TheBuyersOfferIsSignedAndTheCarSold()
+    {
+        DataBase.CarItem car = EnterWithAdvertisedCar();
+        MainManager.Instance.Coin = 0;
+        int offer = PlayerInformation.Instance.CurrentAds.FirstPrice;
+        PhoneTelegramPanel chat = GameOverWithTheBuyer();
+        Assert.True(chat.AnswerButtons.activeSelf);
+        Assert.Equal(TelegramMessage.MessageType.White, PlayerInformation.Instance.CurrentAds.MessageData[0].Type);
+
+        chat.OnAgreeClick();
+        chat.SignatureOkButton.OnClikcMe();
+        Assert.True(chat.MySignature.MyGameObject.activeSelf);
+        Assert.False(chat.PhoneObj.activeSelf);
+        Game.Frames(2);
+        chat.MySignature.End(); // the signature's finish animation ends (SignatureAnimatorContrller.EndFinishAnimation)
+
+        Assert.Equal(offer, Coin);
+        Assert.False(PlayerInformation.Instance.Adveritised);
+        Assert.DoesNotContain(PlayerInformation.Instance.PlayerCar, c => c.Name == car.Name);
+        Assert.DoesNotContain(car.Name, Cars);
+        Assert.False(chat.MyGameObject.activeSelf);
+        Assert.Equal(GameState.GameOver, CoreManager.Instance.CurrentGameState);
+    }
+
+    [Fact]
+    public void J17_TheBuyerRisesToHisLimitOnceThenRefuses()
+    {
+        DataBase.CarItem car = EnterWithAdvertisedCar();
+        PlayerInformation.AdsedDetail ads = PlayerInformation.Instance.CurrentAds;
+        int limit = Mathf.RoundToInt(ads.CusomerRatioBuying * car.CalcuteSecondCarPrice());
+        PhoneTelegramPanel chat = GameOverWithTheBuyer();
+        int asked = AskMore(chat);
+        Assert.True(asked > limit);
+        Assert.Equal(asked, ads.Price);
+        Assert.True(chat.CloseOkButton.MyGameObject.activeSelf);
+        Assert.False(chat.SignatureOkButton.MyGameObject.activeSelf);
+        CloseAndPlayAgain(chat);
+
+        chat = GameOverWithTheBuyer(); // above his limit: he offers the limit
+        Assert.Equal(limit, ads.Price);
+        Assert.True(chat.AnswerButtons.activeSelf);
+        AskMore(chat);
+        CloseAndPlayAgain(chat);
+
+        chat = GameOverWithTheBuyer(); // asked above the limit again: no sale, the car usable again
+        Assert.False(PlayerInformation.Instance.Adveritised);
+        Assert.Equal(DataBase.CarAvailblity.Usable, car.CurrentAvailblity);
+        Assert.Equal(2, PlayerInformation.Instance.PlayerCar.Count);
+        Assert.True(chat.CloseOkButton.MyGameObject.activeSelf);
+    }
 }

@@ -327,6 +327,17 @@ namespace StandIn
                                 f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(f.FieldType));
                                 v.Remove();
                             }
+                            else if (v.Value.Type == JTokenType.String && f != null && IsScript(f.FieldType) && ComponentType((string)v.Value) != null)
+                            {
+                                // a scene's child object (two of one script under one parent), pointing back at the scene's object carrying the named script
+                                foreach (GameObject live in Engine.LiveObjects())
+                                    if (live.GetComponent(ComponentType((string)v.Value)) != null)
+                                    {
+                                        f.SetValue(c, live.GetComponent(f.FieldType));
+                                        break;
+                                    }
+                                v.Remove();
+                            }
                             else if (v.Value.Type == JTokenType.Null && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
                             {
                                 leftEmpty.Add((c, f.Name));
