@@ -214,4 +214,50 @@ public class MapTests
         core.MySystemHUD.OnMainMenuClick();
         Game.RunUntil(() => SceneManager.GetActiveScene().name == "Menu");
     }
+
+    [Fact]
+    public void J7_TheBeggarTakesItsCoinsOnceWhenTheTaxiReachesHim()
+    {
+        CoreManager core = MapGame.Enter();
+        CarControler car = core.MyCarController;
+        Beggar b = (Beggar)core.MyEnvironmentAdmin.BeggarDetail.Maker.PutEnvironmentObject(0, car.CarTransform.position.z + 20); // the environment's spawn
+        MainManager.Instance.Coin = 1000;
+        b.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the taxi reaches him
+        b.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
+        Assert.Equal(1000 - NecessaryInfo.Instance.BeggarCoin, (int)MainManager.Instance.Coin);
+        Assert.True(b.MyCoin.MyGameObject.activeSelf);
+        MainManager.Instance.Coin = 3;
+        b.Activate(1, b.MyTransform.position.z, core.MyEnvironmentManager.MyLineManager);
+        b.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
+        Assert.Equal(0, (int)MainManager.Instance.Coin); // never below nothing
+    }
+
+    /// <summary>The environment puts a police car by the road; the taxi offends near it and drives past: the chase starts.</summary>
+    static Police Chased(CoreManager core)
+    {
+        EnvironmentAdmin env = core.MyEnvironmentAdmin;
+        Transform car = core.MyCarController.CarTransform;
+        MapGame.Drive(core, 60);
+        EnvironmentObject e = env.PoliceDetail.Maker.PutEnvironmentObject(0, car.position.z + 20); // the environment's spawn, as its Update does
+        env.ActiveEnvironments.Add(e);
+        env.PoliceActivated = true;
+        env.PoliceActiveObject = e;
+        Police police = env.PoliceActiveObjectClass = e.GetComponent<Police>();
+        core.PlayerAbused(Abuse.CrossRoad);
+        Game.RunUntil(() => police.CurrentPoliceCar == PoliceCarState.Detecting, 3000);
+        return police;
+    }
+
+    [Fact]
+    public void J7_EscapingThePoliceCostsTheEscapeFine()
+    {
+        CoreManager core = MapGame.Enter();
+        Police police = Chased(core);
+        MainManager.Instance.Coin = 1000;
+        Game.RunUntil(() => !core.MyEnvironmentAdmin.PoliceActivated, 3000); // the taxi outruns it: the environment takes it off the road mid-chase
+        Assert.Equal(PoliceCarState.Stand, police.CurrentPoliceCar);
+        Assert.Equal(GameState.Play, core.CurrentGameState);
+        Assert.Equal(Abuse.EscapeFromPolice, MulctManager.Instance.PlayerAbuses[MulctManager.Instance.PlayerAbuses.Count - 1].Type);
+        Assert.Equal(700, (int)MainManager.Instance.Coin);
+    }
 }

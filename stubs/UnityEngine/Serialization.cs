@@ -4,7 +4,8 @@
 // one of the game's scripts, an existing instance if there is one); the scene data files and Resources give values
 // with Newtonsoft.Json, where a GameObject (a prefab) is written as its scripts and their values, "self" and
 // "m_IsActive" meaning there what they mean for a scene's script; null keeps a reference None (in a data file, a script's name instead stands for the
-// scene's object carrying that script); Cloner is Object.Instantiate's copy.
+// scene's object carrying that script); "m_InScene": true makes such an object one of the scene's own, live (a pool with
+// its Maker), rather than a prefab, and the field's own (not the instance other fields of its type get); Cloner is Object.Instantiate's copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +27,7 @@ namespace StandIn
         static readonly Dictionary<Type, FieldInfo[]> serializedFields = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
         static readonly HashSet<(object, string)> leftEmpty = new HashSet<(object, string)>();
+        static readonly HashSet<GameObject> fieldsOwn = new HashSet<GameObject>(); // "m_InScene" objects: their field's own
         static JsonSerializer serializer;
 
         internal static JsonSerializer Serializer
@@ -264,6 +266,8 @@ namespace StandIn
                 return owner.transform.Root().go.FindInTree(t);
             foreach (GameObject go in Engine.LiveObjects())
             {
+                if (fieldsOwn.Contains(go))
+                    continue;
                 c = go.GetComponent(t);
                 if (c != null)
                     return c;
@@ -292,6 +296,7 @@ namespace StandIn
                 return asset;
             }
             GameObject go = new GameObject(name, true, false);
+            bool inScene = false;
             if (data != null && (type == typeof(GameObject) || scriptsForm))
                 foreach (JProperty p in data.Properties())
                 {
@@ -303,6 +308,11 @@ namespace StandIn
                     if (p.Name == "m_Name")
                     {
                         go.name = (string)p.Value; // the prefab's own name, where the scripts tell prefabs apart by it
+                        continue;
+                    }
+                    if (p.Name == "m_InScene")
+                    {
+                        inScene = (bool)p.Value; // the scene's own object (its own Maker and pool), built live
                         continue;
                     }
                     if (p.Name == "m_TagString")
@@ -357,7 +367,12 @@ namespace StandIn
             foreach (Component c in go.components.ToArray())
                 if (!IsEngineType(c.GetType()))
                     Fill(c, go, 0);
-            return type == typeof(GameObject) ? go : asked;
+            Object made = type == typeof(GameObject) ? go : asked;
+            if (!inScene || made == null)
+                return made;
+            Object sceneOwn = Cloner.Instantiate(made);
+            fieldsOwn.Add(sceneOwn as GameObject ?? ((Component)sceneOwn).gameObject);
+            return sceneOwn;
         }
 
         static Type ComponentType(string name)
