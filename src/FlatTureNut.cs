@@ -13,8 +13,7 @@ public class FlatTureNut : MonoBehaviour
     {
         OnScrew,
         OnHold,
-        InBox,
-        AtWheel
+        InBox
     }
 
     public enum OpenClose

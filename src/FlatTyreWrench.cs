@@ -59,7 +59,7 @@ public class FlatTyreWrench : MonoBehaviour
                 MyTransform.position = vec;
                 for (int i = 0; i < FlatTire.Instance.MyNuts.Length; i++)
                 {
-                    if (FlatTire.Instance.MyNuts[i].CurrentState == FlatTureNut.State.AtWheel)
+                    if (FlatTire.Instance.MyNuts[i].CurrentState == FlatTureNut.State.OnScrew)
                     {
                         if (Vector2.Distance(FlatTire.Instance.WorldToScree(FlatTire.Instance.MyNuts[i].MyTransfrom), FlatTire.Instance.WorldToScree(MyTransform)) < FlatTire.Instance.WrenchMinStampDistance)
                         {

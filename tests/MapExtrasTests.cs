@@ -101,6 +101,40 @@ public class MapExtrasTests
         Assert.True(QuestManager.Instance.IsCounting);
     }
 
+    [Fact]
+    public void J11_TheTutorialTeachesARideAndItsEndReloadsTheMap()
+    {
+        CoreManager core = MapGame.Enter(false);
+        TutorialClass tutorial = core.MyTutorialClass;
+        CarControler car = core.MyCarController;
+        GamePlayHUD hud = core.MyGamePlayHUD;
+        SubDialogSystem.Instance.myWindow.OnPositiveButtonClick(); // the welcome message
+        Assert.Equal(TutorialClass.State.Start, tutorial.CurrentState);
+        hud.OnGasAccButtonClick_Down(); // the engine starts
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.Acc, 1000);
+        hud.OnGasAccButtonClick_Down();
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.ChangeLine, 1000);
+        MapGame.Swipe(core, SwipeX.Right);
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.Brake, 6000);
+        Passenger p = core.MyEnvironmentAdmin.PassnegerDetail.Maker.PassengerPool.Items.Select(e => e.GetComponent<Passenger>()).Single(x => x.TutorialPassenger);
+        p.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the taxi is in the rider's widened trigger
+        hud.OnBrakeButtonClick_Down();
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.PassengerEntering, 1000);
+        hud.OnBrakeButtonClick_Up();
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.WaitForWantToExitPassenger, 2000);
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.PassengerWantExit, 6000);
+        MapGame.Swipe(core, SwipeX.Left);
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.ExitBraking, 1000);
+        hud.OnBrakeButtonClick_Down();
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.EndGame, 3000);
+        SubDialogSystem.Instance.myWindow.OnPositiveButtonClick();
+        Game.RunUntil(() => CoreManager.Instance != null && CoreManager.Instance != core);
+        Game.Frames(5);
+        Assert.Equal("Map", SceneManager.GetActiveScene().name);
+        Assert.True(MainManager.Instance.TutorialShowed);
+        Assert.False(CoreManager.Instance.MyTutorialClass.MyGameObject.activeSelf);
+    }
+
     // ---- J12 story minigames
 
     /// <summary>A saved story at its pursuit part (part 4), then the street menu's story pick: the Map scene with the minigame.</summary>

@@ -260,4 +260,64 @@ public class MapTests
         Assert.Equal(Abuse.EscapeFromPolice, MulctManager.Instance.PlayerAbuses[MulctManager.Instance.PlayerAbuses.Count - 1].Type);
         Assert.Equal(700, (int)MainManager.Instance.Coin);
     }
+
+    [Fact]
+    public void J7_StoppingForThePoliceEndsInTheCatchAndTheRunIsWasted()
+    {
+        CoreManager core = MapGame.Enter();
+        Police police = Chased(core);
+        core.MyGamePlayHUD.OnGasAccButtonClick_Up();
+        core.MyGamePlayHUD.OnBrakeButtonClick_Down(); // the taxi pulls over: the police catches up behind it
+        Game.RunUntil(() => police.CurrentPoliceCar == PoliceCarState.Gereftan, 3000);
+        Assert.Equal(CarState.Wasted, core.MyCarController.CurrentCarState);
+        Game.RunUntil(() => core.CurrentGameState == GameState.Repechage, 600); // the arrest's two seconds, then the second chance
+        Assert.False(police.Live);
+        Assert.Equal(PoliceCarState.Stand, police.CurrentPoliceCar); // its work done, the police car leaves
+        Assert.DoesNotContain(MulctManager.Instance.PlayerAbuses, a => a.Type == Abuse.EscapeFromPolice); // caught, not escaped
+    }
+    /// <summary>The taxi drives and the environment sends an ambulance up from behind (its spawn chance made certain);
+    /// the first one ever shows its information panel, closed with its OK button.</summary>
+    static Ambulance AmbulanceBehind(CoreManager core)
+    {
+        EnvironmentAdmin env = core.MyEnvironmentAdmin;
+        MapGame.Drive(core, 60);
+        env.AmbulanceDetail.Chance = 1;
+        Game.RunUntil(() => env.AmblanceActive, 600);
+        env.AmbulanceDetail.Chance = 0;
+        Assert.Equal(0f, Time.timeScale);
+        core.MyShowEOI.OnOkClick();
+        return (Ambulance)env.AmbulnaceActived;
+    }
+
+    [Fact]
+    public void J7_AnAmbulanceComesUpBehindWithItsRoadWarningAndPassesTheTaxi()
+    {
+        CoreManager core = MapGame.Enter();
+        Ambulance a = AmbulanceBehind(core);
+        Transform car = core.MyCarController.CarTransform;
+        Assert.True(a.MyTransform.position.z < car.position.z);
+        Game.Frames(2);
+        Assert.True(a.MyAlarmRoad.MyGameObject.activeSelf); // the warning on the road while it comes up behind
+        Game.RunUntil(() => a.MyTransform.position.z > car.position.z + 2, 3000);
+        Game.Frames(2);
+        Assert.False(a.MyAlarmRoad.MyGameObject.activeSelf); // passed: the warning goes
+        Assert.Equal(CarState.SpeedUp, core.MyCarController.CurrentCarState);
+    }
+
+    [Fact]
+    public void J7_AnAmbulanceReachingTheMovingTaxiCrashesIntoItAndGoesRoundACrashedOne()
+    {
+        CoreManager core = MapGame.Enter();
+        CarControler car = core.MyCarController;
+        Ambulance a = AmbulanceBehind(core);
+        a.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: it runs into the driving taxi
+        Assert.Equal(CarState.Crash, car.CurrentCarState);
+        Assert.Equal(ObstacleCarState.Crash, a.CurrentState);
+        Assert.False(core.MyEnvironmentAdmin.AmblanceActive);
+        Assert.False(a.MyAlarmRoad.MyGameObject.activeSelf);
+        int line = a.CurrentLineNumber;
+        a.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // a taxi already crashed: it moves to the next lane
+        Assert.Equal(1, System.Math.Abs(a.CurrentLineNumber - line));
+        Assert.Equal(CarState.Crash, car.CurrentCarState);
+    }
 }

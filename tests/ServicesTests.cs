@@ -231,7 +231,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J31_FlatTyreTheJackGoesUnderTheCarAndLiftsIt()
+    public void J31_FlatTyreChangedFromJackUpToCarDown()
     {
         Game.Start();
         LoadScene("FlatTyre");
@@ -246,10 +246,69 @@ public class ServicesTests
         Touch(game.MyJack.ktc, MouseOrTouchType.TouchOrMouseDown, new Vector3(1, 0, 0));
         Touch(game.MyJack.ktc, MouseOrTouchType.TouchingOrHold, new Vector3(0, 1, 0)); // the handle turned up
         Assert.Equal(0.3f, game.MyJack.MyAnimator.GetFloat("Speed"));
+        Touch(game.MyJack.ktc, MouseOrTouchType.DetouchOrMouseUp, new Vector3(0, 1, 0));
         game.MyJack.JackUped(); // the jack clip's end
         Assert.Equal(FlatTire.MiniGameState.UseWrench, game.CurrentState);
         Assert.Equal(Ghoti.LocState.Inpos, game.MyGhoti.CurrentState);
         Assert.False(game.MyJack.SwitchOn);
+
+        FlatTyreWrench wrench = game.MyWrench;
+        for (int i = 3; i >= 0; i--) // the wrench taken to a nut on its screw and turned (its angle falling) till the nut is loose
+        {
+            FlatTureNut nut = game.MyNuts[i];
+            Touch(wrench, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
+            Touch(wrench, MouseOrTouchType.TouchingOrHold, Vector3.zero);
+            Assert.Same(nut, wrench.MyNut);
+            TurnWrench(wrench, -1, () => nut.HardnessValue < 0.1f);
+            Assert.Equal(FlatTureNut.State.InBox, nut.CurrentState);
+            Game.RunUntil(() => !nut.MyGameObject.activeSelf); // it glides to the helper
+        }
+        Game.Frames(1);
+        Assert.Equal(FlatTire.MiniGameState.DropFlatTyre, game.CurrentState);
+        Assert.All(game.MyScrews, s => Assert.Equal(FlatTyreScrew.State.HavntNut, s.CurrentState));
+
+        Touch(game.FlatTireBad, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
+        Touch(game.FlatTireBad, MouseOrTouchType.TouchingOrHold, Vector3.zero); // the old tyre dragged to its place on the ground
+        Assert.Equal(FlatTire.MiniGameState.UseNewTire, game.CurrentState);
+        Assert.True(game.MyNewTire.gameObject.activeSelf);
+        Game.Frames(1);
+        Touch(game.MyNewTire, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
+        Touch(game.MyNewTire, MouseOrTouchType.TouchingOrHold, Vector3.zero); // the new tyre onto the hub
+        Assert.Equal(FlatTire.MiniGameState.PickUpNutAndPutPosWithAchar, game.CurrentState);
+
+        for (int i = 0; i < 4; i++) // a nut from the helper onto a free screw, then tightened (the angle rising)
+        {
+            FlatTureNut nut = game.MyNuts[i];
+            Touch(nut.Ui, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
+            Touch(nut.Ui, MouseOrTouchType.TouchingOrHold, Vector3.zero);
+            Assert.Equal(FlatTureNut.State.OnScrew, nut.CurrentState);
+            Assert.True(nut.MyGameObject.activeSelf);
+            Touch(wrench, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
+            Touch(wrench, MouseOrTouchType.TouchingOrHold, Vector3.zero);
+            Assert.Same(nut, wrench.MyNut);
+            TurnWrench(wrench, 1, () => nut.HardnessValue > 0.9f);
+        }
+        Assert.Equal(FlatTire.MiniGameState.UseJackToDownedCar, game.CurrentState);
+        Assert.All(game.MyScrews, s => Assert.Equal(FlatTyreScrew.State.HaveNut, s.CurrentState));
+
+        Touch(game.MyJack.ktc, MouseOrTouchType.TouchOrMouseDown, new Vector3(0, 1, 0));
+        Touch(game.MyJack.ktc, MouseOrTouchType.TouchingOrHold, new Vector3(1, 0, 0)); // the handle turned down
+        Assert.Equal(-0.3f, game.MyJack.MyAnimator.GetFloat("Speed"));
+        game.MyJack.JackDowned(); // the jack clip's end
+        Assert.Equal(FlatTire.MiniGameState.EndMiniGame, game.CurrentState);
+        Assert.False(game.MyJack.gameObject.activeSelf);
+    }
+
+    // A finger going round the wrench's pivot in 60-degree steps (sign -1: the angle falling) until done, then lifted.
+    static void TurnWrench(FlatTyreWrench wrench, int sign, Func<bool> done)
+    {
+        Touch(wrench, MouseOrTouchType.TouchOrMouseDown, new Vector3(1, 0, 0));
+        for (int step = 1; !done() && step < 100; step++)
+        {
+            float a = sign * step * 60 * Mathf.Deg2Rad;
+            Touch(wrench, MouseOrTouchType.TouchingOrHold, new Vector3((float)Math.Cos(a), (float)Math.Sin(a), 0));
+        }
+        Touch(wrench, MouseOrTouchType.DetouchOrMouseUp, Vector3.zero);
     }
 
     [Fact]
