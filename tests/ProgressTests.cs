@@ -354,4 +354,29 @@ public class ProgressTests
         Game.RunUntil(() => DataBase.Instance.JafarItem1.Purchased);
         Assert.False(AsgharManager.Instance.JafarDone);
     }
+    [Fact]
+    public void J24_AFriendsRequestBringsTheGiftPageAndGetGiftGivesTheFirstGiftOnce()
+    {
+        Game.Start();
+        Game.RunUntil(() => UserManager.Instance.RegisteredPhone);
+        // A friend dialled the player's number: the server holds the friend's id in the first slot, waiting.
+        WriteUserData(new Dictionary<string, string> { ["Friendrequest1"] = "F00D", ["Friendrequest1Use"] = "1" });
+        Game.Restart();
+        UserManager user = UserManager.Instance;
+        UserManagerGiftMessagePage page = user.MyGiftMessagePage;
+        Game.RunUntil(() => page.MyGameObject.activeSelf);
+        Assert.Equal("F00D", user.Gift1NameFriend);
+        int coin = (int)MainManager.Instance.Coin;
+        page.GetGift();
+        Assert.Equal(coin + 4000, (int)MainManager.Instance.Coin);
+        Assert.True(ShowThingsSystem.Instance.Page.activeSelf);
+        Assert.False(page.MyGameObject.activeSelf);
+        Game.RunUntil(() => user.GiftStatesUploaded);
+        string use = null;
+        PlayFabClientAPI.GetUserData(new GetUserDataRequest { Keys = new List<string> { "Friendrequest1Use" } }, r => use = r.Data["Friendrequest1Use"].Value, e => use = "");
+        Game.RunUntil(() => use != null);
+        Assert.Equal("2", use);
+        page.GetGift();
+        Assert.Equal(coin + 4000, (int)MainManager.Instance.Coin);
+    }
 }

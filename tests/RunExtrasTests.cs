@@ -1,0 +1,83 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class RunExtrasTests
+{
+    [Fact]
+    public void J6_ARoadCoinInTheTaxisLaneGivesFiveCoinsOnce()
+    {
+        CoreManager core = MapGame.Enter();
+        CarControler car = core.MyCarController;
+        MapGame.Drive(core, 30);
+        Coin coin = (Coin)core.MyEnvironmentAdmin.CoinDetail.Maker.PutEnvironmentObject(car.MyLineController.CurrentLine, car.CarTransform.position.z + 15); // the environment's spawn
+        core.MyEnvironmentAdmin.ActiveEnvironments.Add(coin);
+        int coins = (int)MainManager.Instance.Coin;
+        Game.RunUntil(() => car.CarTransform.position.z > coin.MyTransform.position.z + 5, 1200);
+        Assert.Equal(coins + 5, (int)MainManager.Instance.Coin);
+        Assert.Equal(5, core.MatchCoin);
+        Assert.DoesNotContain(coin, core.MyEnvironmentAdmin.ActiveEnvironments);
+        Assert.False(coin.MyCollider.enabled);
+    }
+
+    [Fact]
+    public void J6_AJumpRoadThrowsTheTaxiOverItsCoins()
+    {
+        CoreManager core = MapGame.Enter();
+        CarControler car = core.MyCarController;
+        MapGame.Drive(core, 30);
+        JumpRoad road = (JumpRoad)core.MyEnvironmentAdmin.JumpRoadDetail.Maker.PutEnvironmentObject(car.MyLineController.CurrentLine, car.CarTransform.position.z + 10);
+        Assert.All(road.MyCoins, c => Assert.True(c.MyGameObject.activeSelf));
+        int coins = (int)MainManager.Instance.Coin;
+        road.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the taxi reaches the ramp
+        road.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
+        Assert.Equal(CarState.Jump, car.CurrentCarState);
+        Assert.Equal(1f, StatisticsData.Instance.GetValue(StatisticsData.SDType.JumpCount));
+        Game.RunUntil(() => car.CarTransform.position.z > road.MyTransform.position.z + 2, 1200);
+        Assert.Equal(coins + 5 * road.MyCoins.Length, (int)MainManager.Instance.Coin); // taken in the air
+        Assert.All(road.MyCoins, c => Assert.False(c.MyGameObject.activeSelf));
+        car.JumpBackToIdle(); // the jump clip's end event (JumpAnimator.End)
+        Assert.Equal(CarState.Idle, car.CurrentCarState);
+    }
+
+    [Fact]
+    public void J6_ChangingLaneJustBehindACarIsANearMissWorthItsCoins()
+    {
+        CoreManager core = MapGame.Enter();
+        CarControler car = core.MyCarController;
+        MapGame.Drive(core, 30);
+        int line = car.MyLineController.CurrentLine;
+        EnvironmentObject other = core.MyEnvironmentAdmin.ObstacleCarsDetail.Maker.PutEnvironmentObject(line, car.CarTransform.position.z + 3); // the environment's spawn
+        core.MyEnvironmentAdmin.ActiveEnvironments.Add(other);
+        int coins = (int)MainManager.Instance.Coin;
+        MapGame.Swipe(core, line < 3 ? SwipeX.Right : SwipeX.Left);
+        Assert.True(car.ThisIsMooiiMove);
+        Game.RunUntil(() => !car.ChangeLineLerp, 600);
+        Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
+        MapGame.Swipe(core, line < 3 ? SwipeX.Left : SwipeX.Right); // back behind it, far enough now: no near miss
+        Game.RunUntil(() => !car.ChangeLineLerp, 600);
+        Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
+    }
+
+    [Fact]
+    public void J18_AnEasterEggRepairKitRepairsItsPartTo100Once()
+    {
+        Game.Start();
+        MainManager.Instance.TutorialShowed = true;
+        PlayerInformation.Instance.SetEasterEggConsumbaleNumber(Consumables.Pile); // the kit an egg of an earlier run gave
+        Object.FindObjectOfType<Nim_UI_SelectCarPage>().SelectCarAndGoToFreeMode();
+        Nim_MainMenuManager.Instance.EndGoingDownCharacterAndCarGo();
+        Game.RunUntil(() => CoreManager.Instance != null && SceneManager.GetActiveScene().name == "Map");
+        Game.Frames(5);
+        CoreManager core = CoreManager.Instance;
+        EasterEggConsumableRepairButton kit = core.MyGamePlayHUD.MyFanni.PileEgg;
+        Assert.True(kit.MyGameObject.activeSelf);
+        DataBase.CarItem car = PlayerInformation.Instance.PlayerCar.Find(c => c.Name == core.MatchDetails.Car.Name);
+        car.PileValue = 40;
+        kit.OnRepairClick();
+        Assert.Equal(100f, car.PileValue);
+        Assert.Equal(0, PlayerInformation.Instance.GetEasterEggConsumbaleNumber(Consumables.Pile));
+        Assert.False(kit.MyGameObject.activeSelf); // no kit left: the button goes
+        Assert.Equal(SubDialogTypes.CustomMessage, SubDialogSystem.Instance.CurrentSubDialog);
+    }
+}
