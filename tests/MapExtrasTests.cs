@@ -7,12 +7,17 @@ public class MapExtrasTests
 {
     // ---- J10 easter eggs
 
-    /// <summary>A run with the given eggs picked up, ended without a retry: the reward page up with one egg a pick.</summary>
-    static EasterEggRewardUIBase EggPage(params int[] eggs)
+    /// <summary>A run in which the taxi drives through the given number of eggs, ended without a retry: the reward page up with one egg a pick.</summary>
+    static EasterEggRewardUIBase EggPage(int eggs)
     {
         CoreManager core = MapGame.Enter();
-        foreach (int egg in eggs)
-            core.AddEasterNumber(egg); // what EasterEgg.Interact calls when the taxi drives through an egg
+        Collider taxi = core.MyCarController.GetComponent<Collider>();
+        for (int i = 0; i < eggs; i++)
+        {
+            EnvironmentObject egg = core.MyEnvironmentAdmin.EasterEgg.Maker.PutEnvironmentObject(i, core.MyCarController.CarTransform.position.z + 20); // the environment's spawn
+            egg.gameObject.SendMessage("OnTriggerEnter", taxi); // the physics engine: the taxi drives through the egg
+            egg.gameObject.SendMessage("OnTriggerEnter", taxi); // an egg counts once
+        }
         core.PlayerWasted();
         Game.Frames(3);
         core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
@@ -35,7 +40,7 @@ public class MapExtrasTests
     [Fact]
     public void J10_TheEggsOfARunAreOpenedAtItsEndAndTheGameOverFollows()
     {
-        EasterEggRewardUIBase page = EggPage(0, 2);
+        EasterEggRewardUIBase page = EggPage(2);
         Assert.True(page.MyGameObject.activeSelf);
         Assert.Equal(2, page.MyEggs.Count);
         int coins = (int)MainManager.Instance.Coin;
@@ -50,7 +55,7 @@ public class MapExtrasTests
     [Fact]
     public void J10_EachGiftKindGivesItsReward()
     {
-        EasterEggRewardUIBase page = EggPage(0, 1, 2, 3);
+        EasterEggRewardUIBase page = EggPage(4);
         int coins = (int)MainManager.Instance.Coin;
         Collect(page, 0, new CoreManager.EasterGift { Type = CoreManager.GiftBase.Coin, Value = 700 });
         Assert.Equal(coins + 700, (int)MainManager.Instance.Coin);
@@ -105,6 +110,7 @@ public class MapExtrasTests
     public void J11_TheTutorialTeachesARideAndItsEndReloadsTheMap()
     {
         CoreManager core = MapGame.Enter(false);
+        core.MyEnvironmentManager.MyLineManager.CurrentLine = 0; // the lesson's lanes: one to the right and back to the left kerb (see the report on LineManager.json)
         TutorialClass tutorial = core.MyTutorialClass;
         CarControler car = core.MyCarController;
         GamePlayHUD hud = core.MyGamePlayHUD;
@@ -122,11 +128,14 @@ public class MapExtrasTests
         Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.PassengerEntering, 1000);
         hud.OnBrakeButtonClick_Up();
         Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.WaitForWantToExitPassenger, 2000);
+        Assert.Contains(p, car.MyPassengers);
         Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.PassengerWantExit, 6000);
         MapGame.Swipe(core, SwipeX.Left);
         Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.ExitBraking, 1000);
         hud.OnBrakeButtonClick_Down();
-        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.EndGame, 3000);
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.EndGame, 3000); // the rider got out at the kerb
+        Assert.Equal(StatePassenger.Normal, p.CurrentPassenger);
+        Assert.True(QuestManager.Instance.IsCounting);
         SubDialogSystem.Instance.myWindow.OnPositiveButtonClick();
         Game.RunUntil(() => CoreManager.Instance != null && CoreManager.Instance != core);
         Game.Frames(5);
@@ -137,12 +146,12 @@ public class MapExtrasTests
 
     // ---- J12 story minigames
 
-    /// <summary>A saved story at its pursuit part (part 4), then the street menu's story pick: the Map scene with the minigame.</summary>
-    static CoreManager EnterStoryMinigame()
+    /// <summary>A saved story at a minigame part (3: the pursuit, part 4; 4: the escape, part 5), then the street menu's story pick: the Map scene with the minigame.</summary>
+    static CoreManager EnterStoryMinigame(int part = 3)
     {
         Game.Start();
         string line = StoryManager.Instance.ActiveStoryLine.name;
-        PlayerData.SetInt(line + "-cs", 3);
+        PlayerData.SetInt(line + "-cs", part);
         PlayerData.SetInt(line + "irs", 1);
         MainManager.Instance.TutorialShowed = true;
         PlayerPrefs.Save();
@@ -152,8 +161,11 @@ public class MapExtrasTests
         Game.RunUntil(() => CoreManager.Instance != null && SceneManager.GetActiveScene().name == "Map");
         Game.Frames(5);
         CoreManager core = CoreManager.Instance;
-        core.MyGamePlayHUD.OnGasAccButtonClick_Down(); // the engine starts
-        Game.RunUntil(() => core.MyCarController.CurrentCarState == CarState.Idle, 600);
+        if (core.IsMinigamePersuit)
+        {
+            core.MyGamePlayHUD.OnGasAccButtonClick_Down(); // the engine starts (the escape starts with it running)
+            Game.RunUntil(() => core.MyCarController.CurrentCarState == CarState.Idle, 600);
+        }
         return core;
     }
 
@@ -194,6 +206,27 @@ public class MapExtrasTests
         Game.RunUntil(() => core.CurrentGameState == GameState.GameOver, 400);
         Assert.Equal(ObstacleCar.Nim_MinigamePersuit_CarState.Far, core.MinigamePersuitGameOverResult);
         Assert.Equal(3, StoryManager.Instance.ActiveStoryLine.CurrentStory);
+    }
+
+    [Fact]
+    public void J12_TheChaserCatchingUpEndsTheEscape()
+    {
+        CoreManager core = EnterStoryMinigame(4);
+        Assert.True(core.IsMinigameEscape);
+        GamePlayHUD hud = core.MyGamePlayHUD;
+        Game.RunUntil(() =>
+        {
+            float speed = core.MyCarController.Speed; // the player drives slower than the chaser ((max + min) / 1.8, 39 here)
+            if (speed < 30 && core.MyCarController.CurrentCarState != CarState.SpeedUp)
+                hud.OnGasAccButtonClick_Down();
+            else if (speed > 33 && core.MyCarController.CurrentCarState == CarState.SpeedUp)
+                hud.OnGasAccButtonClick_Up();
+            return core.CurrentGameState != GameState.Play;
+        }, 1500);
+        Assert.Equal(GameState.GameOver, core.CurrentGameState);
+        Assert.True(Mathf.Abs(core.Minigame_Esacpe_Car.MyTransform.position.z - core.MyCarController.CarTransform.position.z) < 0.1f); // caught up
+        Assert.True(core.Minigame_CurrentDistance < Nim_Manager.Instance.MinigamesFullDistance);
+        Assert.Equal(4, StoryManager.Instance.ActiveStoryLine.CurrentStory);
     }
 
     // ---- J13 radio

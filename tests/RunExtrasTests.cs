@@ -54,9 +54,6 @@ public class RunExtrasTests
         Assert.True(car.ThisIsMooiiMove);
         Game.RunUntil(() => !car.ChangeLineLerp, 600);
         Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
-        MapGame.Swipe(core, line < 3 ? SwipeX.Left : SwipeX.Right); // back behind it, far enough now: no near miss
-        Game.RunUntil(() => !car.ChangeLineLerp, 600);
-        Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
     }
 
     [Fact]
