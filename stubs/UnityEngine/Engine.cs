@@ -88,7 +88,7 @@ namespace StandIn
             return n;
         }
 
-        // For tests: every object gone (no lifecycle on the dead), no scenes, Time at 0, PlayerPrefs read again.
+        // For tests: every object gone (no lifecycle on the dead), no scenes, Time at 0, PlayerPrefs read again, Random from a fixed seed.
         public static void Reset()
         {
             foreach (GameObject go in objects)
@@ -113,6 +113,7 @@ namespace StandIn
             Time.fixedDeltaTime = FrameStep;
             Time.deltaTime = FrameStep;
             PlayerPrefs.Reload();
+            UnityEngine.Random.Reseed(0);
             QuitRequested = false;
             ExceptionsLogged = 0;
         }

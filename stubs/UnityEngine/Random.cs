@@ -1,9 +1,12 @@
 // Stand-in for UnityEngine.Random: System.Random underneath, with Unity's ranges (int max exclusive, float max inclusive).
+// StandIn.Engine.Reset starts it again from a fixed seed, so each test sees the same draws.
 namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random rng = new System.Random();
+        static System.Random rng = new System.Random();
+
+        internal static void Reseed(int seed) { rng = new System.Random(seed); }
 
         public static int Range(int min, int max)
         {
