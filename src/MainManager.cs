@@ -259,6 +259,7 @@ public class MainManager : MonoBehaviour
 
     public void OpenRateWindow()
     {
+        PlayerInformation.Instance.IsRated = true;
         AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
         AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", NecessaryInfo.Instance.CafeBazaarRatePageUrl);

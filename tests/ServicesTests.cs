@@ -163,6 +163,16 @@ public class ServicesTests
     }
 
     [Fact]
+    public void J29_AcceptingTheRateDialogMarksThisVersionRated()
+    {
+        Game.Start();
+        Assert.False(PlayerInformation.Instance.IsRated);
+        SubDialogSystem.Instance.ShowSubDialog(SubDialogTypes.OpenRateCafeBazzar);
+        SubDialogSystem.Instance.myWindow.OnPositiveButtonClick();
+        Assert.True(PlayerInformation.Instance.IsRatedOnCurrentVersion);
+    }
+
+    [Fact]
     public void J29_RatingIsSuggestedAtEachPlayTimeOfTheListOnce()
     {
         Game.Start();
