@@ -320,4 +320,27 @@ public class MapTests
         Assert.Equal(1, System.Math.Abs(a.CurrentLineNumber - line));
         Assert.Equal(CarState.Crash, car.CurrentCarState);
     }
+
+    [Fact]
+    public void J7_CrossingOnRedTakesTheCrossRoadFineOnceAndShowsTheFinePanel()
+    {
+        CoreManager core = MapGame.Enter();
+        ChunkMaker maker = core.MyEnvironmentAdmin.ChunkDetails;
+        // The scene's crossroad chunk (kept out of ChunkMaker.json so other runs keep their road), its red-light trigger on it.
+        JsonUtility.FromJsonOverwrite(@"{""CrossRoadChunk"": [{""m_InScene"": true, ""m_IsActive"": false,
+            ""Chunk"": {""MyType"": 2, ""TrafficOk"": true, ""MyTransform"": ""self"", ""MyGameObejct"": ""self"", ""Cars"": [{}], ""CarsTranform"": [{}]},
+            ""CrossRoadMulct"": {""MyChunk"": ""self""}}]}", maker);
+        Chunk chunk = maker.CrossRoadChunk[0];
+        MapGame.Drive(core, 0);
+        Game.RunUntil(() => chunk.MyGameObejct.activeSelf, 3000); // the road generation lays it ahead
+        Game.RunUntil(() => chunk.SouthColider.activeSelf, 600); // its light turns red: the south barrier is up
+        MainManager.Instance.Coin = 1000;
+        Collider taxi = core.MyCarController.GetComponent<Collider>();
+        chunk.gameObject.SendMessage("OnTriggerEnter", taxi); // the physics engine: the taxi crosses on red
+        chunk.gameObject.SendMessage("OnTriggerEnter", taxi);
+        Assert.Equal(850, (int)MainManager.Instance.Coin);
+        Assert.Equal(Abuse.CrossRoad, MulctManager.Instance.PlayerAbuses[MulctManager.Instance.PlayerAbuses.Count - 1].Type);
+        Assert.True(MulctManager.Instance.UIAnimator.GetBool("Show"));
+        Assert.Equal(MulctManager.Instance.PlayerAbuses[0].FarsiName, MulctManager.Instance.AbuseNameText.text);
+    }
 }

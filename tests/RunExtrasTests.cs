@@ -77,4 +77,51 @@ public class RunExtrasTests
         Assert.False(kit.MyGameObject.activeSelf); // no kit left: the button goes
         Assert.Equal(SubDialogTypes.CustomMessage, SubDialogSystem.Instance.CurrentSubDialog);
     }
+    [Fact]
+    public void J6_ACargoRiderWaitsTheDriverFetchesTheParcelAndIsPaid()
+    {
+        CoreManager core = MapGame.Enter();
+        CarControler car = core.MyCarController;
+        GamePlayHUD hud = core.MyGamePlayHUD;
+        NecessaryInfo.Instance.PassengerWithShipmentChangeNotBuyyed = 1; // a rider with a parcel
+        MapGame.Drive(core, 60);
+        float z = car.CarTransform.position.z;
+        core.MyEnvironmentAdmin.MakeTrafficSection(z, z + 200); // a traffic section's street: the driver may get out there
+        Passenger p = (Passenger)core.MyEnvironmentAdmin.PassnegerDetail.Maker.PutEnvironmentObject(0, z + 20); // the environment's spawn
+        Assert.True(p.WithShipment);
+        p.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the car reaches the hailing rider
+        hud.OnGasAccButtonClick_Up();
+        hud.OnBrakeButtonClick_Down();
+        Game.RunUntil(() => car.CurrentCarState == CarState.PassengerWithShipmentWaiting, 1200); // at the door the rider waits for the parcel
+        hud.OnBrakeButtonClick_Up();
+        hud.OnGetOutDriver_Down(); // the get-out button is locked: it offers the purchase
+        hud.OnGetOutDriver_Up();
+        Assert.Equal(GameState.PurchaseQuestion, core.CurrentGameState);
+        core.MyPQUI.OnYesClick();
+        AndroidBridge.Instance.PurhcaseSucceed("get_out_driver,token1");
+        hud.OnGetOutDriver_Down();
+        hud.OnGetOutDriver_Up();
+        Assert.Equal(CarState.DriverOut, car.CurrentCarState);
+        DriverController driver = core.MyDriverController;
+        Game.RunUntil(() => driver.CurrentShipment == DriverController.ShipmentState.OnGround, 60);
+        ShipmentObject parcel = driver.MyShipmentObjecs[p.ShipmentNummber];
+        Assert.True(parcel.Object.activeSelf && driver.MyUIeffector.gameObject.activeSelf); // the parcel by the road, its marker on screen
+        hud.OnLeftArrow_Down(); // the driver walks out to it
+        Game.Frames(60);
+        hud.OnLeftArrow_Up();
+        driver.PickUpShipment(); // the marker tapped
+        driver.DriverAnimator.GetComponent<DriverAnimatorEventer>().End(); // the pick-up clip's end event
+        Assert.False(parcel.Object.activeSelf || driver.MyUIeffector.gameObject.activeSelf);
+        Assert.True(driver.CurrentDriverInstance.Loads[p.ShipmentNummber].activeSelf);
+        int coins = (int)MainManager.Instance.Coin;
+        hud.OnRightArrow_Down(); // back to the taxi: the parcel is loaded and paid
+        Game.RunUntil(() => p.ShipmentOk, 300);
+        hud.OnRightArrow_Up();
+        Assert.Equal(coins + NecessaryInfo.Instance.ShipmentPassengerDriverCoin, (int)MainManager.Instance.Coin);
+        Assert.Equal(NecessaryInfo.Instance.ShipmentPassengerDriverCoin, core.MatchCoin);
+        Assert.True(Object.FindObjectOfType<ShipmentCoinPack>().MyGameObject.activeSelf); // the coin pack over the car
+        Game.RunUntil(() => car.CurrentCarState == CarState.Idle, 120); // the rider boards with it
+        Assert.Contains(p, car.MyPassengers);
+        Assert.False(core.DriverCamera.activeSelf);
+    }
 }
