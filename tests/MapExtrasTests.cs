@@ -18,9 +18,7 @@ public class MapExtrasTests
             egg.gameObject.SendMessage("OnTriggerEnter", taxi); // the physics engine: the taxi drives through the egg
             egg.gameObject.SendMessage("OnTriggerEnter", taxi); // an egg counts once
         }
-        core.PlayerWasted();
-        Game.Frames(3);
-        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
+        MapGame.EndWithoutRetry(core);
         Game.Frames(2);
         Assert.Equal(GameState.EasterEgg, core.CurrentGameState);
         return core.MySystemHUD.MyEasterEggGiftPage;

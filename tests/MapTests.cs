@@ -35,6 +35,14 @@ public static class MapGame
         pad.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData { position = Vector2.zero });
         pad.OnEndDrag(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(side == SwipeX.Right ? 2000 : -2000, 0) });
     }
+
+    /// <summary>The run is wasted and the second chance's countdown runs out: no retry.</summary>
+    public static void EndWithoutRetry(CoreManager core)
+    {
+        core.PlayerWasted();
+        Game.Frames(3);
+        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
+    }
 }
 
 public class MapTests
@@ -170,9 +178,7 @@ public class MapTests
     static GameOver GameOverPage(CoreManager core)
     {
         MapGame.Drive(core, 100);
-        core.PlayerWasted();
-        Game.Frames(3);
-        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true);
+        MapGame.EndWithoutRetry(core);
         Game.Frames(5);
         Assert.Equal(GameState.GameOver, core.CurrentGameState);
         return core.MySystemHUD.MyGameOverClass;

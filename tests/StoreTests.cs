@@ -333,9 +333,7 @@ public class StoreTests
     {
         CoreManager core = CoreManager.Instance;
         PlayerInformation.Instance.CurrentAds.SetedTime -= PlayerInformation.Instance.CurrentAds.EndTimeLength;
-        core.PlayerWasted();
-        Game.Frames(3);
-        core.MySystemHUD.MyRepechage.MyCirclePage_OnEndTime(true); // the second chance's countdown ends
+        MapGame.EndWithoutRetry(core);
         Game.Frames(2);
         Assert.Equal(GameState.Telegram, core.CurrentGameState);
         return core.MySystemHUD.TelegramGameObject;
