@@ -58,6 +58,7 @@ public class MapTests
         Assert.True(core.MyCarController.CarTransform.position.z > 0);
         Assert.True(core.MyCarController.TotalDistance > 30);
         Assert.True(car.OilValue < oil && car.TireValue < tire && car.PileValue < pile);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged); // the car's exhaust, tyre marks and engine sound run too
     }
 
     [Fact]

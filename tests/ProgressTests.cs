@@ -189,13 +189,9 @@ public class ProgressTests
     [Fact]
     public void J22_AHornQuestDoneGivesItsCoinsXpATitleAndANewQuest()
     {
-        Game.Start();
+        CoreManager core = MapGame.Enter(); // a player past the tutorial, where quests don't count
         QuestManager quests = QuestManager.Instance;
         Assert.Equal(QuestType.Horn, quests[2].type);
-        MainManager.Instance.TutorialShowed = true; // a player past the tutorial, where quests don't count
-        SceneLoader.Instance.Load(Scenes.Map);
-        Game.RunUntil(() => CoreManager.Instance != null);
-        CoreManager core = CoreManager.Instance;
         for (int i = 0; i < quests[2].param[0]; i++)
             quests.Horn(); // the horn button's hook
         quests.DistanceCovered(10, false, true, 40);
@@ -353,6 +349,7 @@ public class ProgressTests
         Dial(MenuScene.Instance.MyPhone, "7777");
         Game.RunUntil(() => DataBase.Instance.JafarItem1.Purchased);
         Assert.False(AsgharManager.Instance.JafarDone);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged); // Asghar's thanks are played
     }
     [Fact]
     public void J24_AFriendsRequestBringsTheGiftPageAndGetGiftGivesTheFirstGiftOnce()

@@ -69,6 +69,7 @@ public class RunExtrasTests
         CoreManager core = CoreManager.Instance;
         EasterEggConsumableRepairButton kit = core.MyGamePlayHUD.MyFanni.PileEgg;
         Assert.True(kit.MyGameObject.activeSelf);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged); // each kit button shows its part's egg
         DataBase.CarItem car = PlayerInformation.Instance.PlayerCar.Find(c => c.Name == core.MatchDetails.Car.Name);
         car.PileValue = 40;
         kit.OnRepairClick();
