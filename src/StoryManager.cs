@@ -217,7 +217,7 @@ public class StoryManager : MonoBehaviour {
                     else
                         return "405 ﻭﮋﭘ ﻦﯿﺷﺎﻣ ﺪﯾﺮﺧ";
                 case StoryLine.StoryBuyItem.Car_peykan:
-                    if (PlayerInformation.Instance.HaveThisCars(CarType.PersonalPeugeot405 , CarType.TaxiPeugeot405))
+                    if (PlayerInformation.Instance.HaveThisCars(CarType.PersonalPaykan, CarType.TaxiPaykan))
                         return string.Empty;
                     else
                         return "ﻥﺎﻜﯿﭘ ﻦﯿﺷﺎﻣ ﺪﯾﺮﺧ";

@@ -187,6 +187,16 @@ public class MenuTests
     }
 
     [Fact]
+    public void J4_AStoryPartThatAsksForAPaykanIsNotPassedByA405()
+    {
+        Game.Start();
+        StoryManager.Instance.PlayerLeftDistance(1000); // part 1 done; part 2 asks for a car to buy
+        StoryManager.Instance.ActiveStoryLine.GetCurrentPart().BuyItem = StoryLine.StoryBuyItem.Car_peykan;
+        PlayerInformation.Instance.AddCar(CarType.TaxiPeugeot405);
+        Assert.NotEqual(string.Empty, StoryManager.Instance.CheckStoryNeeds(CarType.TaxiPeugeot405));
+    }
+
+    [Fact]
     public void J4_TheDayEndsAfterItsTimeAndTheHotelStartsTheNext()
     {
         Game.Start();
