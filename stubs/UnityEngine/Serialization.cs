@@ -5,7 +5,9 @@
 // with Newtonsoft.Json, where a GameObject (a prefab) is written as its scripts and their values, "self" and
 // "m_IsActive" meaning there what they mean for a scene's script; null keeps a reference None (in a data file, a script's name instead stands for the
 // scene's object carrying that script); "m_InScene": true makes such an object one of the scene's own, live (a pool with
-// its Maker), rather than a prefab, and the field's own (not the instance other fields of its type get); Cloner is Object.Instantiate's copy.
+// its Maker), rather than a prefab, and the field's own (not the instance other fields of its type get); "m_LocalPosition",
+// "m_LocalRotation" and "m_Children" give a scene's or a prefab's transform and the objects under it, and a name that is
+// no script's stands for the child of that name; Cloner is Object.Instantiate's copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +30,7 @@ namespace StandIn
         static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
         static readonly HashSet<(object, string)> leftEmpty = new HashSet<(object, string)>();
         static readonly HashSet<GameObject> fieldsOwn = new HashSet<GameObject>(); // "m_InScene" objects: their field's own
+        static GameObject named; // the object whose values are being read: a name there stands for its child of that name
         static JsonSerializer serializer;
 
         internal static JsonSerializer Serializer
@@ -150,7 +153,8 @@ namespace StandIn
                 foreach (JProperty p in new List<JProperty>(data.Properties()))
                 {
                     FieldInfo f = script.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (p.Value.Type == JTokenType.String && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
+                    if (p.Value.Type == JTokenType.String && f != null && typeof(Object).IsAssignableFrom(f.FieldType)
+                        && ((string)p.Value == "self" || ComponentType((string)p.Value) != null))
                     {
                         Component owner = (string)p.Value == "self" ? script : FindExisting(ComponentType((string)p.Value), script.gameObject)
                             ?? (Component)Placeholder(ComponentType((string)p.Value), script.gameObject, p.Name); // not built yet: built here
@@ -167,13 +171,60 @@ namespace StandIn
                         script.gameObject.SetActive((bool)p.Value);
                         p.Remove();
                     }
+                    else if (Place(script.gameObject, p))
+                        p.Remove();
                 }
-                Serializer.Populate(data.CreateReader(), script);
+                GameObject outer = named;
+                named = script.gameObject;
+                try
+                {
+                    Serializer.Populate(data.CreateReader(), script);
+                }
+                finally
+                {
+                    named = outer;
+                }
             }
             catch (Exception e)
             {
                 Debug.LogError(path + ": " + e.Message);
             }
+        }
+
+        // A transform's values as a scene holds them: "m_LocalPosition", "m_LocalRotation" (a quaternion) and
+        // "m_Children", objects under it in the form of a prefab (a scene's are live). False for any other property.
+        static bool Place(GameObject go, JProperty p)
+        {
+            if (p.Name == "m_LocalPosition")
+                go.transform.localPos = p.Value.ToObject<Vector3>(Serializer);
+            else if (p.Name == "m_LocalRotation")
+                go.transform.localRot = p.Value.ToObject<Quaternion>(Serializer);
+            else if (p.Name != "m_Children")
+                return false;
+            else
+                foreach (JObject data in p.Value)
+                {
+                    GameObject child = (GameObject)MakeAsset(typeof(GameObject), data, "Child", true, go.isAsset ? go.transform : null);
+                    if (go.isAsset)
+                        continue;
+                    string name = child.name;
+                    child = (GameObject)Cloner.Instantiate(child);
+                    child.name = name;
+                    child.transform.parentT = go.transform;
+                    go.transform.children.Add(child.transform);
+                }
+            return true;
+        }
+
+        static GameObject Child(GameObject go, string name)
+        {
+            foreach (Transform t in go.transform.children)
+            {
+                GameObject found = t.go.name == name ? t.go : Child(t.go, name);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         internal static void Fill(object target, GameObject owner, int depth)
@@ -280,7 +331,7 @@ namespace StandIn
         // An asset (out of the frame loop) of the type. A GameObject comes from its scripts and their values; a
         // component from the scripts of the GameObject that carries it (scriptsForm, as in the data files) or from its
         // own values (Resources); any other asset is blank, with the values given.
-        internal static Object MakeAsset(Type type, JObject data, string name, bool scriptsForm)
+        internal static Object MakeAsset(Type type, JObject data, string name, bool scriptsForm, Transform parent = null)
         {
             if (type == typeof(Object))
                 return null;
@@ -296,6 +347,13 @@ namespace StandIn
                 return asset;
             }
             GameObject go = new GameObject(name, true, false);
+            if (parent != null)
+            {
+                go.transform.parentT = parent;
+                parent.children.Add(go.transform);
+            }
+            GameObject outer = named;
+            named = go;
             bool inScene = false;
             if (data != null && (type == typeof(GameObject) || scriptsForm))
                 foreach (JProperty p in data.Properties())
@@ -320,6 +378,8 @@ namespace StandIn
                         go.tag = (string)p.Value; // the prefab's tag, which the triggers check ("Player")
                         continue;
                     }
+                    if (Place(go, p))
+                        continue;
                     Type t = ComponentType(p.Name);
                     if (t == null)
                     {
@@ -367,6 +427,7 @@ namespace StandIn
             foreach (Component c in go.components.ToArray())
                 if (!IsEngineType(c.GetType()))
                     Fill(c, go, 0);
+            named = outer;
             Object made = type == typeof(GameObject) ? go : asked;
             if (!inScene || made == null)
                 return made;
@@ -439,6 +500,14 @@ namespace StandIn
             {
                 if (reader.TokenType == JsonToken.Null)
                     return null;
+                if (reader.TokenType == JsonToken.String)
+                {
+                    // a child of the object being read, by its name ("m_Children")
+                    GameObject child = named == null ? null : Child(named, (string)reader.Value);
+                    if (child == null)
+                        throw new JsonSerializationException("No child named " + reader.Value);
+                    return objectType == typeof(GameObject) ? child : child.GetComponent(objectType);
+                }
                 string name = reader.Path;
                 name = name.Substring(name.LastIndexOf('.') + 1);
                 if (name.IndexOf('[') >= 0)
