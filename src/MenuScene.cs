@@ -56,11 +56,7 @@ public class MenuScene : MonoBehaviour {
 
 	void Start(){
 
-		MyPhone.OnDial += MyPhone_OnDial;
-
 		UserManager.Instance.OnServerResponse += Instance_OnServerResponse;
-
-		FetchGifts.OnCollected += FetchGifts_OnCollected;
 
         LeagueSystem.OnInitialize += LeagueSystem_OnInitialize;
 
@@ -89,51 +85,6 @@ public class MenuScene : MonoBehaviour {
     {
        
     }
-
-	void FetchGifts_OnCollected(int categoryIndex, int item)
-	{
-
-        MainManager MyMainManager = MainManager.Instance;
-		
-		UnityEngine.Debug.Log(categoryIndex + " " + item);
-		
-		switch (categoryIndex)
-		{
-		case -1://سکه
-                MyMainManager.Coin += item;
-			break;
-		case -2://حذف تمامی تبلیغات
-                DataBase.Instance.AdsClear.Purchased = true;
-                UnityEngine.Debug.Log ("Phone Soldatro Game - Remove Ads");
-			break;
-		case 11: //ماشین دمو
-                DataBase.Instance.Drivers [3].Purchased = true;
-			break;
-		case 12: //ماشین کمارو
-                PlayerInformation.Instance.AddCar (CarType.PersonalChevroletCamaro);
-                UnityEngine.Debug.Log ("Phone Soldatro Game - Camaro");
-            break;
-		case 13: //پرچم خروج
-                DataBase.Instance.GetOutDriver.Purchased = true;
-		break;
-		case 14://ترمز دستی
-                DataBase.Instance.HandBrake.Purchased = true;
-		break;
-		case 15://سرنشین اضافه
-                DataBase.Instance.PlusPassenger.Purchased = true;
-		break;
-		case 16://پک ویژه
-                DataBase.Instance.GetOutDriver.Purchased = true;
-                DataBase.Instance.HandBrake.Purchased = true;
-                DataBase.Instance.PlusPassenger.Purchased = true;
-		break;
-		default:
-
-		break;
-		}
-
-		 
-	}
 
 	void Instance_OnServerResponse (int obj)
 	{
@@ -170,18 +121,6 @@ public class MenuScene : MonoBehaviour {
 		}
 	}
 
-	void MyPhone_OnDial (string obj)
-	{
-		if (obj.StartsWith ("0934") && obj.Length == 11) {
-
-			PhonePleaseWait.SetActive (true);
-			PleaseWaitCancellObj.SetActive(true);
-            UnityEngine.Debug.Log (obj);
-			nn = obj.Substring (4);
-			Invoke ("ConnectToUseManager", 0.3f);
-		}
-	}
-
 	public void OnPleaseWaitCancellClick()
 	{
 		if (PhonePleaseWait.activeSelf) 
@@ -194,11 +133,6 @@ public class MenuScene : MonoBehaviour {
 	public void AvailbeMision(){
 	}
 
-	void ConnectToUseManager()
-	{
-		UserManager.Instance.FriendRequest (int.Parse(nn));
-	}
-	
 	public void OnEnable() {
 		
 		if (string.IsNullOrEmpty (UserManager.Instance.MyUsers.Name)) {

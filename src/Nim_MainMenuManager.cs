@@ -109,6 +109,8 @@ public class Nim_MainMenuManager : MonoBehaviour {
     void OnDisable() {
         UserManager.Instance.OnServerResponse -= Instance_OnServerResponse;
         OnReward -= Nim_MainMenuManager_OnReward;
+        SytaVel.FetchGifts.Instance.phone.OnDial -= MyPhone_OnDial;
+        SytaVel.FetchGifts.OnCollected -= FetchGifts_OnCollected;
 
     }
 

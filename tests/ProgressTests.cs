@@ -266,7 +266,8 @@ public class ProgressTests
     [Fact]
     public void J24_AGiftCodeOnThePhoneGivesItsGiftOnce()
     {
-        Game.Start();
+        MapGame.Enter().MySystemHUD.OnMainMenuClick(); // a run and back: the menu is loaded a second time
+        Game.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && SceneLoader.Instance.AvailbeScene == Scenes.Menu);
         SytaVel.Phone phone = MenuScene.Instance.MyPhone;
         Assert.Same(SytaVel.FetchGifts.Instance.phone, phone);
         Dial(phone, "1357");
@@ -275,7 +276,7 @@ public class ProgressTests
         Dial(phone, "2468");
         Game.RunUntil(() => PlayerData.GetInt("Gift2468-Collected") == 1);
         Game.Frames(2);
-        Assert.True(MainManager.Instance.Coin >= coin + 2000);
+        Assert.Equal(coin + 2000, (int)MainManager.Instance.Coin);
         coin = (int)MainManager.Instance.Coin;
         Dial(phone, "2468");
         Dial(phone, "9999");

@@ -1,7 +1,7 @@
 /*
  * Gift codes dialled on the phone. A code's gift is fetched from title data, key "Gift<code>",
  * value "<category>,<item>" (category -1 coins with item the amount, -2 no ads, 11-16 and 201-204
- * the items MenuScene and Nim_MainMenuManager give), and handed out once through OnCollected.
+ * the items Nim_MainMenuManager gives), and handed out once through OnCollected.
  */
 using System;
 using System.Collections.Generic;
