@@ -367,7 +367,7 @@ public class Nim_MainMenuManager : MonoBehaviour {
     #endregion
 
     public void OnSettingsClick() {
-        SettingsPage.SetActive(true);
+        SettingsPage.GetComponent<SettingsPage_ui_nim>().Active();
     }
 
     public void CarSelectedAndGoToGame(int _selectedCar , bool storyMode) {

@@ -252,6 +252,10 @@ public class MenuTests
         Assert.Equal(-20f, PlayerData.GetFloat("SoundVolume"));
         Assert.Equal(0, PlayerData.GetInt("Graphic", 1));
         Assert.Equal(6, QualitySettings.GetQualityLevel());
+        Nim_MainMenuManager.Instance.OnSettingsClick(); // the street page opens on the stored values
+        Assert.Equal(-20f, page.SFXSlider.value);
+        Assert.Equal(-10f, page.MusicSlider.value);
+        page.OnCloseClick();
 
         Nim_MainMenuManager.Instance.OnSelectCarClick();
         Nim_MainMenuManager.Instance.SelectCarPage.SelectCarAndGoToFreeMode();
