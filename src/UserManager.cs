@@ -355,10 +355,10 @@ public class UserManager : MonoBehaviour
     public void FindUserPlayfabId(string phoneNumber)
     {
   
-        PlayfabDictionary.Instance.GetUser(phoneNumber, _SearchDone, _SearchFailed);
+        PlayfabDictionary.Instance.GetUser(phoneNumber, id => _SearchDone(id, phoneNumber), _SearchFailed);
     }
 
-    private void _SearchDone(string playfabID)
+    private void _SearchDone(string playfabID, string friendPhoneNumber)
     {
         ExecuteCloudScriptRequest request = new ExecuteCloudScriptRequest
         {
@@ -396,7 +396,7 @@ public class UserManager : MonoBehaviour
 
                 if (requestResult != null && int.Parse(requestResult.ToString()) == 1)
                 {
-                    MyFriendsPhoneNumberList.Add(PhoneNumber.ToString());
+                    MyFriendsPhoneNumberList.Add(friendPhoneNumber);
                     SendFriendsPhoneNumbersToServer();
                 }
             },

@@ -122,6 +122,13 @@ public class ServicesTests
         Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.ServerSuccesfull);
         Assert.Equal(user.MyUsers.PlayfabId, UserData("F00D", "Friendrequest1"));
         Assert.Equal("1", UserData("F00D", "Friendrequest1Use"));
+        Game.RunUntil(() => UserData(user.MyUsers.PlayfabId, "MyFriendsPhoneNumber") == "1234567");
+
+        // The friend has taken the gift; a second call is refused by the game before it reaches the server.
+        EditServer(s => s["Players"]["F00D"]["Data"]["Friendrequest1Use"]["Value"] = "0");
+        Dial("09341234567");
+        Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.ServerThisNumberUsed);
+        Assert.Equal(new[] { "1234567" }, user.MyFriendsPhoneNumberList);
     }
 
     [Fact]
@@ -152,6 +159,7 @@ public class ServicesTests
         MenuScene.Instance.ChangePanel(UIPanel.FirstPage); // the logo page's tap
         Assert.Equal(SubDialogTypes.GameUpdate, SubDialogSystem.Instance.CurrentSubDialog);
         Assert.True(SubDialogSystem.Instance.myWindow.gameObject.activeSelf);
+        Assert.False(MenuScene.Instance.RateDialog.activeSelf);
         Game.RunUntil(() => MainManager.Instance.LastSuggestTime == 1); // 1.75 s later
         Assert.True(MenuScene.Instance.RateDialog.activeSelf);
 
