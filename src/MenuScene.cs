@@ -86,6 +86,51 @@ public class MenuScene : MonoBehaviour {
        
     }
 
+	void FetchGifts_OnCollected(int categoryIndex, int item)
+	{
+
+        MainManager MyMainManager = MainManager.Instance;
+		
+		UnityEngine.Debug.Log(categoryIndex + " " + item);
+		
+		switch (categoryIndex)
+		{
+		case -1://سکه
+                MyMainManager.Coin += item;
+			break;
+		case -2://حذف تمامی تبلیغات
+                DataBase.Instance.AdsClear.Purchased = true;
+                UnityEngine.Debug.Log ("Phone Soldatro Game - Remove Ads");
+			break;
+		case 11: //ماشین دمو
+                DataBase.Instance.Drivers [3].Purchased = true;
+			break;
+		case 12: //ماشین کمارو
+                PlayerInformation.Instance.AddCar (CarType.PersonalChevroletCamaro);
+                UnityEngine.Debug.Log ("Phone Soldatro Game - Camaro");
+            break;
+		case 13: //پرچم خروج
+                DataBase.Instance.GetOutDriver.Purchased = true;
+		break;
+		case 14://ترمز دستی
+                DataBase.Instance.HandBrake.Purchased = true;
+		break;
+		case 15://سرنشین اضافه
+                DataBase.Instance.PlusPassenger.Purchased = true;
+		break;
+		case 16://پک ویژه
+                DataBase.Instance.GetOutDriver.Purchased = true;
+                DataBase.Instance.HandBrake.Purchased = true;
+                DataBase.Instance.PlusPassenger.Purchased = true;
+		break;
+		default:
+
+		break;
+		}
+
+		 
+	}
+
 	void Instance_OnServerResponse (int obj)
 	{
 		UnityEngine.Debug.Log (obj);
@@ -121,6 +166,18 @@ public class MenuScene : MonoBehaviour {
 		}
 	}
 
+	void MyPhone_OnDial (string obj)
+	{
+		if (obj.StartsWith ("0934") && obj.Length == 11) {
+
+			PhonePleaseWait.SetActive (true);
+			PleaseWaitCancellObj.SetActive(true);
+            UnityEngine.Debug.Log (obj);
+			nn = obj.Substring (4);
+			Invoke ("ConnectToUseManager", 0.3f);
+		}
+	}
+
 	public void OnPleaseWaitCancellClick()
 	{
 		if (PhonePleaseWait.activeSelf) 
@@ -133,6 +190,11 @@ public class MenuScene : MonoBehaviour {
 	public void AvailbeMision(){
 	}
 
+	void ConnectToUseManager()
+	{
+		UserManager.Instance.FriendRequest (int.Parse(nn));
+	}
+	
 	public void OnEnable() {
 		
 		if (string.IsNullOrEmpty (UserManager.Instance.MyUsers.Name)) {
