@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Application: a desktop player of the game's version 125 (the code tells builds above 124
-// apart, MainManager.CanPlayTutorial); Quit asks StandIn.Engine to stop; no URL is opened.
+// Stand-in for UnityEngine.Application: an Android player (the game's only target) of the game's version 125 (the code
+// tells builds above 124 apart, MainManager.CanPlayTutorial); Quit asks StandIn.Engine to stop; no URL is opened.
 using System.IO;
 using StandIn;
 using UnityEngine.SceneManagement;
@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         public static string version { get { return "125"; } }
 

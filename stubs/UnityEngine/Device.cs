@@ -1,5 +1,5 @@
 // Stand-in for the device side of Unity (RuntimePlatform, Screen, SleepTimeout, SystemInfo, QualitySettings):
-// a desktop player with a 1280x720 screen at 96 dpi.
+// the player's device, with a 1280x720 screen at 96 dpi.
 using System;
 using System.Security.Cryptography;
 using System.Text;

@@ -88,7 +88,7 @@ namespace StandIn
             return n;
         }
 
-        // For tests: every object gone (no lifecycle on the dead), no scenes, Time at 0, PlayerPrefs read again, Random from a fixed seed.
+        // For tests: every object gone (no lifecycle on the dead), no scenes, the Java side new, Time at 0, PlayerPrefs read again, Random from a fixed seed.
         public static void Reset()
         {
             foreach (GameObject go in objects)
@@ -106,6 +106,7 @@ namespace StandIn
             building = 0;
             SceneManager.Reset();
             Resources.Clear();
+            AndroidJavaObject.ResetJava();
             frame = 0;
             fixedTime = 0;
             Time.now = 0;
