@@ -142,7 +142,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J8_TheSecondChanceIsRefusedWithoutCoinsAndBoughtWithThem()
+    public void J8_TheSecondChanceIsRefusedWithoutCoinsAndBoughtWithThemOrAVideo()
     {
         CoreManager core = MapGame.Enter();
         core.PlayerWasted();
@@ -156,6 +156,14 @@ public class MapTests
         repechage.OnClickPayCoin();
         Assert.Equal(1000 - repechage.RepechagePrice, (int)MainManager.Instance.Coin);
         Assert.Equal(GameState.Play, core.CurrentGameState);
+
+        // Wasted again: the video button gives the retry and takes no coins.
+        core.PlayerWasted();
+        Game.Frames(3);
+        Assert.True(repechage.WatchVideoButton.activeSelf);
+        repechage.OnWatchViceoClick();
+        Game.RunUntil(() => core.CurrentGameState == GameState.Play);
+        Assert.Equal(1000 - repechage.RepechagePrice, (int)MainManager.Instance.Coin);
     }
 
     [Fact]

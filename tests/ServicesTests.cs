@@ -68,16 +68,24 @@ public class ServicesTests
         Assert.False(MainManager.Instance.MyAdadPlugin.BannerAdsEnabled);
     }
 
+    // The coin store's free tab, opened from the menu's coin board.
+    static CoinStore FreeCoins()
+    {
+        CoinSystem.Instance.ShowStore(CoinStore.CoinStoreState.FreeCoin);
+        return CoinSystem.Instance.MyCoinStore;
+    }
+
     [Fact]
-    public void J27_AWatchedVideoIsReportedToTheServer()
+    public void J27_EachWatchedVideoIsReportedToTheServer()
     {
         Game.Start();
         Game.RunUntil(() => UserManager.Instance.GetTitleDataUpdated);
-        AdShowResult shown = AdShowResult.Failed;
-        InterestialAdManager.Instance.ShowAd((result, network) => shown = result);
-        DgAdHelper.Instance.Done(); // the SDK's video listener, at the end of the video
-        Assert.Equal(AdShowResult.Showed, shown);
+        CoinStore store = FreeCoins();
+        store.OnVideoAdClick();
         Game.RunUntil(() => UserData(UserManager.Instance.MyUsers.PlayfabId, "VideoAdsView1") == "1");
+        SubDialogSystem.Instance.myWindow.OnPositiveButtonClick();
+        store.OnVideoAdClick();
+        Game.RunUntil(() => UserData(UserManager.Instance.MyUsers.PlayfabId, "VideoAdsView1") == "2");
     }
 
     [Fact]
@@ -85,21 +93,20 @@ public class ServicesTests
     {
         Game.Start();
         Game.RunUntil(() => UserManager.Instance.GetTitleDataUpdated);
-        DgAdHelper.Instance.Failed();
-        DgAdHelper.Instance.CancelledByUser();
+        OnVideoResultListener sdk = new OnVideoResultListener(); // what the SDK sends when a video fails or is closed
+        sdk.Invoke("onResult", new object[] { Dgad.DGAD_RESULT_FAILED });
+        sdk.Invoke("onResult", new object[] { Dgad.DGAD_RESULT_USER_CANCEL });
         Game.Frames(5);
         Assert.Null(UserData(UserManager.Instance.MyUsers.PlayfabId, "VideoAdsView1"));
     }
 
     [Fact]
-    public void J27_TitleDataSwitchesOffOnlyTheNetworksOfItsMask()
+    public void J27_TitleDataHidesTheVideoButtonsOnlyWithTheDgadBit()
     {
-        FieldInfo dgadOff = typeof(InterestialAdManager).GetField("_dgadDisabled", BindingFlags.Instance | BindingFlags.NonPublic);
         RestartWithTitleData("disableAdSystems", "5"); // tapsell and tapligh
-        Assert.False((bool)dgadOff.GetValue(InterestialAdManager.Instance));
+        Assert.True(FreeCoins().VideoButtonObj.activeSelf);
         RestartWithTitleData("disableAdSystems", "2"); // dgad
-        Assert.True((bool)dgadOff.GetValue(InterestialAdManager.Instance));
-        Assert.False(InterestialAdManager.Instance.IsAdAvailable);
+        Assert.False(FreeCoins().VideoButtonObj.activeSelf);
     }
 
     [Fact]

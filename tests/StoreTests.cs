@@ -176,7 +176,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J18_RepairPartsWithARepairmanOrAllAtOnceWithCoins()
+    public void J18_RepairPartsWithARepairmanOrAllAtOnceWithCoinsOrAVideo()
     {
         OpenStore(10000);
         DataBase.CarItem car = PlayerInformation.Instance.PlayerCar[0];
@@ -203,6 +203,13 @@ public class StoreTests
         page.RepairAllWithCoin();
         Assert.Equal(SubDialogTypes.NotEnoughCoin, Dialog);
         Assert.Equal(10f, car.BreakePadValue);
+
+        garage.OnRepairClick(0);
+        Assert.True(page.RepairAllWithAdsButtonGameObject.activeSelf);
+        page.OnRepairAllWithAds();
+        Game.RunUntil(() => Dialog == SubDialogTypes.SuccesfullWatchingAdsForConsumable);
+        Assert.Equal(100f, car.BreakePadValue);
+        Assert.Equal(1000, Coin);
     }
 
     [Fact]
@@ -288,7 +295,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J21_CoinPacksAreUnpaidAndTheTelegramGiftComesAfterTheReturn()
+    public void J21_CoinPacksAreUnpaidAndTheTelegramAndVideoGiftsAreGiven()
     {
         OpenStore(0);
         CoinSystem.Instance.ShowStore(CoinStore.CoinStoreState.ShopCoin);
@@ -312,6 +319,12 @@ public class StoreTests
         Assert.Equal(100, Coin);
         Assert.True(PlayerInformation.Instance.TelegramGiftTaked);
         Assert.True(store.TelegramTick.activeSelf);
+
+        Assert.True(store.VideoButtonObj.activeSelf);
+        store.OnVideoAdClick();
+        Game.RunUntil(() => Dialog == SubDialogTypes.SuccesfullWatchingAdsForCoin && DialogShown);
+        Yes();
+        Assert.Equal(600, Coin);
     }
 
     // A Map run (MapGame.Enter) with a second car advertised as the garage's advert leaves it (J17_AdvertiseACarForSale).

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
         WP8Player = 20
     }
 
