@@ -155,7 +155,6 @@ public class MapExtrasTests
         PlayerPrefs.Save();
         Game.Restart();
         Object.FindObjectOfType<Nim_UI_SelectCarPage>().SelectCar();
-        Nim_MainMenuManager.Instance.EndGoingDownCharacterAndCarGo();
         Game.RunUntil(() => CoreManager.Instance != null && SceneManager.GetActiveScene().name == "Map");
         Game.Frames(5);
         CoreManager core = CoreManager.Instance;

@@ -12,7 +12,6 @@ public static class MapGame
         if (tutorialDone)
             MainManager.Instance.TutorialShowed = true;
         Object.FindObjectOfType<Nim_UI_SelectCarPage>().SelectCarAndGoToFreeMode();
-        Nim_MainMenuManager.Instance.EndGoingDownCharacterAndCarGo(); // the character's walk down ends with it
         Game.RunUntil(() => CoreManager.Instance != null && SceneManager.GetActiveScene().name == "Map");
         Game.Frames(5);
         return CoreManager.Instance;

@@ -131,7 +131,6 @@ public class MenuTests
     // After a car is chosen in the street: the walk down reaches the street, the car leaves, the Map loads.
     static void WalkToTheCar()
     {
-        Nim_MainMenuManager.Instance.MyCharacter.MyTrasnform.position = new Vector3(0, -1, 0);
         Game.RunUntil(() => SceneManager.GetActiveScene().name == "Map");
     }
 

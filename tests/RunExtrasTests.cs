@@ -63,7 +63,6 @@ public class RunExtrasTests
         MainManager.Instance.TutorialShowed = true;
         PlayerInformation.Instance.SetEasterEggConsumbaleNumber(Consumables.Pile); // the kit an egg of an earlier run gave
         Object.FindObjectOfType<Nim_UI_SelectCarPage>().SelectCarAndGoToFreeMode();
-        Nim_MainMenuManager.Instance.EndGoingDownCharacterAndCarGo();
         Game.RunUntil(() => CoreManager.Instance != null && SceneManager.GetActiveScene().name == "Map");
         Game.Frames(5);
         CoreManager core = CoreManager.Instance;

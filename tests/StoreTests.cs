@@ -191,10 +191,19 @@ public class StoreTests
         Assert.Equal(1, car.OilRepairMan);
         Assert.False(page.gameObject.activeSelf);
 
+        Tab<StoreTabDriver>(StoreTabs.Driver);
+        garage = Tab<StoreTabMyCars>(StoreTabs.MyCars); // a second visit: its own repair page
+        car.BreakePadValue = 30;
+        garage.OnRepairClick(3);
+        page = garage.RepairPage.GetComponent<StoreMyCarRepairPage>();
+        page.myRK[0].OnBuyClick(); // 500 x 1
+        Assert.Equal(8750, Coin);
+        Assert.Equal(100f, car.BreakePadValue);
+
         car.TireValue = 10;
         car.PileValue = 10;
         page.RepairAllWithCoin();
-        Assert.Equal(7750, Coin);
+        Assert.Equal(7250, Coin);
         Assert.Equal(100f, car.TireValue);
         Assert.Equal(100f, car.PileValue);
 

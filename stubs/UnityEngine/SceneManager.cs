@@ -29,7 +29,7 @@ namespace UnityEngine.SceneManagement
     {
         static readonly List<KeyValuePair<string, object[]>> registered = new List<KeyValuePair<string, object[]>>();
         static readonly Queue<KeyValuePair<int, LoadSceneMode>> requests = new Queue<KeyValuePair<int, LoadSceneMode>>();
-        static readonly SceneData keptScene = new SceneData("DontDestroyOnLoad", -1);
+        internal static readonly SceneData keptScene = new SceneData("DontDestroyOnLoad", -1);
         static SceneData active = new SceneData("", -1);
         static SceneData building;
 

@@ -1,8 +1,8 @@
 // Engine stand-in internals: Unity's serialization rules and what rests on them. Fill gives a script's serialized
 // fields what a scene would have set (see DESIGN.md): arrays and lists empty, [Serializable] classes created, strings
 // "", each Unity-object reference a blank placeholder (a child GameObject of the script's own object; for a field of
-// one of the game's scripts, an existing instance if there is one); the scene data files and Resources give values
-// with Newtonsoft.Json, where a GameObject (a prefab) is written as its scripts and their values, "self" and
+// one of the game's scripts, the instance in its scene, else one kept by DontDestroyOnLoad); the scene data files and
+// Resources give values with Newtonsoft.Json, where a GameObject (a prefab) is written as its scripts and their values, "self" and
 // "m_IsActive" meaning there what they mean for a scene's script; null keeps a reference None (in a data file, a script's name instead stands for the
 // scene's object carrying that script); "m_InScene": true makes such an object one of the scene's own, live (a pool with
 // its Maker), rather than a prefab, and the field's own (not the instance other fields of its type get); "m_LocalPosition",
@@ -17,6 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
 namespace StandIn
@@ -307,7 +308,8 @@ namespace StandIn
             return c;
         }
 
-        // A script's own object first; in a prefab its own hierarchy; in a scene every live object.
+        // A script's own object first; in a prefab its own hierarchy; in a scene the live objects of its scene, then
+        // those kept by DontDestroyOnLoad.
         static Component FindExisting(Type t, GameObject owner)
         {
             Component c = owner.GetComponent(t);
@@ -315,11 +317,16 @@ namespace StandIn
                 return c;
             if (owner.isAsset)
                 return owner.transform.Root().go.FindInTree(t);
+            return FindLive(t, owner.transform.Root().go.sceneData) ?? FindLive(t, SceneManager.keptScene);
+        }
+
+        static Component FindLive(Type t, SceneData scene)
+        {
             foreach (GameObject go in Engine.LiveObjects())
             {
-                if (fieldsOwn.Contains(go))
+                if (fieldsOwn.Contains(go) || go.transform.Root().go.sceneData != scene)
                     continue;
-                c = go.GetComponent(t);
+                Component c = go.GetComponent(t);
                 if (c != null)
                     return c;
             }
