@@ -1010,26 +1010,26 @@ public class PlayerInformation : MonoBehaviour
         return -1;
     }
     /// <summary>
-    /// Stores add as the new count, replacing the old one instead of adding to it.
+    /// Adds add to the stored count.
     /// </summary>
     public void SetEasterEggConsumbaleNumber(Consumables c, int add = 1)
     {
         switch (c)
         {
             case Consumables.Pile:
-                PlayerData.SetInt("EasterEggConsumbaleNumberPile", add);
+                PlayerData.SetInt("EasterEggConsumbaleNumberPile", PlayerData.GetInt("EasterEggConsumbaleNumberPile", 0) + add);
                 break;
 
             case Consumables.Tire:
-                PlayerData.SetInt("EasterEggConsumbaleNumberTire", add);
+                PlayerData.SetInt("EasterEggConsumbaleNumberTire", PlayerData.GetInt("EasterEggConsumbaleNumberTire", 0) + add);
                 break;
 
             case Consumables.Oil:
-                PlayerData.SetInt("EasterEggConsumbaleNumberOil", add);
+                PlayerData.SetInt("EasterEggConsumbaleNumberOil", PlayerData.GetInt("EasterEggConsumbaleNumberOil", 0) + add);
                 break;
 
             case Consumables.BreakePad:
-                PlayerData.SetInt("EasterEggConsumbaleNumberBreakePad", add);
+                PlayerData.SetInt("EasterEggConsumbaleNumberBreakePad", PlayerData.GetInt("EasterEggConsumbaleNumberBreakePad", 0) + add);
                 break;
 
             default:

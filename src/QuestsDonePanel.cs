@@ -150,8 +150,8 @@ public class QuestsDonePanel : WindowBase
 		{
 			xpAdded = true;
 			AddXP ();
-			AddCoin (line);
 		}
+		AddCoin (line);
 		slots [line].ShowImage ();
 		replacementQuests [line].ShowImage ();
 	}

@@ -215,8 +215,8 @@ public class StoreCarShop : StoreTab
 
         if (TimerSabtenam.activeSelf)
         {
-            TimerSabtenamText.text = Tools.Instance.TimeToString(PlayerInformation.Instance.TimeToSabtenamCar(CurrentShowedCarNumber));
-            if (PlayerInformation.Instance.TimeToSabtenamCar(CurrentShowedCarNumber) == 0)
+            TimerSabtenamText.text = Tools.Instance.TimeToString(PlayerInformation.Instance.TimeToSabtenamCar(System.Array.IndexOf(DataBase.Instance.Car, MyCars[CurrentShowedCarNumber]), true));
+            if (PlayerInformation.Instance.TimeToSabtenamCar(System.Array.IndexOf(DataBase.Instance.Car, MyCars[CurrentShowedCarNumber]), true) == 0)
             {
                 MakeNewCar(CurrentShowedCarNumber);
             }

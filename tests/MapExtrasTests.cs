@@ -66,7 +66,8 @@ public class MapExtrasTests
         Assert.True(DataBase.Instance.DMirror[1].Purchased);
         Assert.Equal(1, DataBase.Instance.CurrentDMirror);
 
-        Collect(page, 3, new CoreManager.EasterGift { Type = CoreManager.GiftBase.Nothing });
+        Collect(page, 3, new CoreManager.EasterGift { Type = CoreManager.GiftBase.RepairConsmer, RepairConsumables = Consumables.Oil });
+        Assert.Equal(2, PlayerInformation.Instance.GetEasterEggConsumbaleNumber(Consumables.Oil)); // a second kit adds to the first
         Assert.Equal(coins + 700, (int)MainManager.Instance.Coin);
         Assert.Equal(GameState.GameOver, CoreManager.Instance.CurrentGameState);
     }

@@ -33,6 +33,7 @@ public class MenuTests
     public void J2_LoginStoresTheNameAndGenderAndTheServerProfile()
     {
         Game.Start();
+        Game.Restart(); // a second start before signing in: the account is on the server, the league signed in
         Assert.True(MenuScene.Instance.LoginPage.activeInHierarchy);
         SignIn("Ali", 1);
         Assert.Equal("Ali", PlayerPrefs.GetString("UserName", ""));
@@ -40,11 +41,12 @@ public class MenuTests
         Assert.Equal(UIPanel.LogoPage, MenuScene.Instance.CurrentPanel);
         Assert.True(MenuScene.Instance.LogoPanel.activeSelf);
         Game.Frames(10);
-        Dictionary<string, UserDataRecord> data = Server().Item2;
+        (string name, Dictionary<string, UserDataRecord> data) = Server();
+        Assert.Equal("Ali", name); // the server's display name, set at the sign-in
         Assert.Equal("Ali", data["Name"].Value);
         Assert.Equal("1", data["Gender"].Value);
 
-        Game.Restart(); // the next start renames the player on the server and skips the login page
+        Game.Restart(); // the next start skips the login page
         Game.Frames(30);
         Assert.Equal("Ali", Server().Item1);
         Assert.Equal(UIPanel.LogoPage, MenuScene.Instance.CurrentPanel);

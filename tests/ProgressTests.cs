@@ -194,17 +194,19 @@ public class ProgressTests
         Assert.Equal(QuestType.Horn, quests[2].type);
         for (int i = 0; i < quests[2].param[0]; i++)
             quests.Horn(); // the horn button's hook
-        quests.DistanceCovered(10, false, true, 40);
+        quests.DistanceCovered(1000, false, true, 40); // and the distance quest
         Assert.True(quests[2].Finished);
-        Assert.False(quests[0].Finished);
+        Assert.True(quests[0].Finished);
+        Assert.False(quests[1].Finished);
 
         core.GoGameOverStaff();
         QuestsDonePanel panel = core.MySystemHUD.QuestDonePanelGameObject;
         Game.Frames(2);
         Assert.True(panel.myGameObject.activeSelf);
         int coin = (int)MainManager.Instance.Coin;
-        int reward = quests[2].rewardCoins, xp = quests[2].xp;
-        panel.LineDone(2); // the line's animation event
+        int reward = quests[0].rewardCoins + quests[2].rewardCoins, xp = quests[0].xp + quests[2].xp;
+        panel.LineDone(0); // each line's animation event
+        panel.LineDone(2);
         Assert.Equal(coin + reward, (int)MainManager.Instance.Coin);
         // The XP bar passes the next title's points: the new title's window, one level up.
         Game.RunUntil(() => panel.newNicknamewindow.myGameObject.activeSelf);
@@ -215,11 +217,12 @@ public class ProgressTests
 
         panel.HandIsDone(); // the hand's animation event
         Game.RunUntil(() => panel.nextButtonGameObject.activeSelf);
-        Assert.Equal(3, quests.currentQuestIndexes[2]);
+        Assert.Equal(3, quests.currentQuestIndexes[0]);
+        Assert.Equal(4, quests.currentQuestIndexes[2]);
         Assert.Equal(0f, quests[2].ProgressFloat);
         panel.SkipNextButton_Click();
         Assert.Equal(xp, UserManager.Instance.MyUsers.Xp);
-        Assert.Equal(3, PlayerPrefs.GetInt("q2"));
+        Assert.Equal(4, PlayerPrefs.GetInt("q2"));
     }
 
     [Fact]

@@ -101,6 +101,7 @@ public class StoreTests
         // The same car can't be registered twice while it waits.
         shop = Tab<StoreCarShop>(StoreTabs.ShopCar);
         Assert.True(shop.TimerSabtenam.activeSelf);
+        Assert.Matches("^(59:[0-5][0-9]|60:00)$", shop.TimerSabtenamText.text); // the hour left, in minutes and seconds
         shop.OnSabteNamBaTakhirClick();
         Assert.Equal(4000, Coin);
         Assert.Equal(2, PlayerInformation.Instance.PlayerCar.Count);

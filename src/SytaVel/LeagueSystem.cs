@@ -94,8 +94,11 @@ namespace SytaVel
             }
             set
             {
-                if (value != UserName)
+                if (value != playfabUsername)
+                {
+                    playfabUsername = value;
                     UpdateServerName(value);
+                }
             }
         }
 
