@@ -104,6 +104,8 @@ public class MainManager : MonoBehaviour
         InterestialAdManager.Instance.OnAdCompleted += Instance_OnAdCompleted;
 
         LeagueSystem.OnPlayerWinInLeague += LeagueSystem_OnPlayerWinInLeague;
+
+        RefreshAdad();
     }
 
     void LeagueSystem_OnPlayerWinInLeague(LeagueState State, int Rank)

@@ -100,6 +100,7 @@ public class MenuScene : MonoBehaviour {
 			break;
 		case -2://حذف تمامی تبلیغات
                 DataBase.Instance.AdsClear.Purchased = true;
+                MainManager.Instance.DisableBannerAds();
                 UnityEngine.Debug.Log ("Phone Soldatro Game - Remove Ads");
 			break;
 		case 11: //ماشین دمو

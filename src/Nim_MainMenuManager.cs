@@ -601,6 +601,7 @@ public class Nim_MainMenuManager : MonoBehaviour {
 
             case -2:
             DataBase.Instance.AdsClear.Purchased = true;
+            MainManager.Instance.DisableBannerAds();
             Debug.Log("Phone MellaLor - Remove Ads");
             break;
 
