@@ -301,6 +301,7 @@ public class ProgressTests
         int cars = PlayerInformation.Instance.PlayerCar.Count;
         extra.DistanceExtraWindow.OnClickCorrect();
         Assert.Equal(cars + 1, PlayerInformation.Instance.PlayerCar.Count);
+        Assert.Equal(CarType.PersonalOldBenz, PlayerInformation.Instance.PlayerCar[cars].MyType);
         Assert.True(extra.BenzClassicCorrected);
         Assert.True(extra.DistanceExtraWindow.TickObj.activeSelf);
         extra.DistanceExtraWindow.OnClickCorrect();
