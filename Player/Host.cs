@@ -56,7 +56,7 @@ public static class Host
             new[] { typeof(FlatTireObejct), typeof(UiObject), typeof(BoxCollider) }, new[] { typeof(NewTire), typeof(UiObject), typeof(BoxCollider) });
         Engine.RegisterScene("Park", typeof(ParkMiniGame), typeof(ParkAnimator));
         Engine.RegisterScene("TopDown", typeof(TopDownGamePlay), typeof(TopDownCarMove),
-            new[] { typeof(TopDownCarController), typeof(UiObject), typeof(BoxCollider) }, typeof(TopDownObstacle));
+            new[] { typeof(TopDownCarController), typeof(UiObject), typeof(BoxCollider) });
     }
 
     /// <summary>Registers the scenes and loads the boot scene, as the player does at launch.</summary>

@@ -278,11 +278,11 @@ public class ServicesTests
         Assert.False(game.MyJack.SwitchOn);
 
         FlatTyreWrench wrench = game.MyWrench;
-        for (int i = 3; i >= 0; i--) // the wrench taken to a nut on its screw and turned (its angle falling) till the nut is loose
+        for (int i = 0; i < 4; i++) // the wrench taken to a nut on its screw and turned (its angle falling) till the nut is loose
         {
             FlatTureNut nut = game.MyNuts[i];
             Touch(wrench, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-            Touch(wrench, MouseOrTouchType.TouchingOrHold, Vector3.zero);
+            Touch(wrench, MouseOrTouchType.TouchingOrHold, nut.MyTransfrom.position);
             Assert.Same(nut, wrench.MyNut);
             TurnWrench(wrench, -1, () => nut.HardnessValue < 0.1f);
             Assert.Equal(FlatTureNut.State.InBox, nut.CurrentState);
@@ -301,15 +301,17 @@ public class ServicesTests
         Touch(game.MyNewTire, MouseOrTouchType.TouchingOrHold, Vector3.zero); // the new tyre onto the hub
         Assert.Equal(FlatTire.MiniGameState.PickUpNutAndPutPosWithAchar, game.CurrentState);
 
+        int[] order = { 3, 0, 2, 1 };
         for (int i = 0; i < 4; i++) // a nut from the helper onto a free screw, then tightened (the angle rising)
         {
-            FlatTureNut nut = game.MyNuts[i];
+            FlatTureNut nut = game.MyNuts[order[i]];
+            Vector3 screw = game.MyScrews[i].MyTransform.position;
             Touch(nut.Ui, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-            Touch(nut.Ui, MouseOrTouchType.TouchingOrHold, Vector3.zero);
-            Assert.Equal(FlatTureNut.State.OnScrew, nut.CurrentState);
+            Touch(nut.Ui, MouseOrTouchType.TouchingOrHold, screw);
+            Assert.Same(game.MyScrews[i], nut.MyScrew);
             Assert.True(nut.MyGameObject.activeSelf);
             Touch(wrench, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-            Touch(wrench, MouseOrTouchType.TouchingOrHold, Vector3.zero);
+            Touch(wrench, MouseOrTouchType.TouchingOrHold, screw);
             Assert.Same(nut, wrench.MyNut);
             TurnWrench(wrench, 1, () => nut.HardnessValue > 0.9f);
         }
@@ -376,10 +378,18 @@ public class ServicesTests
         Game.Frames(15);
         Assert.Equal(2.75f, car.MyTransform.position.x);
 
-        Object.FindObjectOfType<TopDownObstacle>().gameObject.SendMessage("OnTriggerEnter", pad.GetComponent<Collider>()); // the physics engine
+        Transform first = game.MyChunks[0].Transform;
+        float start = first.position.z;
+        Game.RunUntil(() => first.position.z != start, 600); // driving on: the chunk left behind goes to the end of the road
+        Assert.Equal(game.MyChunks[2].EndTransform.position.z, first.position.z); // laid after the last one
+        Assert.True(first.position.z > car.MyTransform.position.z);
+        TopDownObstacle obstacle = Object.FindObjectOfType<TopDownObstacle>(); // one placed near the new chunk
+        Assert.True(obstacle.MyTransform.position.z > car.MyTransform.position.z);
+        obstacle.gameObject.SendMessage("OnTriggerEnter", pad.GetComponent<Collider>()); // the physics engine
         Assert.True(game.GameOverPage.activeSelf);
         float z = car.MyTransform.position.z;
         Game.Frames(5);
         Assert.Equal(z, car.MyTransform.position.z);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
     }
 }
