@@ -407,12 +407,10 @@ namespace StandIn
                             else if (v.Value.Type == JTokenType.String && f != null && IsScript(f.FieldType) && ComponentType((string)v.Value) != null)
                             {
                                 // a scene's child object (two of one script under one parent), pointing back at the scene's object carrying the named script
-                                foreach (GameObject live in Engine.LiveObjects())
-                                    if (live.GetComponent(ComponentType((string)v.Value)) != null)
-                                    {
-                                        f.SetValue(c, live.GetComponent(f.FieldType));
-                                        break;
-                                    }
+                                Type carrier = ComponentType((string)v.Value);
+                                Component live = FindLive(carrier, SceneManager.NewObjectScene()) ?? FindLive(carrier, SceneManager.keptScene);
+                                if (live != null)
+                                    f.SetValue(c, live.GetComponent(f.FieldType));
                                 v.Remove();
                             }
                             else if (v.Value.Type == JTokenType.Null && f != null && typeof(Object).IsAssignableFrom(f.FieldType))
