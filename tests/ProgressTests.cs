@@ -337,6 +337,21 @@ public class ProgressTests
         Assert.NotEqual("", StoryManager.Instance.CheckStoryNeeds(CarType.TaxiPride));
         PlayerInformation.Instance.AddCar(CarType.TaxiPeugeot405);
         Assert.Equal(2, line.CurrentStory);
+        // Its action brings Asghar on the street: he talks and offers his first item, which the billing answers unpaid.
+        AsgharManager asghar = AsgharManager.Instance;
+        menu.OnBackToMennuClick();
+        menu.OnStartGameClick();
+        Game.RunUntil(() => asghar.MyJafarTicket.MygameObject.activeSelf);
+        Assert.True(menu.JafarGameObject.activeSelf);
+        asghar.MyJafarTicket.OnOkClick();
+        Assert.NotEqual(SubDialogTypes.CafeFailBuying, SubDialogSystem.Instance.CurrentSubDialog); // the billing answers on a later frame
+        Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.CafeFailBuying);
+        Assert.False(DataBase.Instance.JafarItem1.Purchased);
+        menu.OnJafarClick(); // a tap on him: he offers it again
+        Game.RunUntil(() => asghar.MyJafarTicket.MygameObject.activeSelf);
+        asghar.MyJafarTicket.OnCancellClick();
+        Assert.True(menu.JafarGameObject.activeSelf);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
         // Part 3 needs the taxi Peugeot 405 (or its personal one).
         Assert.NotEqual("", StoryManager.Instance.CheckStoryNeeds(CarType.TaxiPride));
         Assert.Equal("", StoryManager.Instance.CheckStoryNeeds(CarType.TaxiPeugeot405));
@@ -348,6 +363,10 @@ public class ProgressTests
     {
         Game.Start();
         Nim_UI_NaziTicketShop shop = Nim_UI_NaziTicketShop.Instance;
+        shop.BuyBusTicket();
+        Assert.NotEqual(SubDialogTypes.CafeFailBuying, SubDialogSystem.Instance.CurrentSubDialog); // the billing answers on a later frame
+        Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.CafeFailBuying);
+        Assert.False(DataBase.Instance.NaziBusTicket.Purchased);
         shop.BuyAirPlanTicket();
         Game.RunUntil(() => SubDialogSystem.Instance.CurrentSubDialog == SubDialogTypes.CafeFailBuying);
         Assert.False(DataBase.Instance.NaziTicketIsPurchase);
