@@ -25,6 +25,27 @@ public class ProgressTests
         Game.RunUntil(() => done);
     }
 
+    // Other players' games registering for this league on the same server: each logs in, writes its info and score
+    // and joins a group, as League.SubmitScore does. The game's own login comes back at the next launch.
+    static void RegisterRivals(params int[] scores)
+    {
+        LeagueSystem league = LeagueSystem.Instance;
+        string info = league.GetCurrentMathInfoName(), score = league.GetCurrentScoreWeekName();
+        for (int i = 0; i < scores.Length; i++)
+        {
+            bool done = false;
+            string name = "Rival" + (char)('A' + i), value = scores[i].ToString();
+            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = name, CreateAccount = true }, r =>
+            {
+                string json = "{\"Week\":" + league.GetNumberOfWeek(DateTime.Now) + ",\"Trophy\":1,\"Players\":[\"" + r.PlayFabId + "\"],\"Names\":[\"" + name + "\"]}";
+                PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { [info] = json, [score] = value } }, u =>
+                    PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest { FunctionName = "JoinLeagueGroup", FunctionParameter = new { InfoKey = info, GroupMaxSize = league.GroupMaxSize } },
+                        e => done = true, null), null);
+            }, null);
+            Game.RunUntil(() => done);
+        }
+    }
+
     [Fact]
     public void J25_LastWeeksWinnerSeesTheEndPageAndTakesTheReward()
     {
@@ -51,9 +72,18 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J25_RegisteringPaysTheEntryCoinAndRanksTheRunsScore()
+    public void J25_RegisteringJoinsAGroupPaysTheEntryCoinAndRanksTheRunsScoreAmongItsPlayers()
     {
         StartOnline();
+        LeagueSystem league = LeagueSystem.Instance;
+        int week = league.GetNumberOfWeek(DateTime.Now);
+        // Two stars from the leagues before (last league's, already awarded).
+        WriteUserData(new Dictionary<string, string> { [league.GetLastMathInfoName()] = "{\"Week\":" + (week - 1) + ",\"Trophy\":2,\"LastAwardWeek\":" + (week - 1)
+            + ",\"Players\":[\"" + UserManager.Instance.MyUsers.PlayfabId + "\"]}" });
+        // Seven others registered: the first five fill a group, the last two are in the next one.
+        RegisterRivals(1, 1, 1, 1, 1, 10, 3);
+        Game.Restart();
+        Game.RunUntil(() => UserManager.Instance.LeagueSystemInit);
         LeagueManager manager = LeagueManager.Instance;
         manager.Active();
         if (!LeagueSystem.IsLeagueRunning)
@@ -67,7 +97,21 @@ public class ProgressTests
         manager.RegisterToLeague();
         Game.RunUntil(() => LeagueSystem.IsParticipating && manager.CurrentRankingTableClass.CurrentState == LeagueTableClass.States.Loeaded);
         Assert.Equal(coin - LeagueRewards.Instance.EntryCoin, (int)MainManager.Instance.Coin);
-        Assert.True(manager.CurrentRankingTableClass.MeMarks[0].activeSelf);
+        LeagueTableClass table = manager.CurrentRankingTableClass;
+        Assert.True(table.MeMarks[2].activeSelf); // the group of the last two and the player, by score
+        Assert.False(table.Rows[3].activeSelf);
+        Assert.Equal("RivalF", table.NameTexts[0].text);
+        Assert.Equal("RivalG", table.NameTexts[1].text);
+
+        // Three stars now: the reward room's first star gift (three stars) is given, the second (six) is not.
+        manager.OnRewardRoomClick();
+        LeagueRewardRoom room = manager.MyRewardRoom;
+        room.MyButtons[0].OnClick();
+        Assert.Equal(LeagueRewards.Instance.StarGifts[0].RewardType, PlayerInformation.Instance.PlayerCar[PlayerInformation.Instance.PlayerCar.Count - 1].MyType);
+        Assert.True(LeagueRewards.Instance.StarGifts[0].Taked);
+        room.MyButtons[1].OnClick();
+        Assert.Equal(SubDialogTypes.LeagueRewardCarNotEnoughStar, SubDialogSystem.Instance.CurrentSubDialog);
+        Assert.False(LeagueRewards.Instance.StarGifts[1].Taked);
 
         // A run's league value, sent at its end.
         LeagueRewards.Instance.RefreshSpeed();
@@ -77,8 +121,11 @@ public class ProgressTests
         Game.RunUntil(() => LeagueSystem.Instance.CurrentLeague.GetLocalPlayer().Score == 7);
         manager.SetTabs(0);
         manager.SetTabs(1);
-        Game.RunUntil(() => manager.CurrentRankingTableClass.CurrentState == LeagueTableClass.States.Loeaded);
-        Assert.Equal("7", manager.CurrentRankingTableClass.ScoreTexts[0].text);
+        Game.RunUntil(() => table.CurrentState == LeagueTableClass.States.Loeaded);
+        Assert.Equal("7", table.ScoreTexts[1].text);
+        Assert.Equal("2", table.RankTexts[1].text);
+        Assert.True(table.MeMarks[1].activeSelf);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
     }
 
     [Fact]

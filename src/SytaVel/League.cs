@@ -2,7 +2,9 @@
  * One league (this week's or last week's) as the local player sees it. Its data lives in PlayFab
  * user data: the info key ("MatchInfo1-3") holds the league number the player registered for, the
  * player's stars (one per registration), the last league number awarded and the group's players;
- * the score key ("MatchScore1-3") holds each player's score. Leagues run LeagueDays days and then
+ * the score key ("MatchScore1-3") holds each player's score. Registering joins the player to a group
+ * of up to GroupMaxSize players of the same league on the server (cloud script "JoinLeagueGroup"),
+ * which lists the whole group in each member's info key. Leagues run LeagueDays days and then
  * wait WaitingDays days, so the three keys are used in turn, and a stored league number tells a
  * registration of this league from one three leagues ago.
  */
@@ -49,31 +51,42 @@ namespace SytaVel
             {
                 RefreshTime(now);
                 _leagueNumber = LeagueSystem.Instance.GetNumberOfWeek(now) - (state == LeagueState.Last ? 1 : 0);
-                GetUserDataRequest request = new GetUserDataRequest()
+                ReadInfo(() =>
                 {
-                    PlayFabId = LeagueSystem.Instance.PlayFabId,
-                    Keys = new List<string> { _matchInfoName }
-                };
-                PlayFabClientAPI.GetUserData(request, (GetUserDataResult result) =>
-                {
-                    UserDataRecord record;
-                    if (result.Data != null && result.Data.TryGetValue(_matchInfoName, out record) && !string.IsNullOrEmpty(record.Value))
-                    {
-                        _info = JsonUtility.FromJson<MatchInfo>(record.Value);
-                    }
                     if (_info.Week != _leagueNumber)
                     {
                         LeagueAvailble = AvailbltyState.NotRegister;
                         onDone();
                         return;
                     }
-                    GetRanking((players) =>
+                    ReadRanking((players) =>
                     {
                         LeagueAvailble = AvailbltyState.Registered;
                         onDone();
                     });
-                }, OnError);
+                });
             }, LeagueSystem.FailedToConnectToServer);
+        }
+
+        /// <summary>
+        /// Reads the player's info key as the server holds it (the group grows as players register).
+        /// </summary>
+        void ReadInfo(Action onRead)
+        {
+            GetUserDataRequest request = new GetUserDataRequest()
+            {
+                PlayFabId = LeagueSystem.Instance.PlayFabId,
+                Keys = new List<string> { _matchInfoName }
+            };
+            PlayFabClientAPI.GetUserData(request, (GetUserDataResult result) =>
+            {
+                UserDataRecord record;
+                if (result.Data != null && result.Data.TryGetValue(_matchInfoName, out record) && !string.IsNullOrEmpty(record.Value))
+                {
+                    _info = JsonUtility.FromJson<MatchInfo>(record.Value);
+                }
+                onRead();
+            }, OnError);
         }
 
         /// <summary>
@@ -99,21 +112,30 @@ namespace SytaVel
             UpdateUserDataRequest request = new UpdateUserDataRequest() { Data = data };
             PlayFabClientAPI.UpdateUserData(request, (UpdateUserDataResult result) =>
             {
-                if (registering)
+                if (!registering)
                 {
-                    LeagueAvailble = AvailbltyState.Registered;
-                    MyPlayers = new List<LeagueSystem.LeaguePlayer>();
-                    LeagueSystem.LeaguePlayer me = new LeagueSystem.LeaguePlayer();
-                    me.Name = LeagueSystem.UserName;
-                    me.PlayFabId = LeagueSystem.Instance.PlayFabId;
-                    me.Rank = 1;
-                    me.IsMe = true;
-                    MyPlayers.Add(me);
-                    SetLocalPlayerInfo();
+                    GetLocalPlayer().Score = score;
+                    if (onSubmit != null)
+                        onSubmit(score);
+                    return;
                 }
-                GetLocalPlayer().Score = score;
-                if (onSubmit != null)
-                    onSubmit(score);
+                ExecuteCloudScriptRequest join = new ExecuteCloudScriptRequest()
+                {
+                    FunctionName = "JoinLeagueGroup",
+                    FunctionParameter = new { InfoKey = _matchInfoName, GroupMaxSize = _groupMaxSize }
+                };
+                PlayFabClientAPI.ExecuteCloudScript(join, (ExecuteCloudScriptResult joined) =>
+                {
+                    object info;
+                    if (((PlayFab.Json.JsonObject)joined.FunctionResult).TryGetValue("Info", out info))
+                        _info = JsonUtility.FromJson<MatchInfo>(info.ToString());
+                    ReadRanking((players) =>
+                    {
+                        LeagueAvailble = AvailbltyState.Registered;
+                        if (onSubmit != null)
+                            onSubmit(score);
+                    });
+                }, OnError);
             }, OnError);
         }
 
@@ -128,6 +150,11 @@ namespace SytaVel
                 onLoaded(MyPlayers);
                 return;
             }
+            ReadInfo(() => ReadRanking(onLoaded));
+        }
+
+        void ReadRanking(Action<List<LeagueSystem.LeaguePlayer>> onLoaded)
+        {
             int count = Mathf.Min(_info.Players.Count, _groupMaxSize);
             int[] scores = new int[count];
             int answers = 0;

@@ -210,6 +210,9 @@ namespace PlayFab
                     foreach (string deletedPhone in store.PhoneNumbers.Where(a => a.Value == deleted).Select(a => a.Key).ToList())
                         store.PhoneNumbers.Remove(deletedPhone);
                     break;
+                case "JoinLeagueGroup":
+                    result["Info"] = JoinLeagueGroup(store, caller, (string)parameter["InfoKey"], (int)parameter["GroupMaxSize"]);
+                    break;
                 case "VideoAdsView":
                     // A count of the videos watched, per ad network (HavaSsValue), in the player's data.
                     string views = "VideoAdsView" + (int)parameter["HavaSsValue"];
@@ -248,6 +251,41 @@ namespace PlayFab
                 }
             }
             return 2;
+        }
+
+        /// <summary>
+        /// The caller has registered for a league: its info key holds the league's number ("Week") and a group of the
+        /// caller alone. It joins the first group of that league, among the players holding the same key, that has
+        /// fewer than groupMaxSize players; every member's info then lists the whole group ("Players", "Names").
+        /// With no such group the caller stays in its own. Gives back the caller's info.
+        /// </summary>
+        static string JoinLeagueGroup(Store store, Player caller, string infoKey, int groupMaxSize)
+        {
+            JObject mine = JObject.Parse(DataValue(caller, infoKey));
+            foreach (KeyValuePair<string, Player> other in store.Players)
+            {
+                string value = DataValue(other.Value, infoKey);
+                if (other.Key == loggedInId || string.IsNullOrEmpty(value))
+                    continue;
+                JObject info = JObject.Parse(value);
+                JArray players = (JArray)info["Players"], names = (JArray)info["Names"];
+                if ((int)info["Week"] != (int)mine["Week"] || players.Count >= groupMaxSize)
+                    continue;
+                players.Add(loggedInId);
+                names.Add(mine["Names"][0]);
+                foreach (string member in players.Select(p => (string)p))
+                {
+                    Player player;
+                    if (!store.Players.TryGetValue(member, out player))
+                        continue;
+                    JObject memberInfo = JObject.Parse(DataValue(player, infoKey));
+                    memberInfo["Players"] = players.DeepClone();
+                    memberInfo["Names"] = names.DeepClone();
+                    SetData(player, infoKey, memberInfo.ToString(Formatting.None));
+                }
+                break;
+            }
+            return DataValue(caller, infoKey);
         }
 
         /// <summary>
