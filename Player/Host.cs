@@ -1,6 +1,6 @@
 // The start: what the Unity player does for this game and no more. It registers each scene the code loads as the
 // list of the game's scripts that sit in it, loads the boot scene and runs the frame loop, playing the few animation
-// clips the scripts wait on (the boot splash and the black page between scenes).
+// clips the scripts wait on (the boot splash, the black page between scenes and a road coin's take).
 using System;
 using StandIn;
 using UnityEngine;
@@ -74,6 +74,16 @@ public static class Host
         FirstLoading splash = UnityEngine.Object.FindObjectOfType<FirstLoading>();
         if (splash != null)
             splash.EndAnimation = true; // the splash clip sets it at its end
+        if (CoreManager.Instance != null)
+            foreach (EnvironmentObject item in CoreManager.Instance.MyEnvironmentAdmin.CoinDetail.Maker.Pool.Items)
+            {
+                Animator take = ((Coin)item).MyAnimator;
+                if (take.GetBool("Take"))
+                {
+                    take.SetBool("Take", false); // the trigger the take clip consumes
+                    item.GetComponent<EndAnimationCoin>().EndAnimation(); // the clip's end event: the coin back to its pool
+                }
+            }
         SceneLoader loader = SceneLoader.Instance;
         if (loader == null)
             return;

@@ -109,7 +109,6 @@ public class MapExtrasTests
     public void J11_TheTutorialTeachesARideAndItsEndReloadsTheMap()
     {
         CoreManager core = MapGame.Enter(false);
-        core.MyEnvironmentManager.MyLineManager.CurrentLine = 0; // the lesson's lanes: one to the right and back to the left kerb (see the report on LineManager.json)
         TutorialClass tutorial = core.MyTutorialClass;
         CarControler car = core.MyCarController;
         GamePlayHUD hud = core.MyGamePlayHUD;
@@ -175,6 +174,7 @@ public class MapExtrasTests
         Assert.Equal(100f, Nim_Manager.Instance.MinigamesFullDistance);
         Assert.False(core.FreezeNimMinigamePersuit);
         ObstacleCar chased = core.MinigamePersuitCar;
+        Assert.InRange(chased.MyTransform.position.z - core.MyCarController.CarTransform.position.z, 9f, 11f); // put 10 m ahead of the taxi's body
         Game.RunUntil(() =>
         {
             if (StoryManager.Instance.ActiveStoryLine.CurrentStory != 3)

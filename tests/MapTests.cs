@@ -86,7 +86,7 @@ public class MapTests
         while (core.MyEnvironmentManager.MyLineManager.CurrentLine != kerb)
         {
             MapGame.Swipe(core, core.CurrentExitPlanRight ? SwipeX.Right : SwipeX.Left);
-            Game.Frames(30);
+            Game.RunUntil(() => !car.ChangeLineLerp, 100);
         }
         core.MyGamePlayHUD.OnGasAccButtonClick_Up();
         core.MyGamePlayHUD.OnBrakeButtonClick_Down();
@@ -141,10 +141,15 @@ public class MapTests
     }
 
     [Fact]
-    public void J8_TheSecondChanceIsRefusedWithoutCoinsAndBoughtWithThemOrAVideo()
+    public void J8_ACrashIntoTrafficOffersTheSecondChanceBoughtWithCoinsOrAVideo()
     {
         CoreManager core = MapGame.Enter();
-        core.PlayerWasted();
+        CarControler car = core.MyCarController;
+        MapGame.Drive(core, 60);
+        EnvironmentObject traffic = core.MyEnvironmentAdmin.ObstacleCarsDetail.Maker.PutEnvironmentObject(car.MyLineController.CurrentLine, car.CarTransform.position.z + 3); // the environment's spawn
+        car.gameObject.SendMessage("OnTriggerEnter", traffic.GetComponent<Collider>()); // the physics engine: the taxi runs into it
+        Assert.Equal(CarState.Crash, car.CurrentCarState);
+        Game.RunUntil(() => core.CurrentGameState == GameState.Repechage, 200);
         Game.Frames(3);
         Repechage repechage = core.MySystemHUD.MyRepechage;
         MainManager.Instance.Coin = 10;
@@ -155,6 +160,11 @@ public class MapTests
         repechage.OnClickPayCoin();
         Assert.Equal(1000 - repechage.RepechagePrice, (int)MainManager.Instance.Coin);
         Assert.Equal(GameState.Play, core.CurrentGameState);
+        float z = car.CarTransform.position.z;
+        MapGame.Drive(core, 250); // the engine started again, the taxi blinks through its ghost time and drives on
+        Assert.True(car.MyCollider.enabled);
+        Assert.True(car.CarTransform.position.z > z + 30);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
 
         // Wasted again: the video button gives the retry and takes no coins.
         core.PlayerWasted();
@@ -268,6 +278,8 @@ public class MapTests
         CoreManager core = MapGame.Enter();
         Police police = Chased(core);
         MainManager.Instance.Coin = 1000;
+        Game.Frames(150);
+        Assert.Equal(PoliceCarState.Detecting, police.CurrentPoliceCar); // the chase goes on behind the taxi
         Game.RunUntil(() => !core.MyEnvironmentAdmin.PoliceActivated, 3000); // the taxi outruns it: the environment takes it off the road mid-chase
         Assert.Equal(PoliceCarState.Stand, police.CurrentPoliceCar);
         Assert.Equal(GameState.Play, core.CurrentGameState);

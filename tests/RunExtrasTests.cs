@@ -18,6 +18,7 @@ public class RunExtrasTests
         Assert.Equal(5, core.MatchCoin);
         Assert.DoesNotContain(coin, core.MyEnvironmentAdmin.ActiveEnvironments);
         Assert.False(coin.MyCollider.enabled);
+        Assert.False(coin.MyGameObject.activeSelf); // its take clip over, back in the pool
     }
 
     [Fact]
