@@ -314,16 +314,14 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J24_J27_AGiftCodeOnThePhoneGivesItsGiftOnce_TheNoAdsCodeHidesTheBanner()
+    public void J24_AGiftCodeOnThePhoneGivesItsGiftOnce()
     {
         MapGame.Enter().MySystemHUD.OnMainMenuClick(); // a run and back: the menu is loaded a second time
         Game.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && SceneLoader.Instance.AvailbeScene == Scenes.Menu);
-        Assert.True(MainManager.Instance.MyAdadPlugin.BannerAdsEnabled);
         SytaVel.Phone phone = MenuScene.Instance.MyPhone;
         Assert.Same(SytaVel.FetchGifts.Instance.phone, phone);
         Dial(phone, "1357");
         Game.RunUntil(() => DataBase.Instance.AdsClear.Purchased);
-        Assert.False(MainManager.Instance.MyAdadPlugin.BannerAdsEnabled);
         int coin = (int)MainManager.Instance.Coin;
         Dial(phone, "2468");
         Game.RunUntil(() => PlayerData.GetInt("Gift2468-Collected") == 1);

@@ -56,7 +56,6 @@ public class ServicesTests
     {
         Game.Start();
         Game.RunUntil(() => UserManager.Instance.GetTitleDataUpdated);
-        MainManager.Instance.RefreshAdad();
         Assert.True(MainManager.Instance.MyAdadPlugin.BannerAdsEnabled);
         Assert.NotNull(MainManager.Instance.MyAdadPlugin.BannerListener);
 
@@ -64,7 +63,6 @@ public class ServicesTests
         EditServer(s => s["TitleData"]["Gift5151"] = "-2,0");
         Dial("5151");
         Game.RunUntil(() => DataBase.Instance.AdsClear.Purchased);
-        MainManager.Instance.RefreshAdad();
         Assert.False(MainManager.Instance.MyAdadPlugin.BannerAdsEnabled);
     }
 
