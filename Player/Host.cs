@@ -57,6 +57,8 @@ public static class Host
         Engine.RegisterScene("Park", typeof(ParkMiniGame), typeof(ParkAnimator));
         Engine.RegisterScene("TopDown", typeof(TopDownGamePlay), typeof(TopDownCarMove),
             new[] { typeof(TopDownCarController), typeof(UiObject), typeof(BoxCollider) });
+        // The maker's other-games page, a scene of its own too: its list from the products host, its page a prefab.
+        Engine.RegisterScene("OtherGames", typeof(SytaVel.SytaVelProduct));
     }
 
     /// <summary>Registers the scenes and loads the boot scene, as the player does at launch.</summary>

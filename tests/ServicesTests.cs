@@ -167,12 +167,28 @@ public class ServicesTests
         Assert.False(MenuScene.Instance.RateDialog.activeSelf);
         Game.RunUntil(() => MainManager.Instance.LastSuggestTime == 1); // 1.75 s later
         Assert.True(MenuScene.Instance.RateDialog.activeSelf);
+    }
 
-        // Other games: the list can't be fetched here.
-        SytaVelProduct products = new GameObject("SytaVel").AddComponent<SytaVelProduct>();
-        Game.Frames(5);
-        Assert.Empty(products.Games);
-        Assert.False(products.IsReady);
+    [Fact]
+    public void J29_TheOtherGamesPageShowsAnotherGameToDownload()
+    {
+        Game.Start();
+        LoadScene("OtherGames");
+        Game.RunUntil(() => SytaVelProduct.IsLoaded);
+        Assert.Contains(SytaVelProduct.Instance.Games, g => g.id == SytaVelProduct.Instance.bundleID); // this game is on the list too
+        bool done = false;
+        SytaVelProduct.ShowProduct(() => done = true);
+        Game.Frames(1);
+        OtherGamesSceneController page = Object.FindObjectOfType<OtherGamesSceneController>();
+        GameInfo game = OtherGamesSceneController.game;
+        Assert.NotEqual(SytaVelProduct.Instance.bundleID, game.id);
+        Assert.Same(game.image, page.gamePosters[0].sprite);
+        Assert.True(page.downloadButtons[0].activeSelf);
+        page.DownloadButton_Click();
+        Assert.Equal(game.url, StandIn.Engine.OpenedURL);
+        page.GoBackButton_Click();
+        Assert.True(done);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Application: an Android player (the game's only target) of the game's version 125 (the code
-// tells builds above 124 apart, MainManager.CanPlayTutorial); Quit asks StandIn.Engine to stop; no URL is opened.
+// tells builds above 124 apart, MainManager.CanPlayTutorial); Quit asks StandIn.Engine to stop; OpenURL opens
+// nothing and notes the URL there.
 using System.IO;
 using StandIn;
 using UnityEngine.SceneManagement;
@@ -17,7 +18,7 @@ namespace UnityEngine
 
         public static void Quit() { Engine.QuitRequested = true; }
 
-        public static void OpenURL(string url) { }
+        public static void OpenURL(string url) { Engine.OpenedURL = url; }
 
         public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
     }

@@ -25,6 +25,9 @@ namespace StandIn
 
         public static bool QuitRequested { get; set; }
 
+        // The last URL Application.OpenURL was given (no browser here).
+        public static string OpenedURL { get; set; }
+
         // The exceptions printed since the last Reset, as the player's log shows them.
         public static int ExceptionsLogged { get; set; }
 
@@ -116,6 +119,7 @@ namespace StandIn
             PlayerPrefs.Reload();
             UnityEngine.Random.Reseed(0);
             QuitRequested = false;
+            OpenedURL = null;
             ExceptionsLogged = 0;
         }
 
