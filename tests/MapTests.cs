@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -25,6 +26,34 @@ public static class MapGame
         Game.Frames(60); // the engine settles
         core.MyGamePlayHUD.OnGasAccButtonClick_Down();
         Game.Frames(frames);
+    }
+
+    /// <summary>Runs frames until done; each first-time information panel (the game paused on it) is closed with its OK button.</summary>
+    public static void RunUntil(CoreManager core, System.Func<bool> done, int maxFrames = 3000)
+    {
+        Game.RunUntil(() =>
+        {
+            bool reached = done();
+            if (!reached && core.MyShowEOI.MyGameObject.activeSelf)
+                core.MyShowEOI.OnOkClick();
+            return reached;
+        }, maxFrames);
+    }
+
+    /// <summary>Drives on until the environment has laid an object of the type (and kind) ahead of the taxi; returns it.</summary>
+    public static T Ahead<T>(CoreManager core, System.Func<T, bool> kind = null) where T : EnvironmentObject
+    {
+        T found = null;
+        Transform car = core.MyCarController.CarTransform;
+        RunUntil(core, () => (found = core.MyEnvironmentAdmin.ActiveEnvironments.OfType<T>()
+            .FirstOrDefault(e => e.MyTransform.position.z > car.position.z + 15 && (kind == null || kind(e)))) != null);
+        return found;
+    }
+
+    /// <summary>Drives on until the taxi is within the gap of the object, where the physics engine reports their contact.</summary>
+    public static void Reach(CoreManager core, EnvironmentObject e, float gap)
+    {
+        RunUntil(core, () => core.MyCarController.CarTransform.position.z > e.MyTransform.position.z - gap);
     }
 
     /// <summary>A finger dragged across the swipe area, to the right or to the left: the taxi changes lane.</summary>
@@ -66,37 +95,41 @@ public class MapTests
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
         NecessaryInfo.Instance.PassengerWithShipmentChangeNotBuyyed = 0; // a rider without a parcel
-        MapGame.Drive(core, 60);
-        Passenger p = (Passenger)core.MyEnvironmentAdmin.PassnegerDetail.Maker.PutEnvironmentObject(0, car.CarTransform.position.z + 20); // the environment's spawn
-        p.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the car reaches the hailing rider
-        core.MyGamePlayHUD.OnGasAccButtonClick_Up();
+        MapGame.Drive(core, 0);
+        Passenger p = MapGame.Ahead<Passenger>(core); // the environment lays a rider ahead
+        Game.Frames(1);
+        Assert.True(p.MyAnimator.GetBool("TakeTaxi")); // hailing
+        MapGame.Reach(core, p, 40);
+        core.MyGamePlayHUD.OnGasAccButtonClick_Up(); // the driver sees the rider and pulls up
         core.MyGamePlayHUD.OnBrakeButtonClick_Down();
-        Game.RunUntil(() => car.CurrentCarState == CarState.PassengerEntering, 600);
+        MapGame.Reach(core, p, 15);
+        p.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the car reaches the hailing rider
+        MapGame.RunUntil(core, () => car.CurrentCarState == CarState.PassengerEntering, 600);
         core.MyGamePlayHUD.OnBrakeButtonClick_Up();
-        Game.RunUntil(() => car.CurrentCarState == CarState.Idle, 1200);
+        MapGame.RunUntil(core, () => car.CurrentCarState == CarState.Idle, 1200);
         Assert.Contains(p, car.MyPassengers);
         Assert.True(p.TripLength >= NecessaryInfo.Instance.MinTripLength);
 
         core.MyGamePlayHUD.OnGasAccButtonClick_Down();
-        Game.RunUntil(() => core.MyPassengerExitPlan.CurrentPassenger == p, 5000); // the rider asks to leave: the exit plan shows it
+        MapGame.RunUntil(core, () => core.MyPassengerExitPlan.CurrentPassenger == p, 5000); // the rider asks to leave: the exit plan shows it
         Assert.True(core.MyPassengerExitPlan.MyGameObject.activeSelf);
         Assert.Equal(core.CurrentExitPlanRight, core.MyPassengerExitPlan.RightSide.activeSelf); // the kerb to stop at
-        int coins = (int)MainManager.Instance.Coin;
+        int coins = (int)MainManager.Instance.Coin - core.MatchCoin; // before the run's coins
         int kerb = core.CurrentExitPlanRight ? 3 : 0;
         while (core.MyEnvironmentManager.MyLineManager.CurrentLine != kerb)
         {
             MapGame.Swipe(core, core.CurrentExitPlanRight ? SwipeX.Right : SwipeX.Left);
-            Game.RunUntil(() => !car.ChangeLineLerp, 100);
+            MapGame.RunUntil(core, () => !car.ChangeLineLerp, 100);
         }
         core.MyGamePlayHUD.OnGasAccButtonClick_Up();
         core.MyGamePlayHUD.OnBrakeButtonClick_Down();
-        Game.RunUntil(() => !car.MyPassengers.Contains(p), 1200);
+        MapGame.RunUntil(core, () => !car.MyPassengers.Contains(p), 1200);
         Game.Frames(2);
         Assert.Equal(StatePassenger.Normal, p.CurrentPassenger);
         Assert.False(core.MyPassengerExitPlan.MyGameObject.activeSelf);
-        Assert.True(core.MatchCoin > 0);
-        Assert.Equal(coins + core.MatchCoin, (int)MainManager.Instance.Coin);
-        Assert.Equal(core.MatchCoin, StatisticsData.Instance.GetValue(StatisticsData.SDType.TaxiFare));
+        float fare = StatisticsData.Instance.GetValue(StatisticsData.SDType.TaxiFare);
+        Assert.True(fare > 0 && fare <= core.MatchCoin);
+        Assert.Equal(coins + core.MatchCoin, (int)MainManager.Instance.Coin); // the fare and the road coins taken
     }
 
     [Fact]
@@ -145,8 +178,9 @@ public class MapTests
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
-        MapGame.Drive(core, 60);
-        EnvironmentObject traffic = core.MyEnvironmentAdmin.ObstacleCarsDetail.Maker.PutEnvironmentObject(car.MyLineController.CurrentLine, car.CarTransform.position.z + 3); // the environment's spawn
+        MapGame.Drive(core, 0);
+        ObstacleCar traffic = MapGame.Ahead<ObstacleCar>(core, c => c.CurrentLineNumber == car.MyLineController.CurrentLine); // traffic ahead in the taxi's lane
+        MapGame.Reach(core, traffic, 3);
         car.gameObject.SendMessage("OnTriggerEnter", traffic.GetComponent<Collider>()); // the physics engine: the taxi runs into it
         Assert.Equal(CarState.Crash, car.CurrentCarState);
         Game.RunUntil(() => core.CurrentGameState == GameState.Repechage, 200);
@@ -167,12 +201,13 @@ public class MapTests
         Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
 
         // Wasted again: the video button gives the retry and takes no coins.
+        int coins = (int)MainManager.Instance.Coin - core.MatchCoin;
         core.PlayerWasted();
         Game.Frames(3);
         Assert.True(repechage.WatchVideoButton.activeSelf);
         repechage.OnWatchViceoClick();
         Game.RunUntil(() => core.CurrentGameState == GameState.Play);
-        Assert.Equal(1000 - repechage.RepechagePrice, (int)MainManager.Instance.Coin);
+        Assert.Equal(coins + core.MatchCoin, (int)MainManager.Instance.Coin); // no coins but the road's
     }
 
     [Fact]
@@ -259,16 +294,12 @@ public class MapTests
     /// <summary>The environment puts a police car by the road; the taxi offends near it and drives past: the chase starts.</summary>
     static Police Chased(CoreManager core)
     {
-        EnvironmentAdmin env = core.MyEnvironmentAdmin;
-        Transform car = core.MyCarController.CarTransform;
-        MapGame.Drive(core, 60);
-        EnvironmentObject e = env.PoliceDetail.Maker.PutEnvironmentObject(0, car.position.z + 20); // the environment's spawn, as its Update does
-        env.ActiveEnvironments.Add(e);
-        env.PoliceActivated = true;
-        env.PoliceActiveObject = e;
-        Police police = env.PoliceActiveObjectClass = e.GetComponent<Police>();
+        MapGame.Drive(core, 0);
+        Police police = MapGame.Ahead<Police>(core); // the environment puts a police car by the road
+        Assert.Same(police, core.MyEnvironmentAdmin.PoliceActiveObjectClass);
+        MapGame.Reach(core, police, police.DetectingPlayerDistance - 5); // in its sight
         core.PlayerAbused(Abuse.CrossRoad);
-        Game.RunUntil(() => police.CurrentPoliceCar == PoliceCarState.Detecting, 3000);
+        MapGame.RunUntil(core, () => police.CurrentPoliceCar == PoliceCarState.Detecting, 3000);
         return police;
     }
 
@@ -278,13 +309,14 @@ public class MapTests
         CoreManager core = MapGame.Enter();
         Police police = Chased(core);
         MainManager.Instance.Coin = 1000;
+        int roadCoins = core.MatchCoin;
         Game.Frames(150);
         Assert.Equal(PoliceCarState.Detecting, police.CurrentPoliceCar); // the chase goes on behind the taxi
-        Game.RunUntil(() => !core.MyEnvironmentAdmin.PoliceActivated, 3000); // the taxi outruns it: the environment takes it off the road mid-chase
+        MapGame.RunUntil(core, () => !core.MyEnvironmentAdmin.PoliceActivated, 3000); // the taxi outruns it: the environment takes it off the road mid-chase
         Assert.Equal(PoliceCarState.Stand, police.CurrentPoliceCar);
         Assert.Equal(GameState.Play, core.CurrentGameState);
         Assert.Equal(Abuse.EscapeFromPolice, MulctManager.Instance.PlayerAbuses[MulctManager.Instance.PlayerAbuses.Count - 1].Type);
-        Assert.Equal(700, (int)MainManager.Instance.Coin);
+        Assert.Equal(700 + core.MatchCoin - roadCoins, (int)MainManager.Instance.Coin); // the fine, and the road coins taken meanwhile
     }
 
     [Fact]
@@ -294,22 +326,20 @@ public class MapTests
         Police police = Chased(core);
         core.MyGamePlayHUD.OnGasAccButtonClick_Up();
         core.MyGamePlayHUD.OnBrakeButtonClick_Down(); // the taxi pulls over: the police catches up behind it
-        Game.RunUntil(() => police.CurrentPoliceCar == PoliceCarState.Gereftan, 3000);
+        MapGame.RunUntil(core, () => police.CurrentPoliceCar == PoliceCarState.Gereftan, 3000);
         Assert.Equal(CarState.Wasted, core.MyCarController.CurrentCarState);
         Game.RunUntil(() => core.CurrentGameState == GameState.Repechage, 600); // the arrest's two seconds, then the second chance
         Assert.False(police.Live);
         Assert.Equal(PoliceCarState.Stand, police.CurrentPoliceCar); // its work done, the police car leaves
         Assert.DoesNotContain(MulctManager.Instance.PlayerAbuses, a => a.Type == Abuse.EscapeFromPolice); // caught, not escaped
     }
-    /// <summary>The taxi drives and the environment sends an ambulance up from behind (its spawn chance made certain);
+    /// <summary>The taxi drives and the environment sends an ambulance up from behind;
     /// the first one ever shows its information panel, closed with its OK button.</summary>
     static Ambulance AmbulanceBehind(CoreManager core)
     {
         EnvironmentAdmin env = core.MyEnvironmentAdmin;
-        MapGame.Drive(core, 60);
-        env.AmbulanceDetail.Chance = 1;
-        Game.RunUntil(() => env.AmblanceActive, 600);
-        env.AmbulanceDetail.Chance = 0;
+        MapGame.Drive(core, 0);
+        MapGame.RunUntil(core, () => env.AmblanceActive);
         Assert.Equal(0f, Time.timeScale);
         core.MyShowEOI.OnOkClick();
         return (Ambulance)env.AmbulnaceActived;
@@ -324,7 +354,7 @@ public class MapTests
         Assert.True(a.MyTransform.position.z < car.position.z);
         Game.Frames(2);
         Assert.True(a.MyAlarmRoad.MyGameObject.activeSelf); // the warning on the road while it comes up behind
-        Game.RunUntil(() => a.MyTransform.position.z > car.position.z + 2, 3000);
+        MapGame.RunUntil(core, () => a.MyTransform.position.z > car.position.z + 2, 3000);
         Game.Frames(2);
         Assert.False(a.MyAlarmRoad.MyGameObject.activeSelf); // passed: the warning goes
         Assert.Equal(CarState.SpeedUp, core.MyCarController.CurrentCarState);
@@ -351,15 +381,10 @@ public class MapTests
     public void J7_CrossingOnRedTakesTheCrossRoadFineOnceAndShowsTheFinePanel()
     {
         CoreManager core = MapGame.Enter();
-        ChunkMaker maker = core.MyEnvironmentAdmin.ChunkDetails;
-        // The scene's crossroad chunk (kept out of ChunkMaker.json so other runs keep their road), its red-light trigger on it.
-        JsonUtility.FromJsonOverwrite(@"{""CrossRoadChunk"": [{""m_InScene"": true, ""m_IsActive"": false,
-            ""Chunk"": {""MyType"": 2, ""TrafficOk"": true, ""MyTransform"": ""self"", ""MyGameObejct"": ""self"", ""Cars"": [{}], ""CarsTranform"": [{}]},
-            ""CrossRoadMulct"": {""MyChunk"": ""self""}}]}", maker);
-        Chunk chunk = maker.CrossRoadChunk[0];
+        Chunk chunk = core.MyEnvironmentAdmin.ChunkDetails.CrossRoadChunk[0]; // the scene's crossroad, its red-light trigger on it
         MapGame.Drive(core, 0);
-        Game.RunUntil(() => chunk.MyGameObejct.activeSelf, 3000); // the road generation lays it ahead
-        Game.RunUntil(() => chunk.SouthColider.activeSelf, 600); // its light turns red: the south barrier is up
+        MapGame.RunUntil(core, () => chunk.MyGameObejct.activeSelf, 4000); // the road generation lays it ahead
+        MapGame.RunUntil(core, () => chunk.SouthColider.activeSelf, 600); // its light turns red: the south barrier is up
         MainManager.Instance.Coin = 1000;
         Collider taxi = core.MyCarController.GetComponent<Collider>();
         chunk.gameObject.SendMessage("OnTriggerEnter", taxi); // the physics engine: the taxi crosses on red
