@@ -12,9 +12,11 @@ public class MapExtrasTests
     {
         CoreManager core = MapGame.Enter();
         Collider taxi = core.MyCarController.GetComponent<Collider>();
+        MapGame.Drive(core, 0);
         for (int i = 0; i < eggs; i++)
         {
-            EnvironmentObject egg = core.MyEnvironmentAdmin.EasterEgg.Maker.PutEnvironmentObject(i, core.MyCarController.CarTransform.position.z + 20); // the environment's spawn
+            EasterEgg egg = MapGame.Ahead<EasterEgg>(core); // the environment lays an egg on the road
+            MapGame.Reach(core, egg, 2);
             egg.gameObject.SendMessage("OnTriggerEnter", taxi); // the physics engine: the taxi drives through the egg
             egg.gameObject.SendMessage("OnTriggerEnter", taxi); // an egg counts once
         }
@@ -46,7 +48,7 @@ public class MapExtrasTests
         Assert.True(page.MyGameObject.activeSelf);
         Collect(page, 1, null);
         Assert.False(page.MyGameObject.activeSelf);
-        Assert.Equal(GameState.GameOver, CoreManager.Instance.CurrentGameState);
+        Assert.Contains(CoreManager.Instance.CurrentGameState, new[] { GameState.Quest, GameState.GameOver }); // the game over, first the quests done on the way
         Assert.True((int)MainManager.Instance.Coin >= coins);
     }
 
@@ -69,7 +71,7 @@ public class MapExtrasTests
         Collect(page, 3, new CoreManager.EasterGift { Type = CoreManager.GiftBase.RepairConsmer, RepairConsumables = Consumables.Oil });
         Assert.Equal(2, PlayerInformation.Instance.GetEasterEggConsumbaleNumber(Consumables.Oil)); // a second kit adds to the first
         Assert.Equal(coins + 700, (int)MainManager.Instance.Coin);
-        Assert.Equal(GameState.GameOver, CoreManager.Instance.CurrentGameState);
+        Assert.Contains(CoreManager.Instance.CurrentGameState, new[] { GameState.Quest, GameState.GameOver }); // the game over, first the quests done on the way
     }
 
     [Fact]

@@ -94,9 +94,8 @@ public class MapTests
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
-        NecessaryInfo.Instance.PassengerWithShipmentChangeNotBuyyed = 0; // a rider without a parcel
         MapGame.Drive(core, 0);
-        Passenger p = MapGame.Ahead<Passenger>(core); // the environment lays a rider ahead
+        Passenger p = MapGame.Ahead<Passenger>(core, x => !x.WithShipment); // the environment lays a rider ahead (one without a parcel)
         Game.Frames(1);
         Assert.True(p.MyAnimator.GetBool("TakeTaxi")); // hailing
         MapGame.Reach(core, p, 40);
@@ -279,14 +278,17 @@ public class MapTests
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
-        Beggar b = (Beggar)core.MyEnvironmentAdmin.BeggarDetail.Maker.PutEnvironmentObject(0, car.CarTransform.position.z + 20); // the environment's spawn
+        MapGame.Drive(core, 0);
+        Beggar b = MapGame.Ahead<Beggar>(core); // the environment puts a beggar by the road
+        MapGame.Reach(core, b, 2);
         MainManager.Instance.Coin = 1000;
         b.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the taxi reaches him
         b.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
         Assert.Equal(1000 - NecessaryInfo.Instance.BeggarCoin, (int)MainManager.Instance.Coin);
         Assert.True(b.MyCoin.MyGameObject.activeSelf);
+        b = MapGame.Ahead<Beggar>(core); // the next one
+        MapGame.Reach(core, b, 2);
         MainManager.Instance.Coin = 3;
-        b.Activate(1, b.MyTransform.position.z, core.MyEnvironmentManager.MyLineManager);
         b.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
         Assert.Equal(0, (int)MainManager.Instance.Coin); // never below nothing
     }

@@ -9,13 +9,14 @@ public class RunExtrasTests
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
-        MapGame.Drive(core, 30);
-        Coin coin = (Coin)core.MyEnvironmentAdmin.CoinDetail.Maker.PutEnvironmentObject(car.MyLineController.CurrentLine, car.CarTransform.position.z + 15); // the environment's spawn
-        core.MyEnvironmentAdmin.ActiveEnvironments.Add(coin);
-        int coins = (int)MainManager.Instance.Coin;
-        Game.RunUntil(() => car.CarTransform.position.z > coin.MyTransform.position.z + 5, 1200);
+        MapGame.Drive(core, 0);
+        Coin coin = MapGame.Ahead<Coin>(core, c => c.CurrentLineNumber == car.MyLineController.CurrentLine); // a row of coins laid in the taxi's lane
+        MapGame.Reach(core, coin, 4);
+        int coins = (int)MainManager.Instance.Coin, taken = core.MatchCoin;
+        Game.Frames(1);
         Assert.Equal(coins + 5, (int)MainManager.Instance.Coin);
-        Assert.Equal(5, core.MatchCoin);
+        Assert.Equal(taken + 5, core.MatchCoin);
+        MapGame.Reach(core, coin, -5);
         Assert.DoesNotContain(coin, core.MyEnvironmentAdmin.ActiveEnvironments);
         Assert.False(coin.MyCollider.enabled);
         Assert.False(coin.MyGameObject.activeSelf); // its take clip over, back in the pool
@@ -26,15 +27,21 @@ public class RunExtrasTests
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
-        MapGame.Drive(core, 30);
-        JumpRoad road = (JumpRoad)core.MyEnvironmentAdmin.JumpRoadDetail.Maker.PutEnvironmentObject(car.MyLineController.CurrentLine, car.CarTransform.position.z + 10);
+        MapGame.Drive(core, 0);
+        JumpRoad road = MapGame.Ahead<JumpRoad>(core); // the environment lays a ramp with its coins
         Assert.All(road.MyCoins, c => Assert.True(c.MyGameObject.activeSelf));
+        while (car.MyLineController.CurrentLine != road.CurrentLineNumber) // the driver steers onto it
+        {
+            MapGame.Swipe(core, car.MyLineController.CurrentLine < road.CurrentLineNumber ? SwipeX.Right : SwipeX.Left);
+            MapGame.RunUntil(core, () => !car.ChangeLineLerp, 100);
+        }
+        MapGame.Reach(core, road, 2);
         int coins = (int)MainManager.Instance.Coin;
         road.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the taxi reaches the ramp
         road.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
         Assert.Equal(CarState.Jump, car.CurrentCarState);
         Assert.Equal(1f, StatisticsData.Instance.GetValue(StatisticsData.SDType.JumpCount));
-        Game.RunUntil(() => car.CarTransform.position.z > road.MyTransform.position.z + 2, 1200);
+        MapGame.Reach(core, road, -2);
         Assert.Equal(coins + 5 * road.MyCoins.Length, (int)MainManager.Instance.Coin); // taken in the air
         Assert.All(road.MyCoins, c => Assert.False(c.MyGameObject.activeSelf));
         car.JumpBackToIdle(); // the jump clip's end event (JumpAnimator.End)
@@ -46,10 +53,10 @@ public class RunExtrasTests
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
-        MapGame.Drive(core, 30);
+        MapGame.Drive(core, 0);
         int line = car.MyLineController.CurrentLine;
-        EnvironmentObject other = core.MyEnvironmentAdmin.ObstacleCarsDetail.Maker.PutEnvironmentObject(line, car.CarTransform.position.z + 3); // the environment's spawn
-        core.MyEnvironmentAdmin.ActiveEnvironments.Add(other);
+        ObstacleCar other = MapGame.Ahead<ObstacleCar>(core, c => c.CurrentLineNumber == line); // traffic ahead in the taxi's lane
+        MapGame.Reach(core, other, 3);
         int coins = (int)MainManager.Instance.Coin;
         MapGame.Swipe(core, line < 3 ? SwipeX.Right : SwipeX.Left);
         Assert.True(car.ThisIsMooiiMove);
@@ -84,16 +91,15 @@ public class RunExtrasTests
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
         GamePlayHUD hud = core.MyGamePlayHUD;
-        NecessaryInfo.Instance.PassengerWithShipmentChangeNotBuyyed = 1; // a rider with a parcel
-        MapGame.Drive(core, 60);
-        float z = car.CarTransform.position.z;
-        core.MyEnvironmentAdmin.MakeTrafficSection(z, z + 200); // a traffic section's street: the driver may get out there
-        Passenger p = (Passenger)core.MyEnvironmentAdmin.PassnegerDetail.Maker.PutEnvironmentObject(0, z + 20); // the environment's spawn
-        Assert.True(p.WithShipment);
-        p.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the car reaches the hailing rider
-        hud.OnGasAccButtonClick_Up();
+        MapGame.Drive(core, 0);
+        Passenger p = MapGame.Ahead<Passenger>(core, x => x.WithShipment && core.MyEnvironmentAdmin.Sections.Exists(
+            s => s.Start <= x.MyTransform.position.z && x.MyTransform.position.z <= s.End)); // a rider with a parcel in a traffic section's street: the driver may get out there
+        MapGame.Reach(core, p, 40);
+        hud.OnGasAccButtonClick_Up(); // the driver pulls up
         hud.OnBrakeButtonClick_Down();
-        Game.RunUntil(() => car.CurrentCarState == CarState.PassengerWithShipmentWaiting, 1200); // at the door the rider waits for the parcel
+        MapGame.Reach(core, p, 15);
+        p.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the car reaches the hailing rider
+        MapGame.RunUntil(core, () => car.CurrentCarState == CarState.PassengerWithShipmentWaiting, 1200); // at the door the rider waits for the parcel
         hud.OnBrakeButtonClick_Up();
         hud.OnGetOutDriver_Down(); // the get-out button is locked: it offers the purchase
         hud.OnGetOutDriver_Up();
