@@ -46,7 +46,7 @@ public static class MapGame
         T found = null;
         Transform car = core.MyCarController.CarTransform;
         RunUntil(core, () => (found = core.MyEnvironmentAdmin.ActiveEnvironments.OfType<T>()
-            .FirstOrDefault(e => e.MyTransform.position.z > car.position.z + 15 && (kind == null || kind(e)))) != null);
+            .FirstOrDefault(e => e.Active && e.MyTransform.position.z > car.position.z + 15 && (kind == null || kind(e)))) != null);
         return found;
     }
 
@@ -138,8 +138,8 @@ public class MapTests
         NecessaryInfo info = NecessaryInfo.Instance;
         MainManager.Instance.CurrentMacth.Car.RatioCarForPassenger = 1.5f;
         MainManager.Instance.CurrentMacth.CurrentMap.PassengerPriceRatio = 2f;
-        float z = core.MyCarController.CarTransform.position.z;
         float deco = DataBase.Instance.GetDecorationsRatio();
+        MapGame.Drive(core, 0);
         (float passed, ExitingMode band, float ratio)[] cases =
         {
             (info.GreenLenghTripEnd - 1, ExitingMode.Green, info.GreenAreaRatio),
@@ -149,7 +149,8 @@ public class MapTests
         };
         foreach (var c in cases)
         {
-            Passenger p = (Passenger)core.MyEnvironmentAdmin.PassnegerDetail.Maker.PutEnvironmentObject(0, z + 20);
+            Passenger p = MapGame.Ahead<Passenger>(core); // a rider the environment lays
+            float z = core.MyCarController.CarTransform.position.z;
             p.TripLength = 100;
             p.AskToExitPosz = z - c.passed; // where the rider asked to leave
             Assert.Equal(c.band, p.CurrentMode());
