@@ -240,12 +240,11 @@ public class EnvironmentAdmin : MonoBehaviour
 		}
 		if (_le.Count > 0)
 		{
-			r = _le[0];
 			for (int i = 0; i < _le.Count; i++)
 			{
 				if (_le [i].MyTransform.position.z > carposz)
 				{
-					if (r.MyTransform.position.z > _le [i].MyTransform.position.z)
+					if (r == null || r.MyTransform.position.z > _le [i].MyTransform.position.z)
 					{
 						r = _le [i];
                     }
