@@ -195,7 +195,9 @@ public class MapTests
         Assert.Equal(1000 - repechage.RepechagePrice, (int)MainManager.Instance.Coin);
         Assert.Equal(GameState.Play, core.CurrentGameState);
         float z = car.CarTransform.position.z;
-        MapGame.Drive(core, 250); // the engine started again, the taxi blinks through its ghost time and drives on
+        MapGame.Drive(core, 0);
+        int frames = 0;
+        MapGame.RunUntil(core, () => frames++ == 250); // the engine started again, the taxi blinks through its ghost time and drives on (a first-time information panel closed)
         Assert.True(car.MyCollider.enabled);
         Assert.True(car.CarTransform.position.z > z + 30);
         Assert.Equal(0, StandIn.Engine.ExceptionsLogged);

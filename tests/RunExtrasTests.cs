@@ -120,12 +120,12 @@ public class RunExtrasTests
         driver.DriverAnimator.GetComponent<DriverAnimatorEventer>().End(); // the pick-up clip's end event
         Assert.False(parcel.Object.activeSelf || driver.MyUIeffector.gameObject.activeSelf);
         Assert.True(driver.CurrentDriverInstance.Loads[p.ShipmentNummber].activeSelf);
-        int coins = (int)MainManager.Instance.Coin;
+        int coins = (int)MainManager.Instance.Coin, taken = core.MatchCoin;
         hud.OnRightArrow_Down(); // back to the taxi: the parcel is loaded and paid
         Game.RunUntil(() => p.ShipmentOk, 300);
         hud.OnRightArrow_Up();
         Assert.Equal(coins + NecessaryInfo.Instance.ShipmentPassengerDriverCoin, (int)MainManager.Instance.Coin);
-        Assert.Equal(NecessaryInfo.Instance.ShipmentPassengerDriverCoin, core.MatchCoin);
+        Assert.Equal(taken + NecessaryInfo.Instance.ShipmentPassengerDriverCoin, core.MatchCoin);
         Assert.True(Object.FindObjectOfType<ShipmentCoinPack>().MyGameObject.activeSelf); // the coin pack over the car
         Game.RunUntil(() => car.CurrentCarState == CarState.Idle, 120); // the rider boards with it
         Assert.Contains(p, car.MyPassengers);
