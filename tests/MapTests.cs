@@ -343,8 +343,10 @@ public class MapTests
     static Ambulance AmbulanceBehind(CoreManager core)
     {
         EnvironmentAdmin env = core.MyEnvironmentAdmin;
+        Assert.False(core.MyShowEOI.MyGameObject.activeSelf);
         MapGame.Drive(core, 0);
         MapGame.RunUntil(core, () => env.AmblanceActive);
+        Assert.True(core.MyShowEOI.MyGameObject.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         core.MyShowEOI.OnOkClick();
         return (Ambulance)env.AmbulnaceActived;

@@ -141,6 +141,7 @@ public class MenuTests
     {
         Game.Start();
         Nim_MainMenuManager menu = Nim_MainMenuManager.Instance;
+        Assert.False(menu.PhonePleaseWait.activeSelf);
         menu.OnStartGameClick();
         CameraMove();
         Assert.Equal(GameTimeManager.TimeClockState.Big, GameTimeManager.Instance.CurrentTimeSelect);

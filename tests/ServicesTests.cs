@@ -385,6 +385,7 @@ public class ServicesTests
         TopDownGamePlay game = Object.FindObjectOfType<TopDownGamePlay>();
         TopDownCarMove car = game.Mymove;
         TopDownCarController pad = car.MyController;
+        Assert.False(game.GameOverPage.activeSelf);
         Game.Frames(10);
         Assert.True(car.MyTransform.position.z > 0);
         Touch(pad, MouseOrTouchType.TouchOrMouseDown, new Vector3(2.75f, 0, 0));
