@@ -269,6 +269,24 @@ public class ServicesTests
         Game.Frames(1);
     }
 
+    // A finger on a point of the screen over a UiObject: the world point there at the object's depth, through the input camera.
+    static void Finger(Component area, MouseOrTouchType type, Vector2 screen)
+    {
+        Camera camera = InputManager.InputCamerasArr[0];
+        Touch(area, type, camera.ScreenToWorldPoint(new Vector3(screen.x, screen.y, camera.WorldToScreenPoint(area.transform.position).z)));
+    }
+
+    static Vector2 OnScreen(Transform t)
+    {
+        return InputManager.InputCamerasArr[0].WorldToScreenPoint(t.position);
+    }
+
+    static void Drag(Component area, Transform from, Transform to)
+    {
+        Finger(area, MouseOrTouchType.TouchOrMouseDown, OnScreen(from));
+        Finger(area, MouseOrTouchType.TouchingOrHold, OnScreen(to));
+    }
+
     [Fact]
     public void J31_FlatTyreChangedFromJackUpToCarDown()
     {
@@ -277,28 +295,27 @@ public class ServicesTests
         FlatTire game = FlatTire.Instance;
         Game.RunUntil(() => game.CurrentState == FlatTire.MiniGameState.PickUpJack); // a second in
         Assert.True(game.MyJackFake.MyGameObject.activeSelf);
-        Touch(game.MyJackFake, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-        Touch(game.MyJackFake, MouseOrTouchType.TouchingOrHold, Vector3.zero); // dragged onto the jack's place
+        Drag(game.MyJackFake, game.MyJackFake.MyTransfrom, game.MyJack.MyTransform); // onto the jack's place
         Assert.Equal(FlatTire.MiniGameState.UseJack, game.CurrentState);
         Assert.False(game.MyJackFake.MyGameObject.activeSelf);
 
-        Touch(game.MyJack.ktc, MouseOrTouchType.TouchOrMouseDown, new Vector3(1, 0, 0));
-        Touch(game.MyJack.ktc, MouseOrTouchType.TouchingOrHold, new Vector3(0, 1, 0)); // the handle turned up
+        JackTouchPad pad = game.MyJack.ktc;
+        Vector2 handle = OnScreen(pad.transform);
+        Finger(pad, MouseOrTouchType.TouchOrMouseDown, handle + new Vector2(100, 0));
+        Finger(pad, MouseOrTouchType.TouchingOrHold, handle + new Vector2(0, -100)); // clockwise: the handle turned up
         Assert.Equal(0.3f, game.MyJack.MyAnimator.GetFloat("Speed"));
-        Touch(game.MyJack.ktc, MouseOrTouchType.DetouchOrMouseUp, new Vector3(0, 1, 0));
+        Finger(pad, MouseOrTouchType.DetouchOrMouseUp, handle + new Vector2(0, -100));
         game.MyJack.JackUped(); // the jack clip's end
         Assert.Equal(FlatTire.MiniGameState.UseWrench, game.CurrentState);
         Assert.Equal(Ghoti.LocState.Inpos, game.MyGhoti.CurrentState);
         Assert.False(game.MyJack.SwitchOn);
 
         FlatTyreWrench wrench = game.MyWrench;
-        for (int i = 0; i < 4; i++) // the wrench taken to a nut on its screw and turned (its angle falling) till the nut is loose
+        foreach (FlatTureNut nut in game.MyNuts) // the wrench taken to a nut on its screw and turned anticlockwise till the nut is loose
         {
-            FlatTureNut nut = game.MyNuts[i];
-            Touch(wrench, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-            Touch(wrench, MouseOrTouchType.TouchingOrHold, nut.MyTransfrom.position);
+            Drag(wrench, wrench.MyTransform, nut.MyTransfrom);
             Assert.Same(nut, wrench.MyNut);
-            TurnWrench(wrench, -1, () => nut.HardnessValue < 0.1f);
+            TurnRound(wrench, 1, () => nut.HardnessValue < 0.1f);
             Assert.Equal(FlatTureNut.State.InBox, nut.CurrentState);
             Game.RunUntil(() => !nut.MyGameObject.activeSelf); // it glides to the helper
         }
@@ -306,50 +323,49 @@ public class ServicesTests
         Assert.Equal(FlatTire.MiniGameState.DropFlatTyre, game.CurrentState);
         Assert.All(game.MyScrews, s => Assert.Equal(FlatTyreScrew.State.HavntNut, s.CurrentState));
 
-        Touch(game.FlatTireBad, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-        Touch(game.FlatTireBad, MouseOrTouchType.TouchingOrHold, Vector3.zero); // the old tyre dragged to its place on the ground
+        Drag(game.FlatTireBad, game.FlatTireBad.MyTransform, game.FlatTyrePos); // the old tyre to its place on the ground
         Assert.Equal(FlatTire.MiniGameState.UseNewTire, game.CurrentState);
         Assert.True(game.MyNewTire.gameObject.activeSelf);
         Game.Frames(1);
-        Touch(game.MyNewTire, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-        Touch(game.MyNewTire, MouseOrTouchType.TouchingOrHold, Vector3.zero); // the new tyre onto the hub
+        Drag(game.MyNewTire, game.MyNewTire.MyTransform, game.MyLent); // the new tyre onto the hub
         Assert.Equal(FlatTire.MiniGameState.PickUpNutAndPutPosWithAchar, game.CurrentState);
 
         int[] order = { 3, 0, 2, 1 };
-        for (int i = 0; i < 4; i++) // a nut from the helper onto a free screw, then tightened (the angle rising)
+        for (int i = 0; i < 4; i++) // a nut from the helper onto a free screw, then tightened clockwise
         {
             FlatTureNut nut = game.MyNuts[order[i]];
-            Vector3 screw = game.MyScrews[i].MyTransform.position;
-            Touch(nut.Ui, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-            Touch(nut.Ui, MouseOrTouchType.TouchingOrHold, screw);
+            Transform screw = game.MyScrews[i].MyTransform;
+            Drag(nut.Ui, nut.MyTransfrom, screw);
             Assert.Same(game.MyScrews[i], nut.MyScrew);
             Assert.True(nut.MyGameObject.activeSelf);
-            Touch(wrench, MouseOrTouchType.TouchOrMouseDown, Vector3.zero);
-            Touch(wrench, MouseOrTouchType.TouchingOrHold, screw);
+            Drag(wrench, wrench.MyTransform, screw);
             Assert.Same(nut, wrench.MyNut);
-            TurnWrench(wrench, 1, () => nut.HardnessValue > 0.9f);
+            TurnRound(wrench, -1, () => nut.HardnessValue > 0.9f);
         }
         Assert.Equal(FlatTire.MiniGameState.UseJackToDownedCar, game.CurrentState);
         Assert.All(game.MyScrews, s => Assert.Equal(FlatTyreScrew.State.HaveNut, s.CurrentState));
 
-        Touch(game.MyJack.ktc, MouseOrTouchType.TouchOrMouseDown, new Vector3(0, 1, 0));
-        Touch(game.MyJack.ktc, MouseOrTouchType.TouchingOrHold, new Vector3(1, 0, 0)); // the handle turned down
+        handle = OnScreen(pad.transform);
+        Finger(pad, MouseOrTouchType.TouchOrMouseDown, handle + new Vector2(0, -100));
+        Finger(pad, MouseOrTouchType.TouchingOrHold, handle + new Vector2(100, 0)); // anticlockwise: the handle turned down
         Assert.Equal(-0.3f, game.MyJack.MyAnimator.GetFloat("Speed"));
         game.MyJack.JackDowned(); // the jack clip's end
         Assert.Equal(FlatTire.MiniGameState.EndMiniGame, game.CurrentState);
         Assert.False(game.MyJack.gameObject.activeSelf);
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
     }
 
-    // A finger going round the wrench's pivot in 60-degree steps (sign -1: the angle falling) until done, then lifted.
-    static void TurnWrench(FlatTyreWrench wrench, int sign, Func<bool> done)
+    // A finger going round the object on the screen in 60-degree steps (sign 1: anticlockwise) until done, then lifted.
+    static void TurnRound(Component area, int sign, Func<bool> done)
     {
-        Touch(wrench, MouseOrTouchType.TouchOrMouseDown, new Vector3(1, 0, 0));
+        Vector2 centre = OnScreen(area.transform);
+        Finger(area, MouseOrTouchType.TouchOrMouseDown, centre + new Vector2(100, 0));
         for (int step = 1; !done() && step < 100; step++)
         {
             float a = sign * step * 60 * Mathf.Deg2Rad;
-            Touch(wrench, MouseOrTouchType.TouchingOrHold, new Vector3((float)Math.Cos(a), (float)Math.Sin(a), 0));
+            Finger(area, MouseOrTouchType.TouchingOrHold, centre + new Vector2(100 * (float)Math.Cos(a), 100 * (float)Math.Sin(a)));
         }
-        Touch(wrench, MouseOrTouchType.DetouchOrMouseUp, Vector3.zero);
+        Finger(area, MouseOrTouchType.DetouchOrMouseUp, centre);
     }
 
     [Fact]

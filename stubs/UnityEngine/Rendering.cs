@@ -34,6 +34,14 @@ namespace UnityEngine
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
 
+        // A screen point (pixels) at position.z units in front of the camera, back in the world.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float tan = (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * position.z;
+            Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * tan * aspect, (position.y / Screen.height * 2f - 1f) * tan, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
         public Ray ScreenPointToRay(Vector3 position)
         {
             float vx = position.x / Screen.width * 2f - 1f;
