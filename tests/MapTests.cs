@@ -18,11 +18,11 @@ public static class MapGame
         return CoreManager.Instance;
     }
 
-    /// <summary>Gas pressed until the engine starts, then held: the car drives for the given frames.</summary>
+    /// <summary>Gas pressed until the engine starts (a first-time information panel closed), then held: the car drives for the given frames.</summary>
     public static void Drive(CoreManager core, int frames)
     {
         core.MyGamePlayHUD.OnGasAccButtonClick_Down();
-        Game.RunUntil(() => core.MyCarController.CurrentCarState == CarState.Idle, 600);
+        RunUntil(core, () => core.MyCarController.CurrentCarState == CarState.Idle, 600);
         Game.Frames(60); // the engine settles
         core.MyGamePlayHUD.OnGasAccButtonClick_Down();
         Game.Frames(frames);
