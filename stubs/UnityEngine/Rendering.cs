@@ -44,10 +44,7 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            float vx = position.x / Screen.width * 2f - 1f;
-            float vy = position.y / Screen.height * 2f - 1f;
-            float tan = (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            return new Ray(transform.position, transform.rotation * new Vector3(vx * tan * aspect, vy * tan, 1f));
+            return new Ray(transform.position, ScreenToWorldPoint(new Vector3(position.x, position.y, 1f)) - transform.position);
         }
     }
 
