@@ -56,6 +56,17 @@ public static class MapGame
         RunUntil(core, () => core.MyCarController.CarTransform.position.z > e.MyTransform.position.z - gap);
     }
 
+    /// <summary>The driver swipes lane by lane, each change finished, until the taxi is in the given lane.</summary>
+    public static void SteerTo(CoreManager core, int line)
+    {
+        CarControler car = core.MyCarController;
+        while (car.MyLineController.CurrentLine != line)
+        {
+            Swipe(core, car.MyLineController.CurrentLine < line ? SwipeX.Right : SwipeX.Left);
+            RunUntil(core, () => !car.ChangeLineLerp, 100);
+        }
+    }
+
     /// <summary>A finger dragged across the swipe area, to the right or to the left: the taxi changes lane.</summary>
     public static void Swipe(CoreManager core, SwipeX side)
     {
@@ -114,12 +125,7 @@ public class MapTests
         Assert.True(core.MyPassengerExitPlan.MyGameObject.activeSelf);
         Assert.Equal(core.CurrentExitPlanRight, core.MyPassengerExitPlan.RightSide.activeSelf); // the kerb to stop at
         int coins = (int)MainManager.Instance.Coin - core.MatchCoin; // before the run's coins
-        int kerb = core.CurrentExitPlanRight ? 3 : 0;
-        while (core.MyEnvironmentManager.MyLineManager.CurrentLine != kerb)
-        {
-            MapGame.Swipe(core, core.CurrentExitPlanRight ? SwipeX.Right : SwipeX.Left);
-            MapGame.RunUntil(core, () => !car.ChangeLineLerp, 100);
-        }
+        MapGame.SteerTo(core, core.CurrentExitPlanRight ? 3 : 0);
         core.MyGamePlayHUD.OnGasAccButtonClick_Up();
         core.MyGamePlayHUD.OnBrakeButtonClick_Down();
         MapGame.RunUntil(core, () => !car.MyPassengers.Contains(p), 1200);

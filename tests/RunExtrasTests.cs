@@ -30,7 +30,7 @@ public class RunExtrasTests
         MapGame.Drive(core, 0);
         JumpRoad road = MapGame.Ahead<JumpRoad>(core); // the environment lays a ramp with its coins
         Assert.All(road.MyCoins, c => Assert.True(c.MyGameObject.activeSelf));
-        SteerOnto(core, road);
+        MapGame.SteerTo(core, road.CurrentLineNumber);
         JumpRoadArrows arrows = road.GetComponentsInChildren<JumpRoadArrows>()[0];
         MapGame.Reach(core, arrows, 2);
         arrows.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>()); // the physics engine: the taxi runs over the arrows before the ramp and eases to its speed
@@ -45,17 +45,6 @@ public class RunExtrasTests
         Assert.All(road.MyCoins, c => Assert.False(c.MyGameObject.activeSelf));
         car.JumpBackToIdle(); // the jump clip's end event (JumpAnimator.End)
         Assert.Equal(CarState.Idle, car.CurrentCarState);
-    }
-
-    /// <summary>The driver steers into the lane of the object ahead.</summary>
-    static void SteerOnto(CoreManager core, EnvironmentObject e)
-    {
-        CarControler car = core.MyCarController;
-        while (car.MyLineController.CurrentLine != e.CurrentLineNumber)
-        {
-            MapGame.Swipe(core, car.MyLineController.CurrentLine < e.CurrentLineNumber ? SwipeX.Right : SwipeX.Left);
-            MapGame.RunUntil(core, () => !car.ChangeLineLerp, 100);
-        }
     }
 
     [Fact]
@@ -81,13 +70,13 @@ public class RunExtrasTests
         CarControler car = core.MyCarController;
         MapGame.Drive(core, 0);
         Obstacle cone = MapGame.Ahead<Obstacle>(core, o => o.Type == ObstacleType.Cone); // a cone on the road
-        SteerOnto(core, cone);
+        MapGame.SteerTo(core, cone.CurrentLineNumber);
         MapGame.Reach(core, cone, 2);
         car.gameObject.SendMessage("OnTriggerEnter", cone.GetComponent<Collider>()); // the physics engine: the taxi knocks it over
         Assert.True(CarAudioSystem.Instance.ConeAudioSource.isPlaying);
         Assert.NotEqual(CarState.Crash, car.CurrentCarState);
         Obstacle block = MapGame.Ahead<Obstacle>(core, o => o.Field == ObstacleField.Stopple && o.Type != ObstacleType.Car); // a barricade or rubbish
-        SteerOnto(core, block);
+        MapGame.SteerTo(core, block.CurrentLineNumber);
         MapGame.Reach(core, block, 2);
         car.gameObject.SendMessage("OnTriggerEnter", block.GetComponent<Collider>()); // the taxi runs into it
         Assert.Equal(CarState.Crash, car.CurrentCarState);
