@@ -95,6 +95,7 @@ public class Ambulance : EnvironmentObject
         }
         AudioManager.Instance.Play(MyAudio, MyAudio.Instant);
         _questPassed = false;
+        timer = 1;
         CurrentState = ObstacleCarState.Normal;
         EnvironmentAdmin.Instance.IwantAlarm(MyTransform, this);
 
@@ -210,9 +211,9 @@ public class Ambulance : EnvironmentObject
                 CurrentState = ObstacleCarState.ChangingLine;
                 _timeChangeLine += Time.deltaTime;
                 var p = MyTransform.position;
-                p.x = Mathf.Lerp(_currentLineXCatch, MyLineManager.MyLine[MyLineManager.CurrentLine].X, _timeChangeLine * 2);
+                p.x = Mathf.Lerp(_currentLineXCatch, _NextLineXCatch, _timeChangeLine * 2);
                 MyTransform.position = p;
-                if (MyTransform.position.x == MyLineManager.MyLine[MyLineManager.CurrentLine].X)
+                if (MyTransform.position.x == _NextLineXCatch)
                 {
                     CurrentState = ObstacleCarState.Normal;
                     _changeLine = false;
