@@ -57,6 +57,8 @@ public class BillsController : MonoBehaviour
             else
             {
                 Debug.Log("coins is less than smallest bill");
+                for (int i = imageIndex; i < billImages.Length; i++)
+                    billImages[i].enabled = false;
                 break;
             }
         }
