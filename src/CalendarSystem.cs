@@ -101,7 +101,7 @@ public class CalendarSystem : MonoBehaviour
                 }
             }
         }
-        if(obj.Month == CharshanbeSooriDate.Month)
+        if(obj.Month == CharshanbeSooriDate.Month && obj.Day >= CharshanbeSooriDate.Day)
         {
             return EidDay.EidDay;
         }
