@@ -138,7 +138,7 @@ public class CarAudio : MonoBehaviour
         }
         if (Debug.isDebugBuild)
         {
-            if (Input.GetKey(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space))
             {
                 CurrentAudioState = CarAudioState.Starting;
             }
