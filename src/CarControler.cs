@@ -109,8 +109,8 @@ public class CarControler : MonoBehaviour
 	float lastDialogManyStatTime = -2f;
 	public DetectPassegerState CurrentDetectedPassengerState = DetectPassegerState.NotAvailbe;
 	public EnvironmentObject MyObjectCrashed;
-	Obstacle _catchObtacleMooii;
-	Obstacle _newDetectedMooii;
+	EnvironmentObject _catchObtacleMooii;
+	EnvironmentObject _newDetectedMooii;
 	public bool ThisIsMooiiMove;
 	public LineManager MyLineController;
 
@@ -129,7 +129,7 @@ public class CarControler : MonoBehaviour
 	[ContextMenu("CreateConsumer")]
 	public void CreateConsumer()
 	{
-		GameObject cons = (GameObject)Instantiate(new GameObject());
+		GameObject cons = new GameObject();
 		cons.transform.parent = gameObject.transform;
 		cons.name = "Consumer";
 		MyConsumer = cons.AddComponent<Consumer>();
@@ -279,7 +279,7 @@ public class CarControler : MonoBehaviour
 		}
 		set
 		{
-			if (_lastCarState != value)
+			if (_currentCarState != value)
 			{
 				if (OnChangeCarState != null)
 				{
@@ -624,11 +624,11 @@ public class CarControler : MonoBehaviour
 						
 						if (WantExitPassengers.Count > 0)
 						{
+							bool _exot = false;
 							for (int i = 0; i < WantExitPassengers.Count; i++)
 							{
 								if (!WantExitPassengers[i].Exiting)
 								{
-									bool _exot = false;
 									if (WantExitPassengers[i].CurrentMode() == ExitingMode.OutOfLentgh)
 									{
 										if (!_exot)
@@ -655,7 +655,7 @@ public class CarControler : MonoBehaviour
 										}
 										else
 										{
-											PassengerExiting = false;
+											PassengerExiting = _exot;
 										}
 									}
 									else
@@ -674,7 +674,7 @@ public class CarControler : MonoBehaviour
 										}
 										else
 										{
-											PassengerExiting = false;
+											PassengerExiting = _exot;
 										}
 									}
 								}
@@ -834,7 +834,7 @@ public class CarControler : MonoBehaviour
 						OnAbuseProbabiltityEvent(Abuse.Stop);
 					}
 					Speed = 0;
-					if (CurrentCarState != CarState.Wasted || CurrentCarState != CarState.Off || CurrentCarState != CarState.Starting || CurrentCarState != CarState.NIM_Freeze || CurrentCarState != CarState.Crash )
+					if (CurrentCarState != CarState.Wasted && CurrentCarState != CarState.Off && CurrentCarState != CarState.Starting && CurrentCarState != CarState.NIM_Freeze && CurrentCarState != CarState.Crash )
 					{
 						if (MyPassengers.Count < PassengerAvailbeNumber)
 						{
@@ -906,7 +906,7 @@ public class CarControler : MonoBehaviour
 				{
 					OnAbuseProbabiltityEvent(Abuse.Stop);
 				}
-				if (Speed - BrakeReduceSpeed * Time.deltaTime >= 0)
+				if (Speed - BrakeReduceSpeed * Time.deltaTime * 3 >= 0)
 				{
 					Speed = Speed - BrakeReduceSpeed * Time.deltaTime * 3;
 					CoreManager.Instance.MakeTireTrail();
@@ -917,7 +917,7 @@ public class CarControler : MonoBehaviour
 					JumpAnimator.enabled = false;
 					BodyAnimator.SetBool("SpeedZero", true);
 				}
-				if (CurrentCarState != CarState.Wasted || CurrentCarState != CarState.Off || CurrentCarState != CarState.Starting )
+				if (CurrentCarState != CarState.Wasted && CurrentCarState != CarState.Off && CurrentCarState != CarState.Starting )
 				{
 					if (MyPassengers.Count < PassengerAvailbeNumber)
 					{
@@ -1770,7 +1770,7 @@ public class CarControler : MonoBehaviour
 		}
 		if (other.tag == "JumpRoadBaricade")
 		{
-			if (CurrentCarState != CarState.DriverOut || CurrentCarState != CarState.PassengerEntering || CurrentCarState != CarState.Wasted || CurrentCarState != CarState.PassengerWithShipmentWaiting || CurrentCarState != CarState.Off || CurrentCarState != CarState.Crash)
+			if (CurrentCarState != CarState.DriverOut && CurrentCarState != CarState.PassengerEntering && CurrentCarState != CarState.Wasted && CurrentCarState != CarState.PassengerWithShipmentWaiting && CurrentCarState != CarState.Off && CurrentCarState != CarState.Crash)
 			{
 				Crash(CrashType.Forward, other.GetComponent<BaricadeCollider>().MyBaricade.MyJumpRoad);
 
@@ -1962,6 +1962,7 @@ public class CarControler : MonoBehaviour
 				{
 					if (Mathf.Abs(CarTransform.position.z - temp.MyTransform.position.z) <= NecessaryInfo.Instance.MooiiDistance)
 					{
+						_newDetectedMooii = temp;
 						switch (temp.Type)
 						{
 							case ObstacleType.None:
@@ -2104,7 +2105,7 @@ public class CarControler : MonoBehaviour
 		}
 		Horning = true;
 		CoreManager.Instance.OnHornHurryUpCars();
-        StartCoroutine(WaitForStopHorning(3f));
+        _hornCoroutine = StartCoroutine(WaitForStopHorning(3f));
 	}
 	IEnumerator WaitForStopHorning(float s)
 	{
@@ -2112,10 +2113,12 @@ public class CarControler : MonoBehaviour
 		OnHornClick_Up();
 	}
 	public float LastTurnOffDistance;
+	Coroutine _hornCoroutine;
 	public void OnHornClick_Up()
 	{
 		Horning = false;
-        StopCoroutine("WaitForStopHorning");
+        if (_hornCoroutine != null)
+            StopCoroutine(_hornCoroutine);
 	}
 
 	public void PoliceDetectMe()
