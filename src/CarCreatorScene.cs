@@ -73,13 +73,13 @@ public class CarCreatorScene : MonoBehaviour {
                     if (SearchInName(GameObjects[i].name, "b"))
                     {
                         BackRightWheel = GameObjects[i];
-                        break;
+                        continue;
 
                     }
                     else if (SearchInName(GameObjects[i].name, "f"))
                     {
                         FrontRightWheel = GameObjects[i];
-                        break;
+                        continue;
                     }
                 }
                 else if (SearchInName(GameObjects[i].name, "l"))
@@ -128,7 +128,7 @@ public class CarCreatorScene : MonoBehaviour {
     [ContextMenu("Create Object On Scene")]
     public void Make()
     {
-        GameObject NewGameObject = Instantiate(new GameObject());
+        GameObject NewGameObject = new GameObject();
         NewGameObject.name = Type.ToString() + "_" + SetState;
          
         /*repair position*/
