@@ -34,6 +34,18 @@ public class ChooneNumbersSystem : MonoBehaviour {
 
     public void Init(int Min,int Max,int Defult)
     {
+        if (Numbers != null)
+        {
+            foreach (NumberScript n in Numbers)
+            {
+                if (n != null)
+                {
+                    n.OnAddValue -= ChooneNumbersSystem_OnAddValue;
+                    Destroy(n.gameObject);
+                }
+            }
+        }
+
         Numbers = new NumberScript[Length(Max)];
 
         float Counter = MinX;
