@@ -94,7 +94,7 @@ public class ChunkMaker : MonoBehaviour
             case ChunkType.Noraml:
                 {
                     int c = UnityEngine.Random.Range(0, NormalChunk.Length);
-                    while (true)
+                    while (System.Array.Exists(NormalChunk, n => n.MyGameObejct.activeSelf == false))
                     {
                         if (NormalChunk[c].MyGameObejct.activeSelf == false)
                         {
@@ -117,7 +117,7 @@ public class ChunkMaker : MonoBehaviour
                     }
 
                     int c = UnityEngine.Random.Range(0, NormalChunk.Length);
-                    while (true)
+                    while (System.Array.Exists(NormalChunk, n => n.MyGameObejct.activeSelf == false))
                     {
                         if (NormalChunk[c].MyGameObejct.activeSelf == false)
                         {
@@ -140,7 +140,7 @@ public class ChunkMaker : MonoBehaviour
                     }
 
                     int c = UnityEngine.Random.Range(0, NormalChunk.Length);
-                    while (true)
+                    while (System.Array.Exists(NormalChunk, n => n.MyGameObejct.activeSelf == false))
                     {
                         if (NormalChunk[c].MyGameObejct.activeSelf == false)
                         {
