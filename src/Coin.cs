@@ -51,10 +51,6 @@ public class Coin : EnvironmentObject
         {
             CoreManager.Instance.MyEnvironmentAdmin.ActiveEnvironments.Remove(this);
         }
-        else
-        {
-            jumpCoin = false;
-        }
         CoreManager.Instance.AddCoin(5);
     }
 
@@ -67,6 +63,7 @@ public class Coin : EnvironmentObject
     {
         if(jumpCoin)
         {
+            jumpCoin = false;
             EnvironmentAdmin.Instance.DeactiveEnvirnmentObject(this);
         }
         base.Deactive();
