@@ -10,7 +10,7 @@ public class Consumer : MonoBehaviour
 	public float HealthReduceValue = 2;
 	public void UseOil ()
 	{
-		if (CoreManager.Instance.MatchDetails.Car.OilValue - OilReduceValue >= 0) {
+		if (CoreManager.Instance.MatchDetails.Car.OilValue - OilReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio >= 0) {
 			CoreManager.Instance.MatchDetails.Car.OilValue -= OilReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio;
 		} else {
 			CoreManager.Instance.MatchDetails.Car.OilValue = 0;
@@ -42,7 +42,7 @@ public class Consumer : MonoBehaviour
 
 	public void UseTire ()
 	{
-		if (CoreManager.Instance.MatchDetails.Car.TireValue - TireReduceValue >= 0) {
+		if (CoreManager.Instance.MatchDetails.Car.TireValue - TireReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio >= 0) {
 			CoreManager.Instance.MatchDetails.Car.TireValue -= TireReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio;
 		} else {
 			CoreManager.Instance.MatchDetails.Car.TireValue = 0;
@@ -52,7 +52,7 @@ public class Consumer : MonoBehaviour
 
     public void UseTire(float c)
     {
-        if (CoreManager.Instance.MatchDetails.Car.TireValue - c >= 0)
+        if (CoreManager.Instance.MatchDetails.Car.TireValue - c * DataBase.Instance.MyRepairMans[DataBase.Instance.CurrentRepairMan].Ratio >= 0)
         {
             CoreManager.Instance.MatchDetails.Car.TireValue -= c * DataBase.Instance.MyRepairMans[DataBase.Instance.CurrentRepairMan].Ratio;
         }
@@ -65,7 +65,7 @@ public class Consumer : MonoBehaviour
 
     public void UsePile()
 	{
-		if(CoreManager.Instance.MatchDetails.Car.PileValue - PileReduceValue >= 0)
+		if(CoreManager.Instance.MatchDetails.Car.PileValue - PileReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio >= 0)
 		{
             CoreManager.Instance.MatchDetails.Car.PileValue -= PileReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio;
 		}
@@ -77,7 +77,7 @@ public class Consumer : MonoBehaviour
 
 	public void DamageHealth()
 	{
-		if(CoreManager.Instance.MatchDetails.Car.Health - HealthReduceValue >= 0)
+		if(CoreManager.Instance.MatchDetails.Car.Health - HealthReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio >= 0)
 		{
             CoreManager.Instance.MatchDetails.Car.Health -= HealthReduceValue * DataBase.Instance.MyRepairMans [DataBase.Instance.CurrentRepairMan].Ratio;
 		}
