@@ -210,10 +210,10 @@ public class DailyRewardSystem : MonoBehaviour {
             DateTime nextMidnight = nextDay - timeOfDay;
             TimeSpan remaining = nextMidnight - LastDateTime;
             MyTimer.ShowTime(Convert.ToInt32(remaining.TotalSeconds));
-            if (Convert.ToInt32(remaining.TotalSeconds) == 1)
+            if (_timeServerSync && Convert.ToInt32(remaining.TotalSeconds) == 1)
             {
                 LoadingObj.SetActive(true);
-                _canReject = false;
+                _timeServerSync = false;
                 Active(false);
             }
         }
