@@ -186,8 +186,19 @@ public class DataBase : MonoBehaviour
             }
             get
             {
-                return PlayerData.GetInt(Name + "-OilRepairMan", Random.Range(0, DataBase.Instance.MyRepairMans.Length));
+                return GetRepairMan(Name + "-OilRepairMan");
             }
+        }
+
+        private int GetRepairMan(string key)
+        {
+            int value = PlayerData.GetInt(key, -1);
+            if (value < 0)
+            {
+                value = Random.Range(0, DataBase.Instance.MyRepairMans.Length);
+                PlayerData.SetInt(key, value);
+            }
+            return value;
         }
 
         public float BreakePadValue
@@ -210,7 +221,7 @@ public class DataBase : MonoBehaviour
             }
             get
             {
-                return PlayerData.GetInt(Name + "-BreakePadRepairMan", Random.Range(0, DataBase.Instance.MyRepairMans.Length));
+                return GetRepairMan(Name + "-BreakePadRepairMan");
             }
         }
 
@@ -234,7 +245,7 @@ public class DataBase : MonoBehaviour
             }
             get
             {
-                return PlayerData.GetInt(Name + "-TireRepairMan", Random.Range(0, DataBase.Instance.MyRepairMans.Length));
+                return GetRepairMan(Name + "-TireRepairMan");
             }
         }
 
@@ -264,7 +275,7 @@ public class DataBase : MonoBehaviour
             }
             get
             {
-                return PlayerData.GetInt(Name + "-PileRepairMan", Random.Range(0, DataBase.Instance.MyRepairMans.Length));
+                return GetRepairMan(Name + "-PileRepairMan");
             }
         }
 
