@@ -24,7 +24,7 @@ public class DriverController : MonoBehaviour
 
 	void OnDestroy ()
 	{
-		Destroy (_refrence);
+		if (_refrence == this) _refrence = null;
 	}
 
 	public enum ShipmentState
@@ -151,12 +151,16 @@ public class DriverController : MonoBehaviour
 			if (MyTransform.position.x < 9) {
 				DriverAnimator.SetBool ("Walk", true);
 				MyTransform.Translate (RatioSystemMove * MoveSpeed * Time.deltaTime, 0, 0);
+			} else {
+				DriverAnimator.SetBool ("Walk", false);
 			}
 		} else if (left) {
 			FaceCharacter.localScale = new Vector3 (-1f, 1f, 1f);
 			if (MyTransform.position.x > -4) {
 				DriverAnimator.SetBool ("Walk", true);
 				MyTransform.Translate (RatioSystemMove * -MoveSpeed * Time.deltaTime, 0, 0);
+			} else {
+				DriverAnimator.SetBool ("Walk", false);
 			}
 		} else {
 			DriverAnimator.SetBool ("Walk", false);
