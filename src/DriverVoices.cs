@@ -48,6 +48,7 @@ public class DriverVoices : MonoBehaviour {
 		}
 		int rnd = Random.Range (0, sum);
 		for (int i = 0; i < states.Length; i++) {
+			if (MyVoices [(int)states [i]].Clip == null) continue;
 			if (rnd < MyVoices [(int)states [i]].Clip.Length) {
 				AudioManager.Instance.Play (MyVoices [(int)states [i]], MyVoices [(int)states [i]].Instant);
 				break;
