@@ -90,6 +90,10 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
             default:
                 break;
         }
+        if (string.IsNullOrEmpty(answerName))
+        {
+            return;
+        }
         PlayerInformation.Instance.UseEasterEggConsumbaleNumber(MyType, 1);
         Check();
         SubDialogSystem.Instance.ShowSubDialog(SubDialogTypes.CustomMessage, ".ﺪﺷ ﺮﯿﻤﻌﺗ ﻩﺰﯾﺎﺟ ﺎﺑ ﺎﻤﺷ ﻦﯿﺷﺎﻣ "+answerName);
