@@ -69,7 +69,7 @@ public abstract class EnvironmentObject : MonoBehaviour {
         {
             SetPosition(lineNumber, z);
         }
-        CurrentLineNumber = lineNumber;
+        CurrentLineNumber = OnlySpawnInLineOne ? 0 : lineNumber;
         MyGameObject.SetActive(true);
     }
 
@@ -108,7 +108,7 @@ public abstract class EnvironmentObject : MonoBehaviour {
     {
         for (int j = 0; j < NecessaryInfo.Instance.EnvironmentObjectZ.Count; j++)
         {
-            if (NecessaryInfo.Instance.EnvironmentObjectZ[j].Start > z && NecessaryInfo.Instance.EnvironmentObjectZ[j].End < z)
+            if (NecessaryInfo.Instance.EnvironmentObjectZ[j].Start < z && NecessaryInfo.Instance.EnvironmentObjectZ[j].End > z)
             {
                 return true;
             }
