@@ -64,7 +64,10 @@ public class FlatTireObejct : MonoBehaviour
         }
 
         if (FlatTire.Instance.Selected)
+        {
+            _index = -1;
             return;
+        }
 
         FlatTire.Instance.Select(MyGameObejct);
     }
