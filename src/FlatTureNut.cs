@@ -77,6 +77,7 @@ public class FlatTureNut : MonoBehaviour
         if (CurrentState != State.OnScrew)
         {
             _index = index;
+            _lrping = false;
         }
         else
             return;
