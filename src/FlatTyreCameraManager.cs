@@ -31,7 +31,7 @@ public class FlatTyreCameraManager : MonoBehaviour
     {
         if(EditModeNumber < CamPoses.Count)
         {
-            CamPoses[EditModeNumber] = new CamPos { Pos = MyTransform.position, Rot = MyTransform.rotation};
+            CamPoses[EditModeNumber] = new CamPos { Name = CamPoses[EditModeNumber].Name, Pos = MyTransform.position, Rot = MyTransform.rotation, FieldOfView = MyCamera.fieldOfView};
         }
     }
     [ContextMenu("Clear")]
