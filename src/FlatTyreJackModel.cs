@@ -55,6 +55,7 @@ public class FlatTyreJackModel : MonoBehaviour
                 Debug.Log("Innnnnnnnnnnnnnnnnn");
                 FlatTire.Instance.JackFakeInPos();
                 _quitTouch(pos, index);
+                return;
             }
         }
     }
