@@ -139,7 +139,7 @@ public class FlatTyreWrench : MonoBehaviour
         {
             if (MyNut.CurrentType == FlatTureNut.OpenClose.Opening)
             {
-                if (MyNut.HardnessValue < 0.1f)
+                if (MyNut.HardnessValue < 0.1f && MyNut.MyScrew != null)
                 {
                     OpenedNut(MyNut);
                 }
