@@ -149,7 +149,7 @@ public class GamePlayHUD : MonoBehaviour
 
 
                     BrakeButton.interactable = false;
-                    HandBrakeButtonEventTrigger.enabled = false;
+                    BrakButtonEvent.enabled = false;
                     StartAccButton.interactable = false;
                     StartAccButtonEventTrigger.enabled = false;
                     HornButton.interactable = false;
@@ -287,6 +287,7 @@ public class GamePlayHUD : MonoBehaviour
 
                     Arrows.SetActive(false);
 
+                    BrakButtonEvent.enabled = true;
                     HandBrakeButtonEventTrigger.enabled = true;
                     StartAccButtonEventTrigger.enabled = true;
                     HornButtonEventTrigger.enabled = true;
@@ -330,6 +331,7 @@ public class GamePlayHUD : MonoBehaviour
 
                     Arrows.SetActive(false);
 
+                    BrakButtonEvent.enabled = true;
                     HandBrakeButtonEventTrigger.enabled = false;
                     StartAccButtonEventTrigger.enabled = true;
                     HornButtonEventTrigger.enabled = false;
