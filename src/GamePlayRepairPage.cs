@@ -13,7 +13,7 @@ public class GamePlayRepairPage : MonoBehaviour
 	public EasterEggConsumableRepairButton PileEgg;
 	public EasterEggConsumableRepairButton TireEgg;
 	public EasterEggConsumableRepairButton BreakePadEgg;
-	void Awake()
+	void OnEnable()
 	{
 		RepairPageUI.Instance.OnRefresh += Instance_OnRefresh;
 		OilEgg.OnRepair += OilEgg_OnRepair;
@@ -32,6 +32,9 @@ public class GamePlayRepairPage : MonoBehaviour
 	{
 		RepairPageUI.Instance.OnRefresh -= Instance_OnRefresh;
 		OilEgg.OnRepair -= OilEgg_OnRepair;
+		PileEgg.OnRepair -= OilEgg_OnRepair;
+		TireEgg.OnRepair -= OilEgg_OnRepair;
+		BreakePadEgg.OnRepair -= OilEgg_OnRepair;
 	}
 
 	void Instance_OnRefresh ()
