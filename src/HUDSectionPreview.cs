@@ -37,7 +37,7 @@ public class HUDSectionPreview : MonoBehaviour
 	{
 		for (int i = 0; i < MyTrafficBoards.Length; i++)
 		{
-			if(MyTrafficBoards[i].name == null)
+			if(string.IsNullOrEmpty (MyTrafficBoards[i].name))
 			{
 				MyTrafficBoards[i].name = MyTrafficBoards[i].type.ToString ();
 			}
