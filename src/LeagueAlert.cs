@@ -45,7 +45,6 @@ public class LeagueAlert : MonoBehaviour
         Debug.Log(d);
         da = d;
         MyList.Add(d);
-        TitleText.text = d.match.AlertTitle;
         if(CurrentState == State.Off)
         {
             Active();
@@ -60,6 +59,7 @@ public class LeagueAlert : MonoBehaviour
                 return;
             }
             NumberText.text = MyList[0].startNumber.ToString();
+            TitleText.text = MyList[0].match.AlertTitle;
             Debug.Log(MyAnimator);
             MyAnimator.SetBool("Show", true);
             CurrentState = State.FadeIn;
@@ -84,6 +84,7 @@ public class LeagueAlert : MonoBehaviour
         if(MyList.Count > 0)
         {
             NumberText.text = MyList[0].startNumber.ToString();
+            TitleText.text = MyList[0].match.AlertTitle;
             CurrentState = State.ShowingNumber;
             MyAnimator.SetTrigger("ShowNumber");
         }
