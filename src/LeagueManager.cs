@@ -484,8 +484,8 @@ public class LeagueManager : MonoBehaviour
     public string GetTimeWithFormat(float time)
     {
         int h;
-        int m = Mathf.RoundToInt(time / 60.0f);
-        int s = Mathf.RoundToInt(time % 60.0f);
+        int m = Mathf.FloorToInt(time / 60.0f);
+        int s = Mathf.FloorToInt(time % 60.0f);
         h = Mathf.RoundToInt(m / 60);
         m = Mathf.RoundToInt(m % 60);
 
