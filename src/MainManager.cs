@@ -285,7 +285,7 @@ public class MainManager : MonoBehaviour
 
     public void MeasureTime()
     {
-        Instance.TotalTimePlayed += (Time.time - lastGameOverTime);
+        Instance.TotalTimePlayed = PlayerData.GetFloat("TP") + (Time.time - lastGameOverTime);
         lastGameOverTime = Time.time;
     }
 
