@@ -50,6 +50,12 @@ public class MenuScene : MonoBehaviour {
         Destroy(_refrence);	
 	}
 
+	void OnDestroy()
+	{
+		UserManager.Instance.OnServerResponse -= Instance_OnServerResponse;
+		LeagueSystem.OnInitialize -= LeagueSystem_OnInitialize;
+	}
+
 	public bool ShowUpdate;
 
 	public Material MainMaterial;
@@ -371,7 +377,7 @@ public class MenuScene : MonoBehaviour {
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
             switch (CurrentPanel)
             {
                 case UIPanel.LoginPage:
