@@ -11,7 +11,7 @@ public class Mooii : MonoBehaviour {
 
 	public void Show(bool right){
 		MyAudioSource.Play ();
-		if(!right){
+		if(right){
 			MyEffectRight.SetActive(true);
 		}else{
 			MyEffectLeft.SetActive(true);
