@@ -48,8 +48,9 @@ public class NewTire : MonoBehaviour {
         if (Vector2.Distance(FlatTire.Instance.WorldToScree(MyTransform), FlatTire.Instance.WorldToScree(FlatTire.Instance.MyLent)) < 20)
         {
             FlatTire.Instance.NewTireOnLent();
-            GotoLent();
             _quitTouch(pos, index);
+            GotoLent();
+            MyRigidBody.isKinematic = true;
         }
     }
 
