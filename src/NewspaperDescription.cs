@@ -71,7 +71,7 @@ public class NewspaperDescription : MonoBehaviour
 		string[] sep = new string[] {"|"};
 		string result = string.Empty;
 		for (int i = 0; i < combineItems; i++) {
-			if(i > 0){
+			if(result.Length > 0){
 				result += " - ";
 			}
 			string str = descs [indexes[i]];
@@ -82,7 +82,9 @@ public class NewspaperDescription : MonoBehaviour
 			string[] splitted = str.Split(sep, System.StringSplitOptions.RemoveEmptyEntries);
 			if(splitted.Length == 0){
 				Debug.Log("error on " + str);
-				i--;
+				if(result.Length > 0){
+					result = result.Substring(0, result.Length - 3);
+				}
 				continue;
 			}
 			// A variant entry contributes one randomly chosen variant, and entries are joined with
