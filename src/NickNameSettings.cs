@@ -144,7 +144,7 @@ public class NickNameSettings : MonoBehaviour {
     {
         get
         {
-            if(UserManager.Instance.MyUsers.Level < nicknames.Length)
+            if(UserManager.Instance.MyUsers.Level + 1 < nicknames.Length)
                 return false;
             return true;
         }
