@@ -54,6 +54,10 @@ public class Nim_CharacterController : MonoBehaviour
         }
 
 
+        if (Input.GetKeyUp(KeyCode.RightArrow) && !cinematicMove)
+            StopMoveRight();
+        if (Input.GetKeyUp(KeyCode.LeftArrow) && !cinematicMove)
+            StopMoveLeft();
         if (Input.GetKey(KeyCode.RightArrow))
         {
             GoRight();
