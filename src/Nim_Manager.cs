@@ -129,7 +129,7 @@ public class Nim_Manager : MonoBehaviour {
             return (PlayerData.GetInt("JafarIsEnterToStory" , 0) == 1);
         }
         set {
-            PlayerData.SetInt("JafarIsEnterToStory" , 1);
+            PlayerData.SetInt("JafarIsEnterToStory" , value ? 1 : 0);
         }
     }
 
