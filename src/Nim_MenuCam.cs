@@ -73,8 +73,8 @@ public class Nim_MenuCam : MonoBehaviour {
             _endPos.x = ElementLeft.position.x + width;
         }
 
-        if (_pos.y < .8f) {
-            _pos.y = .8f;
+        if (_endPos.y < .8f) {
+            _endPos.y = .8f;
         }
 
         _catchAction = onEnd;
@@ -83,7 +83,7 @@ public class Nim_MenuCam : MonoBehaviour {
     public void SetActiveToFollow(Action OnEnd, float ratioSpeed = 1.2f, Transform target = null) {
         SystemActiviy = true;
         _catchSpeed = RatioCam;
-        RatioCam = 1.2f;
+        RatioCam = ratioSpeed;
         _catchAction = OnEnd;
         if (target == null) {
             Target = CharacterTransform;
