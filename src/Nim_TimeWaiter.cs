@@ -40,7 +40,7 @@ public class Nim_TimeWaiter : MonoBehaviour
         }
     }
 
-    public List<WaitClass> WaitLists;
+    public List<WaitClass> WaitLists = new List<WaitClass>();
 
     public void SetNewTimer(string name, int waitTimeSecond, long startTime)
     {
