@@ -249,7 +249,7 @@ public class Nim_UI_NaziTicketShop : MonoBehaviour
         int dayToWait = GameTimeManager.Instance.CurrentDay - waitTime_DaY_start;
         float hourToWait = GameTimeManager.Instance.CurrentTime - waitTime_HouR_start;
 
-        if (dayToWait >= waitTime_DaY && hourToWait >= waitTime_HouR)
+        if (dayToWait * GameTimeManager.Instance.OneDayTime + hourToWait >= waitTime_DaY * GameTimeManager.Instance.OneDayTime + waitTime_HouR)
         {
             Debug.Log("End");
             EndWait();
