@@ -313,8 +313,8 @@ public class ObstacleCar : Obstacle {
 	/// </summary>
 	public void EndWaiting(){
 		if (!CheckForward ()) {
-			if(!CheckRight()){
-				if(!CheckLeft()){
+			if(!(CurrentLineNumber < MyLineManager.MyLine.Length-1 && CheckRight())){
+				if(!(CurrentLineNumber > 0 && CheckLeft())){
 					Invoke ("EndWaiting", 1);
 				}else{
 					Waiting = false;
@@ -483,7 +483,7 @@ public class ObstacleCar : Obstacle {
 	/// </summary>
 	public bool CheckBackAmbulance(){
 		RaycastHit HitInfo;
-		if (Physics.Raycast(CenterBackRaycastPoint.position, -MyTransform.forward,out HitInfo,LayerMasss.value)) {
+		if (Physics.Raycast(CenterBackRaycastPoint.position, -MyTransform.forward,out HitInfo,Mathf.Infinity,LayerMasss.value)) {
 			if(HitInfo.distance < DistanceDetectBack+Speed){
 				if (HitInfo.collider.tag == "Ambulance") {
 					return true;

@@ -31,6 +31,11 @@ namespace UnityEngine
             return false;
         }
 
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            return Raycast(origin, direction, out hitInfo, maxDistance);
+        }
+
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
             return new RaycastHit[0];
