@@ -56,7 +56,9 @@ public class Passenger : EnvironmentObject
 		if (MyMaterials.Length > 0) {
 			int randMatNum = UnityEngine.Random.Range (0, MyMaterials.Length);
 			for (int i = 0; i < _myMeshRenderer.Length; i++) {
-				_myMeshRenderer [i].material = MyMaterials [randMatNum];
+				if (_myMeshRenderer [i] != null) {
+					_myMeshRenderer [i].material = MyMaterials [randMatNum];
+				}
 			}
 		}
 	}
