@@ -298,6 +298,7 @@ public class Police : EnvironmentObject {
                     {
                         if (ZeroSpeedCoroutine != null)
                             StopCoroutine(ZeroSpeedCoroutine);
+                        playerZeroSpeedCoroutine = false;
                     }
                 }
                 else
@@ -337,7 +338,8 @@ public class Police : EnvironmentObject {
     IEnumerator WaitForZeroSpeedPlayer(float s)
     {
         yield return new WaitForSeconds(s);
-        SetStateToGereftan();
+        if (CurrentPoliceCar == PoliceCarState.Detecting)
+            SetStateToGereftan();
         playerZeroSpeedCoroutine = false;
     }
 
