@@ -78,11 +78,11 @@ public class QuestManager : MonoBehaviour {
 			maxReplacements++;
 		}
 		for ( int j = 0; j < maxReplacements; j++ ) {
-			int index1 = j;
+			int index1 = repetetiveIndexes[j];
 			int randomIndex = 0;
 			int loopcounts = 0;
 			do {
-				randomIndex = Random.Range( 0, quests.Length );
+				randomIndex = Random.Range( 1, quests.Length - 1 );
 				if ( ++loopcounts > 20 ) {
 					Debug.LogError( "error in loop" );
 					return;
@@ -90,7 +90,7 @@ public class QuestManager : MonoBehaviour {
 			}
 			while ( Quest.IsThisQuestsFromAFamily( quests[index1].type, quests[randomIndex + 1].type ) ||
 			Quest.IsThisQuestsFromAFamily( quests[index1].type, quests[randomIndex - 1].type ) ||
-			Quest.IsThisQuestsFromAFamily( quests[randomIndex].type, quests[index1 + 1].type ) ||
+			Quest.IsThisQuestsFromAFamily( quests[randomIndex].type, quests[index1 + 1 < quests.Length ? index1 + 1 : index1 - 1].type ) ||
 			Quest.IsThisQuestsFromAFamily( quests[randomIndex].type, quests[index1 - 1].type ) );
 			Swap( index1, randomIndex );
 		}
@@ -98,6 +98,7 @@ public class QuestManager : MonoBehaviour {
 		string indexesText = string.Empty;
 		for ( int j = 0; j < quests.Length - 1; j++ ) {
 			if ( Quest.IsThisQuestsFromAFamily( quests[j].type, quests[j + 1].type ) ) {
+				repetetiveIndexes.Add( j + 1 );
 				if ( !string.IsNullOrEmpty( indexesText ) ) {
 					indexesText += ",";
 				}
@@ -210,7 +211,7 @@ public class QuestManager : MonoBehaviour {
 		}
 
 		for ( int k = 0; k < 3; k++ ) {
-			maxTempIndex = Mathf.Min( maxTempIndex, currentQuestIndexes[k] );
+			maxTempIndex = Mathf.Max( maxTempIndex, currentQuestIndexes[k] );
 		}
 		if ( checkForCurrentQuests ) {
 			if ( maxTempIndex < minIndex ) {
