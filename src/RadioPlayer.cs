@@ -131,6 +131,7 @@ public class RadioPlayer : MonoBehaviour {
 		for ( int i = 0; i < RadioSystem.Instance.RadioVoices.Count; i++ ) {
 			list.Add( RadioSystem.Instance.RadioVoices[i] );
 		}
+		List<RadioPart> all = new List<RadioPart>( list );
 		for ( int i = 0; i < playd.Length; i++ ) {
 			for ( int j = 0; j < list.Count; j++ ) {
 				if ( string.IsNullOrEmpty( playd[i] ) == false && list[j].name == playd[i] ) {
@@ -146,6 +147,9 @@ public class RadioPlayer : MonoBehaviour {
 			} else {
 				RadioPlayed = string.Empty;
 			}
+		}
+		if ( list.Count == 0 ) {
+			list = all;
 		}
 		MyRadioPardsss = list.ToArray();
 		int y = UnityEngine.Random.Range( 0, list.Count );
