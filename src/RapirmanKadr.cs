@@ -60,7 +60,7 @@ public class RapirmanKadr : MonoBehaviour {
 
         // A lower skill gives a fuller bar: with min 1 and max 3, skill 1 gives 1.2, skill 2 gives
         // 0.7 and skill 3 gives 0.2; the Slider clamps to its own range.
-        SkillSlider.value = 1 - ((skill - minSkill) / allDis) + 0.2f;
+        SkillSlider.value = 1 - (allDis > 0 ? (skill - minSkill) / allDis : 0) + 0.2f;
 
         this.Avatar.sprite = sprite;
     }
@@ -105,7 +105,7 @@ public class RapirmanKadr : MonoBehaviour {
         }
         float allDis = maxSkill - minSkill;
 
-        SkillSlider.value = 1 - ((skill - minSkill) / allDis) + 0.2f;
+        SkillSlider.value = 1 - (allDis > 0 ? (skill - minSkill) / allDis : 0) + 0.2f;
 
         this.Avatar.sprite = sprite;
     }
