@@ -65,8 +65,8 @@ public abstract class SectionScroller:MonoBehaviour{
 				if(!_touchedBefore){
 					_moving = false;
 					_canSectionSelected = _touchedBefore = true;
-					_startPos = _parentTr.position.x;
-					_deltaPos = mouseOrTouchEvent.pos.x - _parentTr.position.x;
+					_startPos = _parentTr.localPosition.x;
+					_deltaPos = mouseOrTouchEvent.pos.x - _parentTr.localPosition.x;
 					StartCoroutine(iDeactiveSelecting());
 				}
 			break;
@@ -74,7 +74,7 @@ public abstract class SectionScroller:MonoBehaviour{
 				if(_touchedBefore){
 					_parentTr.localPosition = new Vector3(Mathf.Min(Mathf.Max( _minPos,mouseOrTouchEvent.pos.x - _deltaPos),0),0,0);
 					if(_canSectionSelected){
-						if(Mathf.Abs(_startPos - _parentTr.position.x) > MaxMoveToSelect){
+						if(Mathf.Abs(_startPos - _parentTr.localPosition.x) > MaxMoveToSelect){
 							_canSectionSelected = false;
 						}
 					}
@@ -82,10 +82,10 @@ public abstract class SectionScroller:MonoBehaviour{
 			break;
 			case MouseOrTouchType.DetouchOrMouseUp:
 			case MouseOrTouchType.Cancel:
-				if(Mathf.Abs(_startPos - _parentTr.position.x) > MinMoveToScroll){
-					_destPos = Mathf.Max(_minPos,( (int)(_parentTr.position.x / SpaceDistance) - (_startPos > _parentTr.position.x ? 1:0) ) * SpaceDistance );
+				if(Mathf.Abs(_startPos - _parentTr.localPosition.x) > MinMoveToScroll){
+					_destPos = Mathf.Max(_minPos,( (int)(_parentTr.localPosition.x / SpaceDistance) - (_startPos > _parentTr.localPosition.x ? 1:0) ) * SpaceDistance );
 				}else{
-					_destPos = Mathf.RoundToInt(_parentTr.position.x / SpaceDistance) * SpaceDistance;
+					_destPos = Mathf.RoundToInt(_parentTr.localPosition.x / SpaceDistance) * SpaceDistance;
 				}
 				_moving = true;
 				_touchedBefore = false;
