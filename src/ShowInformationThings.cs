@@ -97,7 +97,7 @@ public class ShowInformationThings : MonoBehaviour
         }
         else
         {
-            startShowTime += Time.fixedDeltaTime;
+            startShowTime += Time.unscaledDeltaTime;
         }
     }
 

@@ -9,6 +9,8 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; } = StandIn.Engine.FrameStep;
 
+        public static float unscaledDeltaTime { get { return StandIn.Engine.FrameStep; } }
+
         public static float fixedDeltaTime { get; set; } = StandIn.Engine.FrameStep;
 
         public static float timeScale { get; set; } = 1f;
