@@ -14,7 +14,7 @@ public class SpeakerManager : MonoBehaviour
 	public void PlayThisConversation(Conversation c, System.Action end)
 	{
 		_currentConversation = Instantiate(c) as Conversation;
-    c.Play(end);
+    _currentConversation.Play(end);
 	}
 
 }
