@@ -96,10 +96,7 @@ public class StoreMyCarRepairPage : MonoBehaviour
                 if ((int)MainManager.Instance.Coin - newprice >= 0)
                 {
                     MainManager.Instance.Coin -= Mathf.RoundToInt(newprice);
-                    if (PlayerInformation.Instance.PlayerCar[MYTab.CurrentShowedCarNumber].TireValue + DataBase.Instance.MyRepairMans[obj].Ratio <= 100f)
-                    {
-                        PlayerInformation.Instance.PlayerCar[MYTab.CurrentShowedCarNumber].TireValue = 100f;
-                    }
+                    PlayerInformation.Instance.PlayerCar[MYTab.CurrentShowedCarNumber].TireValue = 100f;
                     PlayerInformation.Instance.PlayerCar[MYTab.CurrentShowedCarNumber].TireRepairMan = obj;
                     QuestManager.Instance.Fixed(Consumables.Tire);
                     OnClickBlack();
