@@ -64,6 +64,7 @@ public class StoreScene : MonoBehaviour
                 {
                     if (this.CurrentStoreTabClass != null)
                     {
+                        SceneManager.UnloadSceneAsync(this.CurrentStoreTabClass.MyGameObject.scene);
                         UnityEngine.Object.Destroy(this.CurrentStoreTabClass.MyGameObject);
                     }
                     this.LoadTabCount++;
@@ -143,7 +144,7 @@ public class StoreScene : MonoBehaviour
             this.CanMove = true;
             base.StartCoroutine(this.WaitForMove());
         }
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             SubDialogSystem.Instance.ShowSubDialog(SubDialogTypes.ExitStore, string.Empty, string.Empty, null);
         }

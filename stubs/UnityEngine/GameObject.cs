@@ -36,6 +36,8 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(sceneData); } }
+
         public bool activeSelf { get { return activeFlag; } }
 
         public bool activeInHierarchy { get { return activeFlag && (tr.parentT == null || tr.parentT.go.activeInHierarchy); } }

@@ -58,6 +58,14 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { return new Scene(active); }
 
+        // Unloads an additive scene: its root objects are destroyed at the end of the frame.
+        public static void UnloadSceneAsync(Scene scene)
+        {
+            foreach (GameObject go in Engine.objects.ToArray())
+                if (!go.destroyed && go.transform.parent == null && go.sceneData == scene.data)
+                    Object.Destroy(go);
+        }
+
         internal static void Register(string name, object[] scripts) { registered.Add(new KeyValuePair<string, object[]>(name, scripts)); }
 
         // The scene a new GameObject belongs to: the one being built, else the active one.
