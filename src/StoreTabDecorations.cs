@@ -50,6 +50,14 @@ public class StoreTabDecorations : StoreTab
 						.Active (DataBase.DecorationsType.Mirror, this, Poses [3]);
 				Part [4] = Instantiate (Prefab)
 						.Active (DataBase.DecorationsType.Radio, this, Poses [4]);
+		}
+
+		void OnDisable()
+		{
+				for (int i = 0; i < Part.Length; i++) {
+						if (Part [i] != null)
+								Destroy (Part [i].gameObject);
+				}
 
 
 
