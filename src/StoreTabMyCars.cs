@@ -174,6 +174,13 @@ public class StoreTabMyCars : StoreTab
         OilEgg.OnRepair-=OilEgg_OnRepair;
     }
 
+    private void OnDestroy()
+    {
+        PileEgg.OnRepair-=OilEgg_OnRepair;
+        TireEgg.OnRepair-=OilEgg_OnRepair;
+        BreakePadEgg.OnRepair-=OilEgg_OnRepair;
+    }
+
     void Instance_OnRepairStart()
     {
         this.MakeNewCar(CurrentShowedCarNumber, false);
