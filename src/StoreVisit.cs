@@ -98,7 +98,7 @@ public class StoreVisit : MonoBehaviour {
         float TotalValue = (c.PileValue + c.OilValue + c.BreakePadValue + c.TireValue + c.Health)/5;
         if (TotalValue < 33)
             RepairText += NecessaryInfo.Instance.AllConsumerLowAR[Random.Range(0, NecessaryInfo.Instance.AllConsumerLowAR.Length)];
-        else if (TotalValue < 66 && TotalValue > 33)
+        else if (TotalValue < 66 && TotalValue >= 33)
             RepairText += NecessaryInfo.Instance.AllConsumerMediumAR[Random.Range(0, NecessaryInfo.Instance.AllConsumerMediumAR.Length)];
         else
             RepairText += NecessaryInfo.Instance.AllConsumerHighAR[Random.Range(0, NecessaryInfo.Instance.AllConsumerHighAR.Length)];
