@@ -332,6 +332,7 @@ public class StoryLine : MonoBehaviour
             case StoryType.DoneMiniGame:
                 break;
             case StoryType.TimeWaiting:
+                _startStoryPartDayCash = _startStoryPartDay;
                 break;
             case StoryType.None:
                 break;
@@ -542,8 +543,9 @@ public class StoryLine : MonoBehaviour
         minigameDone = false;
         _miniGameDoneCash = false;
         _startStoryPartDay = 0;
-        _startStoryPartDayCash = 0;
+        _startStoryPartDayCash = GameTimeManager.Instance.CurrentDay;
         _lastStoryTriggerActive = -1;
+        this.crash = false;
 
         _startStoryPartDay = GameTimeManager.Instance.CurrentDay;
 
