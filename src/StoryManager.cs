@@ -243,9 +243,9 @@ public class StoryManager : MonoBehaviour {
     #endregion
     void Update()
     {
-        // Pressing Left Control plays a passenger cinematic built from the T1 and T2 test
-        // conversations.
-        if (Input.GetKeyDown(KeyCode.LeftControl))
+        // In debug builds, pressing Left Control plays a passenger cinematic built from the T1
+        // and T2 test conversations.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.LeftControl))
         {
             CoreManager.StoryPassengerCinematic kl = new CoreManager.StoryPassengerCinematic();
             kl.BeforeEnterConversation = T1;
