@@ -78,6 +78,11 @@ public class SubDialogSystem : MonoBehaviour
         SubDialogWindow.OnSubDialogButtonClickedEvent += SubDialogWindow_OnSubDialogButtonClickedEvent;
     }
 
+    void OnDestroy()
+    {
+        SubDialogWindow.OnSubDialogButtonClickedEvent -= SubDialogWindow_OnSubDialogButtonClickedEvent;
+    }
+
     /// <summary>
     /// event for submission of Sub dialog events and fire event for other class
     /// </summary>
