@@ -450,12 +450,12 @@ public class SystemHUD : MonoBehaviour
         if (SettingsInformation.Instance.CameraMode == CameraMode.BackView)
         {
             CoreManager.Instance.MyCameraSystem.ChangeView(CameraMode.SideView);
-            CamText.text = "2";
+            CamText.text = "1";
         }
         else
         {
             CoreManager.Instance.MyCameraSystem.ChangeView(CameraMode.BackView);
-            CamText.text = "1";
+            CamText.text = "2";
         }
     }
 
@@ -484,7 +484,7 @@ public class SystemHUD : MonoBehaviour
             {
                 OnPauseClick();
             }
-            if (CoreManager.Instance.CurrentGameState == GameState.Pause)
+            else if (CoreManager.Instance.CurrentGameState == GameState.Pause)
             {
                 OnMainMenuClick();
             }
