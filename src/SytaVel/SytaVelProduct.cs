@@ -130,6 +130,8 @@ namespace SytaVel
 
             if (string.IsNullOrEmpty(www.error))
             {
+                games.Clear();
+                loadedGames.Clear();
                 StringReader reader = new StringReader(www.text);
                 while (true)
                 {
@@ -192,7 +194,7 @@ namespace SytaVel
         {
             for (int i = 0; i < games.Count; i++)
             {
-                if (games[i].id.ToLower() == bundleID)
+                if (games[i].id == null || games[i].id.ToLower() == bundleID)
                 {
                     continue;
                 }
@@ -290,6 +292,10 @@ namespace SytaVel
                 }
             }
 
+            if (availableGames.Count == 0)
+            {
+                return;
+            }
             int selectedGame = availableGames[UnityEngine.Random.Range(0, availableGames.Count)];
             seenGames[selectedGame]++;
             OtherGamesSceneController.game = games[selectedGame];
@@ -342,11 +348,15 @@ namespace SytaVel
                     Debug.Log("exception" + ex.Message);
                 }
 
+                packageManager.Dispose();
+                ca.Dispose();
+                up.Dispose();
                 if (launchIntent == null)
                 {
                     return false;
                 }
 
+                launchIntent.Dispose();
                 return true;
             }
 
