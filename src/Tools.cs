@@ -12,7 +12,7 @@ using UnityEngine;
 public class Tools : MonoBehaviour
 {
     /// <summary>
-    /// Set by the most recent Awake; OnDisable destroys the component it refers to.
+    /// Set by the most recent Awake; OnDisable destroys the component being disabled.
     /// </summary>
     static Tools _refrence = null;
 
@@ -28,7 +28,7 @@ public class Tools : MonoBehaviour
 
     void OnDisable()
     {
-        Destroy(_refrence);
+        Destroy(this);
     }
 
     #region *** توابع ***
