@@ -27,14 +27,15 @@ public class TopDownCarController : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts at 0, so until a release records another index, only pointer 0 is followed. Release
-    /// is the only place it changes.
+    /// Stays 0, so only pointer 0 is followed; a release from another pointer is ignored.
     /// </summary>
     private int currentIndex;
 
     private void ui_OnDetouchOrMouseUpEvent(Vector3 pos, int index)
     {
-        currentIndex = index;
+        if (index != currentIndex)
+            return;
+
         CurrentState = TopDownSelectState.Select;
         
     }
