@@ -15,7 +15,7 @@ public class TopDownObstacle : MonoBehaviour {
 	public void Activate (float z) {
 		Vector3 m = MyTransform.position;
 		m.z = z;
-		m.x = (Random.Range (-1, 2) > 0 ? -1 : 1) * 2.75f;
+		m.x = (Random.Range (0, 2) > 0 ? -1 : 1) * 2.75f;
 		GoPosition = - m.x;
 		MyTransform.position = m;
 		if (Random.value < 0.75f)
