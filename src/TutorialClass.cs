@@ -682,7 +682,7 @@ public class TutorialClass:MonoBehaviour
             case State.WaitForPassengerArea:
 
                
-                if (Mathf.Abs(CarControler.Instance.CarTransform.position.z - (CreatePassengerPosZ - MinSpeed)) < 0.1f)
+                if (CarControler.Instance.CarTransform.position.z > (CreatePassengerPosZ - MinSpeed) - 0.1f)
                 {
                    
                         GotoBraking();
