@@ -14,7 +14,7 @@ public class Unique : MonoBehaviour
 {
     #region *** _refrence ***
     /// <summary>
-    /// Set by the latest Awake; OnDisable destroys the component it refers to.
+    /// Set by the latest Awake; OnDisable clears it when this copy is the one it refers to.
     /// </summary>
     static Unique _refrence = null;
     public static Unique Instance
@@ -25,9 +25,15 @@ public class Unique : MonoBehaviour
     {
         _refrence = this;
     }
+    void OnEnable()
+    {
+        if (_refrence == null)
+            _refrence = this;
+    }
     void OnDisable()
     {
-        Destroy(_refrence);
+        if (_refrence == this)
+            _refrence = null;
     }
     #endregion _refrence
     public List<int> MyUniqueNumber;
