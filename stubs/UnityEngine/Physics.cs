@@ -45,6 +45,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
     }

@@ -20,7 +20,13 @@ namespace VacuumShaders.CurvedWorld.Demo
 
 		private void FixedUpdate()
 		{
-			if (transform.position.y < -5) transform.position = origPosition;
+			if (transform.position.y < -5)
+			{
+				transform.position = origPosition;
+				Rigidbody body = GetComponent<Rigidbody>();
+				body.velocity = Vector3.zero;
+				body.angularVelocity = Vector3.zero;
+			}
 		}
 	}
 }
