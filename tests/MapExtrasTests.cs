@@ -259,4 +259,14 @@ public class MapExtrasTests
         Assert.Equal(second + ",", PlayerData.GetString("RadioPlayList", ""));
         Assert.Equal(first, radio.GetRadioRandom().name);
     }
+
+    [Fact]
+    public void J13_WithOneVoiceTheRadioPlaysItEachTime()
+    {
+        CoreManager core = MapGame.Enter();
+        RadioSystem.Instance.RadioVoices.RemoveAt(1); // the title data names one voice
+        RadioPlayer radio = core.MyRadioPlayer;
+        Assert.Equal("Voice1", radio.GetRadioRandom().name);
+        Assert.Equal("Voice1", radio.GetRadioRandom().name);
+    }
 }
