@@ -144,6 +144,23 @@ public class MapExtrasTests
         Assert.False(CoreManager.Instance.MyTutorialClass.MyGameObject.activeSelf);
     }
 
+    [Fact]
+    public void J11_TheTutorialAsksForTheBrakeWhenTheTaxiReachesTheRiderFast()
+    {
+        CoreManager core = MapGame.Enter(false);
+        TutorialClass tutorial = core.MyTutorialClass;
+        GamePlayHUD hud = core.MyGamePlayHUD;
+        SubDialogSystem.Instance.myWindow.OnPositiveButtonClick(); // the welcome message
+        hud.OnGasAccButtonClick_Down(); // the engine starts
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.Acc, 1000);
+        hud.OnGasAccButtonClick_Down();
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.ChangeLine, 1000);
+        MapGame.Swipe(core, SwipeX.Right);
+        Game.Frames(1);
+        hud.OnGasAccButtonClick_Down(); // full gas on to the rider
+        Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.Brake, 6000);
+    }
+
     // ---- J12 story minigames
 
     /// <summary>A saved story at a minigame part (3: the pursuit, part 4; 4: the escape, part 5), then the street menu's story pick: the Map scene with the minigame.</summary>
