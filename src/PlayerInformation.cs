@@ -532,7 +532,7 @@ public class PlayerInformation : MonoBehaviour
         }
         set
         {
-            PlayerData.SetInt("Telegram-Gift", 1);
+            PlayerData.SetInt("Telegram-Gift", value ? 1 : 0);
         }
     }
     public bool InstagramGiftTaked
@@ -550,7 +550,7 @@ public class PlayerInformation : MonoBehaviour
         }
         set
         {
-            PlayerData.SetInt("Instagram-Gift", 1);
+            PlayerData.SetInt("Instagram-Gift", value ? 1 : 0);
         }
     }
     /// <summary>
