@@ -554,7 +554,7 @@ public class DataBase : MonoBehaviour
     {
         set
         {
-            PlayerData.SetInt("firstTimeSecondCAr", 1);
+            PlayerData.SetInt("firstTimeSecondCAr", value ? 1 : 0);
         }
         get
         {
