@@ -23,13 +23,13 @@ public class ExtraRewards : MonoBehaviour
     public bool NazarDriverCorrected
     {
         get { return PlayerData.GetInt("NazarDriverCorrected", 0)==1; }
-        set{PlayerData.SetInt("NazarDriverCorrected",1);}
+        set{PlayerData.SetInt("NazarDriverCorrected",value ? 1 : 0);}
     }
     
     public bool BenzClassicCorrected
     {
         get { return PlayerData.GetInt("BenzClassicCorrected", 0)==1; }
-        set{PlayerData.SetInt("BenzClassicCorrected",1);}
+        set{PlayerData.SetInt("BenzClassicCorrected",value ? 1 : 0);}
     }
 
     void Start()
