@@ -65,7 +65,7 @@ public class MainManager : MonoBehaviour
     public bool TutorialShowed
     {
         get { return PlayerData.GetInt("TutorialShowed", 0) == 1; }
-        set { PlayerData.SetInt("TutorialShowed", 1); }
+        set { PlayerData.SetInt("TutorialShowed", value ? 1 : 0); }
     }
 
     public bool CanPlayTutorial()
