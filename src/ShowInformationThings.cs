@@ -49,7 +49,7 @@ public class ShowInformationThings : MonoBehaviour
 
         public bool Used
         {
-            set { PlayerData.SetInt("EOI-"+ Type.ToString(), 1); }
+            set { PlayerData.SetInt("EOI-"+ Type.ToString(), value ? 1 : 0); }
             get { return PlayerData.GetInt("EOI-" + Type.ToString(), 0) ==1; }
         }
 
