@@ -85,13 +85,13 @@ public class UserManager : MonoBehaviour
 
     public bool CreatedPhone
     {
-        set { PlayerData.SetInt("MakedPhoneNumber", 1); }
+        set { PlayerData.SetInt("MakedPhoneNumber", value ? 1 : 0); }
         get { return PlayerData.GetInt("MakedPhoneNumber") == 1; }
     }
 
     public bool RegisteredPhone
     {
-        set { PlayerData.SetInt("RegisteredPhone", 1); }
+        set { PlayerData.SetInt("RegisteredPhone", value ? 1 : 0); }
         get { return PlayerData.GetInt("RegisteredPhone") == 1; }
     }
 
