@@ -355,6 +355,25 @@ public class ServicesTests
         Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
     }
 
+    [Fact]
+    public void J31_WrenchTappedAgainAfterANutCameLoose()
+    {
+        Game.Start();
+        LoadScene("FlatTyre");
+        FlatTire game = FlatTire.Instance;
+        Game.RunUntil(() => game.CurrentState == FlatTire.MiniGameState.PickUpJack);
+        Drag(game.MyJackFake, game.MyJackFake.MyTransfrom, game.MyJack.MyTransform);
+        game.MyJack.JackUped(); // the jack clip's end
+        FlatTyreWrench wrench = game.MyWrench;
+        FlatTureNut nut = game.MyNuts[0];
+        Drag(wrench, wrench.MyTransform, nut.MyTransfrom);
+        TurnRound(wrench, 1, () => nut.HardnessValue < 0.1f);
+        Assert.Null(nut.MyScrew);
+        Finger(wrench, MouseOrTouchType.TouchOrMouseDown, OnScreen(wrench.MyTransform)); // a tap on the wrench
+        Finger(wrench, MouseOrTouchType.DetouchOrMouseUp, OnScreen(wrench.MyTransform));
+        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
+    }
+
     // A finger going round the object on the screen in 60-degree steps (sign 1: anticlockwise) until done, then lifted.
     static void TurnRound(Component area, int sign, Func<bool> done)
     {
