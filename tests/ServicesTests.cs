@@ -442,4 +442,19 @@ public class ServicesTests
         Assert.Equal(z, car.MyTransform.position.z);
         Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
     }
+
+    [Fact]
+    public void J31_TopDownCarStillSteersAfterASecondFingerTaps()
+    {
+        Game.Start();
+        LoadScene("TopDown");
+        TopDownCarMove car = Object.FindObjectOfType<TopDownGamePlay>().Mymove;
+        TopDownCarController pad = car.MyController;
+        Touch(pad, MouseOrTouchType.TouchOrMouseDown, new Vector3(2.75f, 0, 0));
+        Touch(pad, MouseOrTouchType.TouchOrMouseDown, new Vector3(-2.75f, 0, 0), 1); // a second finger taps
+        Touch(pad, MouseOrTouchType.DetouchOrMouseUp, new Vector3(-2.75f, 0, 0), 1);
+        Touch(pad, MouseOrTouchType.TouchingOrHold, new Vector3(2.75f, 0, 0));
+        Game.Frames(15);
+        Assert.Equal(2.75f, car.MyTransform.position.x);
+    }
 }
