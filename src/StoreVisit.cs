@@ -65,26 +65,26 @@ public class StoreVisit : MonoBehaviour {
         // picked line.
         string RepairText=null;
 
-        // For each wear value, below 33 adds a random low line and strictly between 33 and 66 adds
+        // For each wear value, below 33 adds a random low line and from 33 up to 66 adds
         // a medium line; other values add nothing.
         if (c.PileValue < 33)
             RepairText += NecessaryInfo.Instance.PileLowAR[Random.Range(0, NecessaryInfo.Instance.PileLowAR.Length)];
-        else if (c.PileValue < 66 && c.PileValue > 33)        
+        else if (c.PileValue < 66 && c.PileValue >= 33)        
             RepairText += NecessaryInfo.Instance.PileMediumAR[Random.Range(0, NecessaryInfo.Instance.PileMediumAR.Length)];
         
         if (c.OilValue < 33)
             RepairText += NecessaryInfo.Instance.OilLowAR[Random.Range(0, NecessaryInfo.Instance.OilLowAR.Length)];
-        else if (c.OilValue < 66 && c.OilValue > 33)
+        else if (c.OilValue < 66 && c.OilValue >= 33)
             RepairText += NecessaryInfo.Instance.OilMediumAR[Random.Range(0, NecessaryInfo.Instance.OilMediumAR.Length)];
         
         if (c.TireValue < 33)
             RepairText += NecessaryInfo.Instance.TireLowAR[Random.Range(0, NecessaryInfo.Instance.TireLowAR.Length)];
-        else if (c.TireValue < 66 && c.TireValue > 33)
+        else if (c.TireValue < 66 && c.TireValue >= 33)
             RepairText += NecessaryInfo.Instance.TireMediumAR[Random.Range(0, NecessaryInfo.Instance.TireMediumAR.Length)];        
         
         if (c.BreakePadValue < 33)        
             RepairText += NecessaryInfo.Instance.BreakePadLowAR[Random.Range(0, NecessaryInfo.Instance.BreakePadLowAR.Length)];
-        else if (c.BreakePadValue < 66 && c.BreakePadValue > 33)        
+        else if (c.BreakePadValue < 66 && c.BreakePadValue >= 33)        
             RepairText += NecessaryInfo.Instance.BreakePadMediumAR[Random.Range(0, NecessaryInfo.Instance.BreakePadMediumAR.Length)];
 
         if (c.CarHealthState==HealthState.Ruined)
