@@ -223,6 +223,18 @@ public class StoreTests
     }
 
     [Fact]
+    public void J18_ANearlyFullTireIsRepairedForItsPrice()
+    {
+        OpenStore(10000);
+        DataBase.CarItem car = PlayerInformation.Instance.PlayerCar[0];
+        car.TireValue = 99.5f;
+        StoreTabMyCars garage = Tab<StoreTabMyCars>(StoreTabs.MyCars);
+        garage.OnRepairClick(2);
+        garage.RepairPage.GetComponent<StoreMyCarRepairPage>().myRK[1].OnBuyClick();
+        Assert.Equal(100f, car.TireValue);
+    }
+
+    [Fact]
     public void J18_BodyRepairTakesItsTimeOrCoinsToEndEarly()
     {
         OpenStore(10000);
