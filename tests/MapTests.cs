@@ -101,6 +101,16 @@ public class MapTests
     }
 
     [Fact]
+    public void J6_WithTheDearerRepairmanAWornTyreWearsToZeroNotBelow()
+    {
+        CoreManager core = MapGame.Enter();
+        DataBase.Instance.CurrentRepairMan = 1; // his ratio, 1.5, speeds the wear
+        core.MatchDetails.Car.TireValue = 1;
+        core.CarOnPit();
+        Assert.Equal(0f, core.MatchDetails.Car.TireValue);
+    }
+
+    [Fact]
     public void J6_APassengerRidesAsksToLeaveAndPaysTheFare()
     {
         CoreManager core = MapGame.Enter();
