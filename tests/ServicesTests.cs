@@ -220,6 +220,16 @@ public class ServicesTests
     }
 
     [Fact]
+    public void J29_AGameOverAddsThePlayedTimeOnce()
+    {
+        Game.Start();
+        PlayerData.SetFloat("TP", 0);
+        Game.Frames(100);
+        MainManager.Instance.MeasureTime(); // at the game over, the time since the last one
+        Assert.Equal(Time.time, PlayerData.GetFloat("TP"));
+    }
+
+    [Fact]
     public void J30_PersianDateFromTheServersTimeAndTheEidDay()
     {
         Game.Start();
