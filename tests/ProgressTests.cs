@@ -234,6 +234,13 @@ public class ProgressTests
     }
 
     [Fact]
+    public void J23_TheDaysBeforeCharshanbeSooriAreNoEidDays()
+    {
+        Game.Start();
+        Assert.Equal(CalendarSystem.EidDay.None, CalendarSystem.Instance.Check(new DateTime(2027, 3, 1)));
+    }
+
+    [Fact]
     public void J22_AHornQuestDoneGivesItsCoinsXpATitleAndANewQuest()
     {
         CoreManager core = MapGame.Enter(); // a player past the tutorial, where quests don't count
