@@ -649,7 +649,7 @@ public class StoryLine : MonoBehaviour
     }
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.H))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.H))
         {
             if (GetCurrentPart().Type == StoryType.GoDistance)
             {
