@@ -811,11 +811,11 @@ public class CoreManager : MonoBehaviour
    
     void Update ()
 	{
-	    if (Input.GetKeyDown(KeyCode.UpArrow))
+	    if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.UpArrow))
 	    {
 	        MyCarController.CurrentCarState = CarState.NIM_Freeze;
 	    }
-	    if (Input.GetKeyDown(KeyCode.DownArrow))
+	    if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.DownArrow))
 	    {
 	        MyCarController.CurrentCarState = CarState.Idle;
 	    }
@@ -934,19 +934,19 @@ public class CoreManager : MonoBehaviour
                 MySystemHUD.CurrentGemeOverHUDState = GameOverHUDState.Hide;
                 break;
         }
-	    if (Input.GetKeyDown(KeyCode.Space))
+	    if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
 	    {
 	        MyShowEOI.Active(ShowInformationThings.EOIType.Ambulance);
 	    }
-	    if (Input.GetKeyDown(KeyCode.Z))
+	    if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Z))
 	    {
           MyShowEOI.Active(ShowInformationThings.EOIType.Beggar);
 	    }
-	    if (Input.GetKeyDown(KeyCode.X))
+	    if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.X))
 	    {
             MyShowEOI.Active(ShowInformationThings.EOIType.JumpRoad);
 	    }
-	    if (Input.GetKeyDown(KeyCode.C))
+	    if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.C))
 	    {
             MyShowEOI.Active(ShowInformationThings.EOIType.Police);
 	    }
