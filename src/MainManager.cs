@@ -241,7 +241,7 @@ public class MainManager : MonoBehaviour
 
     void Update()
     {
-        if(Input.GetKeyDown(KeyCode.C))
+        if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.C))
         {
             DailyRewardSystem.Instance.Active(true);
         }
