@@ -70,7 +70,7 @@ public class GameTimeManager : MonoBehaviour {
 
 	void Update()
 	{
-		if(Input.GetKey(KeyCode.Space) && Input.GetKey(KeyCode.T))
+		if(Debug.isDebugBuild && Input.GetKey(KeyCode.Space) && Input.GetKey(KeyCode.T))
 		{
 			AddTime(Time.deltaTime);
 		}
