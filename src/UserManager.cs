@@ -555,7 +555,7 @@ public class UserManager : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.P))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.P))
         {
             SetAdVideoToServer(0);
         }
