@@ -5,7 +5,7 @@ using Xunit;
 
 public class MapExtrasTests
 {
-    // ---- J10 easter eggs
+    // ---- easter eggs
 
     /// <summary>A run in which the taxi drives through the given number of eggs, ended without a retry: the reward page up with one egg a pick.</summary>
     static EasterEggRewardUIBase EggPage(int eggs)
@@ -38,7 +38,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J10_TheEggsOfARunAreOpenedAtItsEndAndTheGameOverFollows()
+    public void TheEggsOfARunAreOpenedAtItsEndAndTheGameOverFollows()
     {
         EasterEggRewardUIBase page = EggPage(2);
         Assert.True(page.MyGameObject.activeSelf);
@@ -53,7 +53,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J10_EachGiftKindGivesItsReward()
+    public void EachGiftKindGivesItsReward()
     {
         EasterEggRewardUIBase page = EggPage(4);
         int coins = (int)MainManager.Instance.Coin;
@@ -75,7 +75,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J10_ADecorationIsGivenOnlyWhileANextTierIsLeft()
+    public void ADecorationIsGivenOnlyWhileANextTierIsLeft()
     {
         CoreManager core = MapGame.Enter();
         System.Func<CoreManager.GiftBase[]> gifts = () => Enumerable.Range(0, 400).Select(i => core.GetEasterGift().Type).ToArray();
@@ -85,10 +85,10 @@ public class MapExtrasTests
         Assert.DoesNotContain(CoreManager.GiftBase.Decoration, gifts());
     }
 
-    // ---- J11 tutorial
+    // ---- tutorial
 
     [Fact]
-    public void J11_TheFirstRunPlaysTheTutorialOnceAndLeavingItReloadsTheMap()
+    public void TheFirstRunPlaysTheTutorialOnceAndLeavingItReloadsTheMap()
     {
         CoreManager core = MapGame.Enter(false);
         TutorialClass tutorial = core.MyTutorialClass;
@@ -108,7 +108,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J11_TheTutorialTeachesARideAndItsEndReloadsTheMap()
+    public void TheTutorialTeachesARideAndItsEndReloadsTheMap()
     {
         CoreManager core = MapGame.Enter(false);
         TutorialClass tutorial = core.MyTutorialClass;
@@ -145,7 +145,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J11_TheTutorialAsksForTheBrakeWhenTheTaxiReachesTheRiderFast()
+    public void TheTutorialAsksForTheBrakeWhenTheTaxiReachesTheRiderFast()
     {
         CoreManager core = MapGame.Enter(false);
         TutorialClass tutorial = core.MyTutorialClass;
@@ -161,7 +161,7 @@ public class MapExtrasTests
         Game.RunUntil(() => tutorial.CurrentState == TutorialClass.State.Brake, 6000);
     }
 
-    // ---- J12 story minigames
+    // ---- story minigames
 
     /// <summary>A saved story at a minigame part (3: the pursuit, part 4; 4: the escape, part 5), then the street menu's story pick: the Map scene with the minigame.</summary>
     static CoreManager EnterStoryMinigame(int part = 3)
@@ -186,7 +186,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J12_KeepingThePursuedCarInSightToTheGoalDoesTheStoryPart()
+    public void KeepingThePursuedCarInSightToTheGoalDoesTheStoryPart()
     {
         CoreManager core = EnterStoryMinigame();
         Assert.True(core.IsMinigamePersuit);
@@ -214,7 +214,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J12_TheChaseIsLostFiveSecondsOutOfRange()
+    public void TheChaseIsLostFiveSecondsOutOfRange()
     {
         CoreManager core = EnterStoryMinigame();
         Game.Frames(100); // idling, the pursued car pulls away
@@ -226,7 +226,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J12_TheChaserCatchingUpEndsTheEscape()
+    public void TheChaserCatchingUpEndsTheEscape()
     {
         CoreManager core = EnterStoryMinigame(4);
         Assert.True(core.IsMinigameEscape);
@@ -246,10 +246,10 @@ public class MapExtrasTests
         Assert.Equal(4, StoryManager.Instance.ActiveStoryLine.CurrentStory);
     }
 
-    // ---- J13 radio
+    // ---- radio
 
     [Fact]
-    public void J13_TheRadioPlaysFromTheEngineStartAndSkipsOnTheButton()
+    public void TheRadioPlaysFromTheEngineStartAndSkipsOnTheButton()
     {
         CoreManager core = MapGame.Enter();
         RadioSystem radios = RadioSystem.Instance;
@@ -278,7 +278,7 @@ public class MapExtrasTests
     }
 
     [Fact]
-    public void J13_WithOneVoiceTheRadioPlaysItEachTime()
+    public void WithOneVoiceTheRadioPlaysItEachTime()
     {
         CoreManager core = MapGame.Enter();
         RadioSystem.Instance.RadioVoices.RemoveAt(1); // the title data names one voice

@@ -87,7 +87,7 @@ public static class MapGame
 public class MapTests
 {
     [Fact]
-    public void J6_TheTaxiDrivesTheDistanceGrowsAndThePartsWear()
+    public void TheTaxiDrivesTheDistanceGrowsAndThePartsWear()
     {
         CoreManager core = MapGame.Enter();
         DataBase.CarItem car = core.MatchDetails.Car;
@@ -101,7 +101,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J6_WithTheDearerRepairmanAWornTyreWearsToZeroNotBelow()
+    public void WithTheDearerRepairmanAWornTyreWearsToZeroNotBelow()
     {
         CoreManager core = MapGame.Enter();
         DataBase.Instance.CurrentRepairMan = 1; // his ratio, 1.5, speeds the wear
@@ -111,7 +111,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J6_APassengerRidesAsksToLeaveAndPaysTheFare()
+    public void APassengerRidesAsksToLeaveAndPaysTheFare()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -148,7 +148,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J6_TheFareFallsWithTheBandPassedAndScalesWithTheCarAndMapRatios()
+    public void TheFareFallsWithTheBandPassedAndScalesWithTheCarAndMapRatios()
     {
         CoreManager core = MapGame.Enter();
         NecessaryInfo info = NecessaryInfo.Instance;
@@ -180,7 +180,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J7_ATrafficFineTakesItsPriceFromTheCoins()
+    public void ATrafficFineTakesItsPriceFromTheCoins()
     {
         CoreManager core = MapGame.Enter();
         MainManager.Instance.Coin = 1000;
@@ -190,7 +190,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J8_ACrashIntoTrafficOffersTheSecondChanceBoughtWithCoinsOrAVideo()
+    public void ACrashIntoTrafficOffersTheSecondChanceBoughtWithCoinsOrAVideo()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -229,7 +229,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J8_WithoutARetryTheDistanceIsScoredAndTheGameIsOver()
+    public void WithoutARetryTheDistanceIsScoredAndTheGameIsOver()
     {
         CoreManager core = MapGame.Enter();
         MapGame.Drive(core, 100);
@@ -256,7 +256,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J9_TheGameOverSavesTheStatisticsOnceAndRestartLoadsANewRun()
+    public void TheGameOverSavesTheStatisticsOnceAndRestartLoadsANewRun()
     {
         CoreManager core = MapGame.Enter();
         GameOver page = GameOverPage(core);
@@ -270,7 +270,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J9_TheGameOverStoreAndMenuButtonsLoadTheirScenes()
+    public void TheGameOverStoreAndMenuButtonsLoadTheirScenes()
     {
         GameOver page = GameOverPage(MapGame.Enter());
         page.OnStoreClick();
@@ -281,7 +281,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J9_PauseResumesAndTheMenuButtonLoadsTheMenu()
+    public void PauseResumesAndTheMenuButtonLoadsTheMenu()
     {
         CoreManager core = MapGame.Enter();
         core.MySystemHUD.OnPauseClick();
@@ -293,7 +293,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J7_TheBeggarTakesItsCoinsOnceWhenTheTaxiReachesHim()
+    public void TheBeggarTakesItsCoinsOnceWhenTheTaxiReachesHim()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -325,7 +325,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J7_EscapingThePoliceCostsTheEscapeFine()
+    public void EscapingThePoliceCostsTheEscapeFine()
     {
         CoreManager core = MapGame.Enter();
         Police police = Chased(core);
@@ -341,7 +341,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J7_StoppingForThePoliceEndsInTheCatchAndTheRunIsWasted()
+    public void StoppingForThePoliceEndsInTheCatchAndTheRunIsWasted()
     {
         CoreManager core = MapGame.Enter();
         Police police = Chased(core);
@@ -369,7 +369,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J7_AnAmbulanceComesUpBehindWithItsRoadWarningAndPassesTheTaxi()
+    public void AnAmbulanceComesUpBehindWithItsRoadWarningAndPassesTheTaxi()
     {
         CoreManager core = MapGame.Enter();
         Ambulance a = AmbulanceBehind(core);
@@ -384,7 +384,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J7_AnAmbulanceReachingTheMovingTaxiCrashesIntoItAndGoesRoundACrashedOne()
+    public void AnAmbulanceReachingTheMovingTaxiCrashesIntoItAndGoesRoundACrashedOne()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -401,7 +401,7 @@ public class MapTests
     }
 
     [Fact]
-    public void J7_CrossingOnRedTakesTheCrossRoadFineOnceAndShowsTheFinePanel()
+    public void CrossingOnRedTakesTheCrossRoadFineOnceAndShowsTheFinePanel()
     {
         CoreManager core = MapGame.Enter();
         Chunk chunk = core.MyEnvironmentAdmin.ChunkDetails.CrossRoadChunk[0]; // the scene's crossroad, its red-light trigger on it

@@ -30,7 +30,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_LoginStoresTheNameAndGenderAndTheServerProfile()
+    public void LoginStoresTheNameAndGenderAndTheServerProfile()
     {
         Game.Start();
         Game.Restart(); // a second start before signing in: the account is on the server, the league signed in
@@ -54,7 +54,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_AnEmptyNameIsRefused()
+    public void AnEmptyNameIsRefused()
     {
         Game.Start();
         SignIn("", 0);
@@ -76,7 +76,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_TheClassicMenuTakesTheChosenCarToTheChosenMap()
+    public void TheClassicMenuTakesTheChosenCarToTheChosenMap()
     {
         Game.Start();
         SignIn("Ali", 0);
@@ -102,7 +102,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_ACarNotUsableOrAMapAboveTheCarsClassIsRefused()
+    public void ACarNotUsableOrAMapAboveTheCarsClassIsRefused()
     {
         Game.Start();
         SignIn("Ali", 0);
@@ -137,7 +137,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_TheStreetMenuGoesThroughTheNextDayAndFreeModeToTheMap()
+    public void TheStreetMenuGoesThroughTheNextDayAndFreeModeToTheMap()
     {
         Game.Start();
         Nim_MainMenuManager menu = Nim_MainMenuManager.Instance;
@@ -169,7 +169,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_TheStoryBlocksTheCarsItDoesNotAllow()
+    public void TheStoryBlocksTheCarsItDoesNotAllow()
     {
         Game.Start();
         Nim_UI_SelectCarPage page = Nim_MainMenuManager.Instance.SelectCarPage;
@@ -189,7 +189,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_AStoryPartThatAsksForAPaykanIsNotPassedByA405()
+    public void AStoryPartThatAsksForAPaykanIsNotPassedByA405()
     {
         Game.Start();
         StoryManager.Instance.PlayerLeftDistance(1000); // part 1 done; part 2 asks for a car to buy
@@ -199,7 +199,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_TheDayEndsAfterItsTimeAndTheHotelStartsTheNext()
+    public void TheDayEndsAfterItsTimeAndTheHotelStartsTheNext()
     {
         Game.Start();
         Nim_MainMenuManager menu = Nim_MainMenuManager.Instance;
@@ -226,7 +226,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_SettingsStoreTheVolumesGraphicAndCameraAndSetTheMixer()
+    public void SettingsStoreTheVolumesGraphicAndCameraAndSetTheMixer()
     {
         Game.Start();
         Nim_MainMenuManager.Instance.OnSettingsClick();

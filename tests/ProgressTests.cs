@@ -1,4 +1,4 @@
-// Progress and rewards (J22-J26): quests and titles, daily rewards, milestones and gifts, the league, the story.
+// Progress and rewards: quests and titles, daily rewards, milestones and gifts, the league, the story.
 using System;
 using System.Collections.Generic;
 using PlayFab;
@@ -47,7 +47,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J25_LastWeeksWinnerSeesTheEndPageAndTakesTheReward()
+    public void LastWeeksWinnerSeesTheEndPageAndTakesTheReward()
     {
         StartOnline();
         LeagueSystem league = LeagueSystem.Instance;
@@ -72,7 +72,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J25_RegisteringJoinsAGroupPaysTheEntryCoinAndRanksTheRunsScoreAmongItsPlayers()
+    public void RegisteringJoinsAGroupPaysTheEntryCoinAndRanksTheRunsScoreAmongItsPlayers()
     {
         StartOnline();
         LeagueSystem league = LeagueSystem.Instance;
@@ -129,7 +129,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J25_TheEntryCoinIsNeededToRegister()
+    public void TheEntryCoinIsNeededToRegister()
     {
         StartOnline();
         MainManager.Instance.Coin = LeagueRewards.Instance.EntryCoin - 1;
@@ -141,7 +141,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J25_LeaguesRunSixDaysWaitOneAndTakeTheThreeKeysInTurn()
+    public void LeaguesRunSixDaysWaitOneAndTakeTheThreeKeysInTurn()
     {
         Game.Start();
         LeagueSystem league = LeagueSystem.Instance;
@@ -160,7 +160,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J23_TheStreetMenusDailyGiftGivesCoinsOncePerDay()
+    public void TheStreetMenusDailyGiftGivesCoinsOncePerDay()
     {
         Game.Start();
         SubDialogSystem dialogs = SubDialogSystem.Instance;
@@ -177,7 +177,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J23_TheDailyGiftPaysEachDayMissed()
+    public void TheDailyGiftPaysEachDayMissed()
     {
         Game.Start();
         PlayerPrefs.SetInt("GiftDayLastReward", DateTime.UtcNow.AddSeconds(12600).DayOfYear - 3);
@@ -191,7 +191,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J23_TheEidSeasonRewardIsCollectedOnceADay()
+    public void TheEidSeasonRewardIsCollectedOnceADay()
     {
         Game.Start();
         DateTime today = DateTime.UtcNow.AddSeconds(12600);
@@ -221,7 +221,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J23_TheEidDays()
+    public void TheEidDays()
     {
         Game.Start();
         CalendarSystem calendar = CalendarSystem.Instance;
@@ -234,14 +234,14 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J23_TheDaysBeforeCharshanbeSooriAreNoEidDays()
+    public void TheDaysBeforeCharshanbeSooriAreNoEidDays()
     {
         Game.Start();
         Assert.Equal(CalendarSystem.EidDay.None, CalendarSystem.Instance.Check(new DateTime(2027, 3, 1)));
     }
 
     [Fact]
-    public void J22_AHornQuestDoneGivesItsCoinsXpATitleAndANewQuest()
+    public void AHornQuestDoneGivesItsCoinsXpATitleAndANewQuest()
     {
         CoreManager core = MapGame.Enter(); // a player past the tutorial, where quests don't count
         QuestManager quests = QuestManager.Instance;
@@ -280,7 +280,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J22_ANewQuestSkipsTheFamilyOfAnUnfinishedOne_OneGameQuestsResetAtTheEnd()
+    public void ANewQuestSkipsTheFamilyOfAnUnfinishedOne_OneGameQuestsResetAtTheEnd()
     {
         Game.Start();
         // Saved quests: EarnMoney (5), DropOffPassengersOneGame (3), Horn (2).
@@ -321,7 +321,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J24_AGiftCodeOnThePhoneGivesItsGiftOnce()
+    public void AGiftCodeOnThePhoneGivesItsGiftOnce()
     {
         MapGame.Enter().MySystemHUD.OnMainMenuClick(); // a run and back: the menu is loaded a second time
         Game.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && SceneLoader.Instance.AvailbeScene == Scenes.Menu);
@@ -342,7 +342,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J24_TheDistanceMilestoneGivesTheClassicBenzOnce()
+    public void TheDistanceMilestoneGivesTheClassicBenzOnce()
     {
         Game.Start();
         StatisticsData.Instance.AddSdValue(StatisticsData.SDType.TotalDistance, 500000);
@@ -361,7 +361,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J26_TheStoryStartsRunsItsPartsAndPlaysTheirConversation()
+    public void TheStoryStartsRunsItsPartsAndPlaysTheirConversation()
     {
         Game.Start();
         StoryLine line = StoryManager.Instance.ActiveStoryLine;
@@ -411,7 +411,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void J26_AnUnpaidTicketBuysNothing_AsgharsItemComesByPhoneCode()
+    public void AnUnpaidTicketBuysNothing_AsgharsItemComesByPhoneCode()
     {
         Game.Start();
         Nim_UI_NaziTicketShop shop = Nim_UI_NaziTicketShop.Instance;
@@ -430,7 +430,7 @@ public class ProgressTests
         Assert.Equal(0, StandIn.Engine.ExceptionsLogged); // Asghar's thanks are played
     }
     [Fact]
-    public void J24_AFriendsRequestBringsTheGiftPageAndGetGiftGivesTheFirstGiftOnce()
+    public void AFriendsRequestBringsTheGiftPageAndGetGiftGivesTheFirstGiftOnce()
     {
         Game.Start();
         Game.RunUntil(() => UserManager.Instance.RegisteredPhone);

@@ -5,7 +5,7 @@ using Xunit;
 public class RunExtrasTests
 {
     [Fact]
-    public void J6_ARoadCoinInTheTaxisLaneGivesFiveCoinsOnce()
+    public void ARoadCoinInTheTaxisLaneGivesFiveCoinsOnce()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -23,7 +23,7 @@ public class RunExtrasTests
     }
 
     [Fact]
-    public void J6_AJumpRoadThrowsTheTaxiOverItsCoins()
+    public void AJumpRoadThrowsTheTaxiOverItsCoins()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -48,7 +48,7 @@ public class RunExtrasTests
     }
 
     [Fact]
-    public void J6_ChangingLaneJustBehindACarIsANearMissWorthItsCoins()
+    public void ChangingLaneJustBehindACarIsANearMissWorthItsCoins()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -64,7 +64,7 @@ public class RunExtrasTests
     }
 
     [Fact]
-    public void J6_J8_AConeOnTheRoadSoundsWhenHitAndABarricadeOrRubbishCrashesTheTaxi()
+    public void AConeOnTheRoadSoundsWhenHitAndABarricadeOrRubbishCrashesTheTaxi()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;
@@ -85,7 +85,7 @@ public class RunExtrasTests
     }
 
     [Fact]
-    public void J18_AnEasterEggRepairKitRepairsItsPartTo100Once()
+    public void AnEasterEggRepairKitRepairsItsPartTo100Once()
     {
         Game.Start();
         MainManager.Instance.TutorialShowed = true;
@@ -106,7 +106,7 @@ public class RunExtrasTests
         Assert.Equal(SubDialogTypes.CustomMessage, SubDialogSystem.Instance.CurrentSubDialog);
     }
     [Fact]
-    public void J6_ACargoRiderWaitsTheDriverFetchesTheParcelAndIsPaid()
+    public void ACargoRiderWaitsTheDriverFetchesTheParcelAndIsPaid()
     {
         CoreManager core = MapGame.Enter();
         CarControler car = core.MyCarController;

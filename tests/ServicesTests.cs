@@ -1,5 +1,5 @@
-// Services and helpers (J27-J30): ads, the cloud account and the phone, rate and update prompts, Persian dates;
-// and the scripts no game scene loads (J31): the flat-tyre, parking and top-down minigames.
+// Services and helpers: ads, the cloud account and the phone, rate and update prompts, Persian dates;
+// and the scripts no game scene loads: the flat-tyre, parking and top-down minigames.
 using System;
 using System.IO;
 using System.Reflection;
@@ -52,7 +52,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J27_BannersShowUntilAdsClearIsBought()
+    public void BannersShowUntilAdsClearIsBought()
     {
         Game.Start();
         Game.RunUntil(() => UserManager.Instance.GetTitleDataUpdated);
@@ -74,7 +74,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J27_EachWatchedVideoIsReportedToTheServer()
+    public void EachWatchedVideoIsReportedToTheServer()
     {
         Game.Start();
         Game.RunUntil(() => UserManager.Instance.GetTitleDataUpdated);
@@ -87,7 +87,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J27_OnlyAVideoWatchedToTheEndIsReported()
+    public void OnlyAVideoWatchedToTheEndIsReported()
     {
         Game.Start();
         Game.RunUntil(() => UserManager.Instance.GetTitleDataUpdated);
@@ -99,7 +99,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J27_TitleDataHidesTheVideoButtonsOnlyWithTheDgadBit()
+    public void TitleDataHidesTheVideoButtonsOnlyWithTheDgadBit()
     {
         RestartWithTitleData("disableAdSystems", "5"); // tapsell and tapligh
         Assert.True(FreeCoins().VideoButtonObj.activeSelf);
@@ -108,7 +108,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J28_FirstLoginMakesAndRegistersThePhoneNumber_ThenAFriendIsCalled()
+    public void FirstLoginMakesAndRegistersThePhoneNumber_ThenAFriendIsCalled()
     {
         Game.Start();
         UserManager user = UserManager.Instance;
@@ -137,7 +137,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J28_ThePhoneCallsOnly0934NumbersOfElevenDigits()
+    public void ThePhoneCallsOnly0934NumbersOfElevenDigits()
     {
         Game.Start();
         UserManager user = UserManager.Instance;
@@ -157,7 +157,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J29_TheFirstPageOffersTheNewVersionAndRating()
+    public void TheFirstPageOffersTheNewVersionAndRating()
     {
         RestartWithTitleData("version", "126");
         PlayerData.SetFloat("TP", 10 * 60); // ten minutes played in earlier runs
@@ -170,7 +170,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J29_TheOtherGamesPageShowsAnotherGameToDownload()
+    public void TheOtherGamesPageShowsAnotherGameToDownload()
     {
         Game.Start();
         LoadScene("OtherGames");
@@ -192,7 +192,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J29_AcceptingTheRateDialogMarksThisVersionRated()
+    public void AcceptingTheRateDialogMarksThisVersionRated()
     {
         Game.Start();
         Assert.False(PlayerInformation.Instance.IsRated);
@@ -202,7 +202,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J29_RatingIsSuggestedAtEachPlayTimeOfTheListOnce()
+    public void RatingIsSuggestedAtEachPlayTimeOfTheListOnce()
     {
         Game.Start();
         MainManager main = MainManager.Instance;
@@ -220,7 +220,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J29_AGameOverAddsThePlayedTimeOnce()
+    public void AGameOverAddsThePlayedTimeOnce()
     {
         Game.Start();
         PlayerData.SetFloat("TP", 0);
@@ -230,7 +230,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J30_PersianDateFromTheServersTimeAndTheEidDay()
+    public void PersianDateFromTheServersTimeAndTheEidDay()
     {
         Game.Start();
         string later = null;
@@ -247,7 +247,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J30_TimesInPersianWordsAndTheEidDays()
+    public void TimesInPersianWordsAndTheEidDays()
     {
         Game.Start();
         Tools tools = Tools.Instance;
@@ -298,7 +298,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J31_FlatTyreChangedFromJackUpToCarDown()
+    public void FlatTyreChangedFromJackUpToCarDown()
     {
         Game.Start();
         LoadScene("FlatTyre");
@@ -366,7 +366,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J31_WrenchTappedAgainAfterANutCameLoose()
+    public void WrenchTappedAgainAfterANutCameLoose()
     {
         Game.Start();
         LoadScene("FlatTyre");
@@ -398,7 +398,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J31_ParkingRunsToParkedOrCrashed()
+    public void ParkingRunsToParkedOrCrashed()
     {
         Game.Start();
         LoadScene("Park");
@@ -423,7 +423,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J31_TopDownCarFollowsTheFingerUntilItHitsAnObstacle()
+    public void TopDownCarFollowsTheFingerUntilItHitsAnObstacle()
     {
         Game.Start();
         LoadScene("TopDown");
@@ -454,7 +454,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J31_TopDownCarStillSteersAfterASecondFingerTaps()
+    public void TopDownCarStillSteersAfterASecondFingerTaps()
     {
         Game.Start();
         LoadScene("TopDown");

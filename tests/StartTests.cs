@@ -6,7 +6,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void J1_TheBootSceneBringsLoaderThenMenu()
+    public void TheBootSceneBringsLoaderThenMenu()
     {
         Game.Start();
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
@@ -23,7 +23,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J1_ASecondRunReadsTheFirstRunsPlayerPrefs()
+    public void ASecondRunReadsTheFirstRunsPlayerPrefs()
     {
         Game.Start();
         int coins = MainManager.Instance.Coin;

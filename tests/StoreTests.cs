@@ -1,4 +1,4 @@
-// The store and garage (J14-J21): the Store scene reached from the menu's store button, its Store_<tab> scenes and
+// The store and garage: the Store scene reached from the menu's store button, its Store_<tab> scenes and
 // the handlers their buttons call; the billing stand-in answers unpaid unless a test sends AndroidBridge's paid answer.
 using System;
 using UnityEngine;
@@ -41,7 +41,7 @@ public class StoreTests
     static string Cars { get { return PlayerPrefs.GetString(PlayerData.GetKey("PlayerCarsList"), ""); } }
 
     [Fact]
-    public void J14_TheStoreOpensItsTabsAndClosesBackToTheMenu()
+    public void TheStoreOpensItsTabsAndClosesBackToTheMenu()
     {
         StoreScene store = OpenStore(0);
         Assert.Equal("Store", SceneManager.GetActiveScene().name);
@@ -56,7 +56,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J15_BuyANewCarWithCoins()
+    public void BuyANewCarWithCoins()
     {
         OpenStore(25000);
         StoreCarShop shop = Tab<StoreCarShop>(StoreTabs.ShopCar);
@@ -71,7 +71,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J15_NotEnoughCoinsOrAnUnpaidCashPriceGiveNoCar()
+    public void NotEnoughCoinsOrAnUnpaidCashPriceGiveNoCar()
     {
         OpenStore(19999);
         StoreCarShop shop = Tab<StoreCarShop>(StoreTabs.ShopCar);
@@ -88,7 +88,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J15_DelayedRegistrationKeepsTheCarUnusableUntilItsTime()
+    public void DelayedRegistrationKeepsTheCarUnusableUntilItsTime()
     {
         OpenStore(20000);
         StoreCarShop shop = Tab<StoreCarShop>(StoreTabs.ShopCar);
@@ -118,7 +118,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J16_BuyASecondHandCarFromTheNewspaper()
+    public void BuyASecondHandCarFromTheNewspaper()
     {
         OpenStore(100000);
         Assert.Equal(2, DataBase.Instance.SecondHandCars.Length);
@@ -142,7 +142,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J16_TheSecondHandListIsMadeOncePerDay()
+    public void TheSecondHandListIsMadeOncePerDay()
     {
         OpenStore(0);
         Game.Frames(60);
@@ -160,7 +160,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J17_AdvertiseACarForSale()
+    public void AdvertiseACarForSale()
     {
         OpenStore(0, () => PlayerInformation.Instance.AddCar(CarType.TaxiPeugeot405));
         StoreTabMyCars garage = UnityEngine.Object.FindObjectOfType<StoreTabMyCars>();
@@ -177,7 +177,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J18_RepairPartsWithARepairmanOrAllAtOnceWithCoinsOrAVideo()
+    public void RepairPartsWithARepairmanOrAllAtOnceWithCoinsOrAVideo()
     {
         OpenStore(10000);
         DataBase.CarItem car = PlayerInformation.Instance.PlayerCar[0];
@@ -223,7 +223,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J18_ANearlyFullTireIsRepairedForItsPrice()
+    public void ANearlyFullTireIsRepairedForItsPrice()
     {
         OpenStore(10000);
         DataBase.CarItem car = PlayerInformation.Instance.PlayerCar[0];
@@ -235,7 +235,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J18_BodyRepairTakesItsTimeOrCoinsToEndEarly()
+    public void BodyRepairTakesItsTimeOrCoinsToEndEarly()
     {
         OpenStore(10000);
         DataBase.CarItem car = PlayerInformation.Instance.PlayerCar[0];
@@ -270,7 +270,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J19_SpecialItemsAreGrantedOnlyAfterAPaidAnswer()
+    public void SpecialItemsAreGrantedOnlyAfterAPaidAnswer()
     {
         OpenStore(0);
         StoreTabSpecialThings tab = Tab<StoreTabSpecialThings>(StoreTabs.SpecialItems);
@@ -287,7 +287,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J20_DriverHornAndDecorationBoughtWithCoins()
+    public void DriverHornAndDecorationBoughtWithCoins()
     {
         OpenStore(6000);
         StoreTabDriver driver = Tab<StoreTabDriver>(StoreTabs.Driver);
@@ -317,7 +317,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J21_CoinPacksAreUnpaidAndTheTelegramAndVideoGiftsAreGiven()
+    public void CoinPacksAreUnpaidAndTheTelegramAndVideoGiftsAreGiven()
     {
         OpenStore(0);
         CoinSystem.Instance.ShowStore(CoinStore.CoinStoreState.ShopCoin);
@@ -349,7 +349,7 @@ public class StoreTests
         Assert.Equal(600, Coin);
     }
 
-    // A Map run (MapGame.Enter) with a second car advertised as the garage's advert leaves it (J17_AdvertiseACarForSale).
+    // A Map run (MapGame.Enter) with a second car advertised as the garage's advert leaves it (AdvertiseACarForSale).
     static DataBase.CarItem EnterWithAdvertisedCar()
     {
         MapGame.Enter();
@@ -397,7 +397,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J17_TheBuyersOfferIsSignedAndTheCarSold()
+    public void TheBuyersOfferIsSignedAndTheCarSold()
     {
         DataBase.CarItem car = EnterWithAdvertisedCar();
         MainManager.Instance.Coin = 0;
@@ -422,7 +422,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J17_TheBuyerRisesToHisLimitOnceThenRefuses()
+    public void TheBuyerRisesToHisLimitOnceThenRefuses()
     {
         DataBase.CarItem car = EnterWithAdvertisedCar();
         PlayerInformation.AdsedDetail ads = PlayerInformation.Instance.CurrentAds;
