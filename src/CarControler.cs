@@ -2006,16 +2006,16 @@ public class CarControler : MonoBehaviour
 		if (_catchObtacleMooii == null || _catchObtacleMooii != _newDetectedMooii)
 		{
 			_catchObtacleMooii = _newDetectedMooii;
-			bool _newboolean = false;
+			bool right = false;
 			if (MyLineController.CurrentLine > PreviusLine)
 			{
-				_newboolean = true;
+				right = true;
 			}
 			else
 			{
-				_newboolean = false;
+				right = false;
 			}
-			CoreManager.Instance.Mooooiii(_newboolean);
+			CoreManager.Instance.Mooooiii(right);
 		}
 	}
 	#endregion

@@ -1460,15 +1460,15 @@ public class CoreManager : MonoBehaviour
         }
     }
 
-    void _playConversationWithSave(Conversation cwww)
+    void _playConversationWithSave(Conversation conversation)
     {
-        Conversation cc = Instantiate(cwww);
+        Conversation cc = Instantiate(conversation);
         cc.Play(delegate
         {
             _conSavePath = string.Empty;
             Destroy(cc);
         });
-        _conSavePath = cwww.name;
+        _conSavePath = conversation.name;
         if(StoryManager.Instance.ActiveStoryLine!=null)
         _conSaveStoryPARTIndex = StoryManager.Instance.ActiveStoryLine.CurrentStory;
     }

@@ -76,13 +76,13 @@ public class OfferMaker : MonoBehaviour
                     return outPutClass;
                 }
                 scan = UnityEngine.Random.Range(1, scan + 1);
-                int number2 = 0;
+                int carsSeen = 0;
                 for (int i = 0; i < DataBase.Instance.Car.Length; i++)
                 {
                     if (DataBase.Instance.Car[i].AvailableInStore && DataBase.Instance.Car[i].Purchased == false && DataBase.Instance.Car[i].Price != 0 && DataBase.Instance.Car[i].CashPrice == false && !IHaveThisCar(DataBase.Instance.Car[i].MyType))
                     {
-                        number2++;
-                        if (number2 == scan)
+                        carsSeen++;
+                        if (carsSeen == scan)
                         {
                             id = i;
                         }
@@ -102,13 +102,13 @@ public class OfferMaker : MonoBehaviour
                     return outPutClass;
                 }
                 scan = UnityEngine.Random.Range(1, scan + 1);
-                int number5 = 0;
+                int driversSeen = 0;
                 for (int i = 0; i < DataBase.Instance.Drivers.Length; i++)
                 {
                     if (DataBase.Instance.Drivers[i].AvailableInStore && DataBase.Instance.Drivers[i].Purchased == false && DataBase.Instance.Drivers[i].Price != 0 && DataBase.Instance.Drivers[i].CashPrice == false)
                     {
-                        number5++;
-                        if (number5 == scan)
+                        driversSeen++;
+                        if (driversSeen == scan)
                         {
                             id = i;
                         }
@@ -132,13 +132,13 @@ public class OfferMaker : MonoBehaviour
                     return outPutClass;
                 }
                 scan = UnityEngine.Random.Range(1, scan + 1);
-                int number7 = 0;
+                int musicsSeen = 0;
                 for (int i = 0; i < DataBase.Instance.Musics.Length; i++)
                 {
                     if (DataBase.Instance.Musics[i].AvailableInStore && DataBase.Instance.Musics[i].Purchased == false && DataBase.Instance.Musics[i].Price != 0 && DataBase.Instance.Musics[i].CashPrice == false)
                     {
-                        number7++;
-                        if (number7 == scan)
+                        musicsSeen++;
+                        if (musicsSeen == scan)
                         {
                             id = i;
                         }
@@ -158,13 +158,13 @@ public class OfferMaker : MonoBehaviour
                     return outPutClass;
                 }
                 scan = UnityEngine.Random.Range(1, scan + 1);
-                int number8 = 0;
+                int hornsSeen = 0;
                 for (int i = 0; i < DataBase.Instance.Horns.Length; i++)
                 {
                     if (DataBase.Instance.Horns[i].AvailableInStore && DataBase.Instance.Horns[i].Purchased == false && DataBase.Instance.Horns[i].Price != 0 && DataBase.Instance.Horns[i].CashPrice == false)
                     {
-                        number8++;
-                        if (number8 == scan)
+                        hornsSeen++;
+                        if (hornsSeen == scan)
                         {
                             id = i;
                         }

@@ -116,20 +116,20 @@ public class StoreCarShop : StoreTab
 
         if (CarsButton.Length <= 4)
         {
-            Vector2 asd = CarsShowScrollBarContent.offsetMin;
-            asd.x = 0;
-            CarsShowScrollBarContent.offsetMin = asd;
+            Vector2 offsetMin = CarsShowScrollBarContent.offsetMin;
+            offsetMin.x = 0;
+            CarsShowScrollBarContent.offsetMin = offsetMin;
         }
         else
         {
-            Vector2 asd = CarsShowScrollBarContent.sizeDelta;
-            asd.x = 75 + CarsButton.Length * 100;
-            CarsShowScrollBarContent.sizeDelta = asd;
+            Vector2 sizeDelta = CarsShowScrollBarContent.sizeDelta;
+            sizeDelta.x = 75 + CarsButton.Length * 100;
+            CarsShowScrollBarContent.sizeDelta = sizeDelta;
         }
 
-        Vector3 sdsd = CarsShowScrollBarContent.anchoredPosition;
-        sdsd.x = 0;
-        CarsShowScrollBarContent.anchoredPosition = sdsd;
+        Vector3 anchoredPosition = CarsShowScrollBarContent.anchoredPosition;
+        anchoredPosition.x = 0;
+        CarsShowScrollBarContent.anchoredPosition = anchoredPosition;
 
         for (int i = 0; i < CarsButton.Length; i++)
         {

@@ -162,86 +162,86 @@ public class StoryLine : MonoBehaviour
         switch (story[CurrentStory].Type)
         {
             case StoryType.GoDistance:
-                string name69;
+                string description;
                 if (story[CurrentStory].DontUseDeafultDescription)
                 {
-                    name69 = story[CurrentStory].DescriptionExample;
+                    description = story[CurrentStory].DescriptionExample;
                 }
                 else
                 {
-                    name69 = "ﻭﺮﺑ *";
+                    description = "ﻭﺮﺑ *";
                 }
 
-                name69 = name69.Replace("*", "ﺮﺘﻣ " + story[CurrentStory].Metr);
-                return name69;
+                description = description.Replace("*", "ﺮﺘﻣ " + story[CurrentStory].Metr);
+                return description;
             case StoryType.BuyItem:
                 if (story[CurrentStory].DontUseDeafultDescription)
                 {
-                    name69 = story[CurrentStory].DescriptionExample;
+                    description = story[CurrentStory].DescriptionExample;
                 }
                 else
                 {
-                    name69 = "ﻦﮐ ﯼﺭﺍﺪﯾﺮﺧ ﻭﺭ *";
+                    description = "ﻦﮐ ﯼﺭﺍﺪﯾﺮﺧ ﻭﺭ *";
                 }
 
                 switch (story[CurrentStory].BuyItem)
                 {
                     case StoryBuyItem.Car_pegoute405:
-                        name69 = name69.Replace("*", "405 ﻭﮋﭘ");
+                        description = description.Replace("*", "405 ﻭﮋﭘ");
                         break;
                     case StoryBuyItem.Car_peykan:
-                        name69 = name69.Replace("*", "ﻥﺎﮑﯿﭘ");
+                        description = description.Replace("*", "ﻥﺎﮑﯿﭘ");
                         break;
                     case StoryBuyItem.StoryItem_Ticket:
-                        name69 = name69.Replace("*", "ﯼﺯﺎﻧ ﯼﺍﺮﺑ ﺖﯿﻠﺑ");
+                        description = description.Replace("*", "ﯼﺯﺎﻧ ﯼﺍﺮﺑ ﺖﯿﻠﺑ");
                         break;
                     default:
                         break;
                 }
 
-                return name69;
+                return description;
             case StoryType.DoneMiniGame:
                 if (story[CurrentStory].DontUseDeafultDescription)
                 {
-                    name69 = story[CurrentStory].DescriptionExample;
+                    description = story[CurrentStory].DescriptionExample;
                 }
                 else
                 {
                     switch (story[CurrentStory].MinigameType)
                     {
                         case StoryMiniGames.Pursuit:
-                            name69 = "ﻦﻛ ﺐﯿﻘﻌﺗ";
+                            description = "ﻦﻛ ﺐﯿﻘﻌﺗ";
                             break;
                         case StoryMiniGames.Escape:
-                            name69 = "ﻦﻛ ﺭﺍﺮﻓ";
+                            description = "ﻦﻛ ﺭﺍﺮﻓ";
                             break;
                         default:
-                            name69 = "فرار کن";
+                            description = "فرار کن";
                             break;
                     }
                 }
-                return name69;
+                return description;
             case StoryType.TimeWaiting:
                 if (story[CurrentStory].DontUseDeafultDescription)
                 {
-                    name69 = story[CurrentStory].DescriptionExample;
+                    description = story[CurrentStory].DescriptionExample;
                 }
                 else
                 {
-                    name69 = "ﻥﻮﻤﺑ ﺮﻈﺘﻨﻣ *";
+                    description = "ﻥﻮﻤﺑ ﺮﻈﺘﻨﻣ *";
                 }
-                name69 = name69.Replace("*", story[CurrentStory].WaitTime.ToString());
-                return name69;
+                description = description.Replace("*", story[CurrentStory].WaitTime.ToString());
+                return description;
             case StoryType.CrashToAnything:
                 if (story[CurrentStory].DontUseDeafultDescription)
                 {
-                    name69 = story[CurrentStory].DescriptionExample;
+                    description = story[CurrentStory].DescriptionExample;
                 }
                 else
                 {
-                    name69 = "ﻦﻛ ﻑﺩﺎﺼﺗ";
+                    description = "ﻦﻛ ﻑﺩﺎﺼﺗ";
                 }
-                return name69;
+                return description;
 
         }
 

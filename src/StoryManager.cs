@@ -247,11 +247,11 @@ public class StoryManager : MonoBehaviour {
         // and T2 test conversations.
         if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.LeftControl))
         {
-            CoreManager.StoryPassengerCinematic kl = new CoreManager.StoryPassengerCinematic();
-            kl.BeforeEnterConversation = T1;
-            kl.AfterEnterConversation = T2;
-            kl.Enter = true;
-            CoreManager.Instance.PlayPassengerCinematic(kl, () => { });
+            CoreManager.StoryPassengerCinematic cinematic = new CoreManager.StoryPassengerCinematic();
+            cinematic.BeforeEnterConversation = T1;
+            cinematic.AfterEnterConversation = T2;
+            cinematic.Enter = true;
+            CoreManager.Instance.PlayPassengerCinematic(cinematic, () => { });
 
         }
     }

@@ -243,19 +243,19 @@ public class UserManager : MonoBehaviour
                     }
                 };
 
-                PlayFabClientAPI.GetUserData(req, (GetUserDataResult rrr) =>
+                PlayFabClientAPI.GetUserData(req, (GetUserDataResult result) =>
                     {
-                        PlayFabUserDataReult = rrr;
+                        PlayFabUserDataReult = result;
 
-                        if (rrr.Data.Count > 0)
+                        if (result.Data.Count > 0)
                         {
-                            PhoneNumber = rrr.Data["PhoneNumber"].Value;
+                            PhoneNumber = result.Data["PhoneNumber"].Value;
                             MyPhone = int.Parse(PhoneNumber);
 
-                            if (rrr.Data["MyFriendsPhoneNumber"].Value != null)
+                            if (result.Data["MyFriendsPhoneNumber"].Value != null)
                             {
                                 MyFriendsPhoneNumber =
-                                    rrr.Data["MyFriendsPhoneNumber"].Value.Split(new[] {','});
+                                    result.Data["MyFriendsPhoneNumber"].Value.Split(new[] {','});
                                 for (int i = 0; i < MyFriendsPhoneNumber.Length; i++)
                                 {
                                     MyFriendsPhoneNumberList.Add(MyFriendsPhoneNumber[i]);
@@ -298,9 +298,9 @@ public class UserManager : MonoBehaviour
                         ConvertPlayFabResultToData();
                         GetServerTitleData();
                     },
-                    errr =>
+                    error =>
                     {
-                        Debug.Log(errr.ErrorMessage);
+                        Debug.Log(error.ErrorMessage);
                     }
                 );
             }
