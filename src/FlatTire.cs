@@ -114,7 +114,7 @@ public class FlatTire : MonoBehaviour
 
     }
 
-    public Vector2 WorldToScree(Transform transform)
+    public Vector2 WorldToCanvasCentered(Transform transform)
     {
         Vector2 temp;
         temp = MyCameras[0].WorldToViewportPoint(transform.position);
@@ -123,14 +123,14 @@ public class FlatTire : MonoBehaviour
         return ret;
 
     }
-   public Vector2 WorldToScree2(Transform transform)
+   public Vector2 WorldToScreenPoint(Transform transform)
     {
         Vector2 temp;
         temp = MyCameras[0].WorldToScreenPoint(transform.position);
         return temp;
 
     }   
-    public Vector2 WorldToScree3(Transform transform)
+    public Vector2 WorldToCanvasPoint(Transform transform)
     {
         Vector2 temp;
         temp = MyCameras[0].WorldToViewportPoint(transform.position);

@@ -94,8 +94,8 @@ public class FlatTireObejct : MonoBehaviour
         // The snap radius is three times MinStampDistance, measured between the screen positions
         // of the tyre and FlatTyrePos.
         if (
-            Vector2.Distance(FlatTire.Instance.WorldToScree3(FlatTire.Instance.FlatTyrePos),
-                FlatTire.Instance.WorldToScree3(MyTransform)) < FlatTire.Instance.MinStampDistance*3)
+            Vector2.Distance(FlatTire.Instance.WorldToCanvasPoint(FlatTire.Instance.FlatTyrePos),
+                FlatTire.Instance.WorldToCanvasPoint(MyTransform)) < FlatTire.Instance.MinStampDistance*3)
         {
             FlatTire.Instance.FlatTyreInPos();
             CurrentState = State.InBox;

@@ -107,8 +107,8 @@ public class FlatTureNut : MonoBehaviour
             // MinStampDistance.
             if (FlatTire.Instance.MyScrews[i].CurrentState == FlatTyreScrew.State.HavntNut)
                 if (
-                    Vector2.Distance(FlatTire.Instance.WorldToScree(FlatTire.Instance.MyScrews[i].MyTransform),
-                        FlatTire.Instance.WorldToScree(MyTransfrom)) < FlatTire.Instance.MinStampDistance)
+                    Vector2.Distance(FlatTire.Instance.WorldToCanvasCentered(FlatTire.Instance.MyScrews[i].MyTransform),
+                        FlatTire.Instance.WorldToCanvasCentered(MyTransfrom)) < FlatTire.Instance.MinStampDistance)
                 {
                     // SetScrew clears _index, so the _quitTouch that follows only unselects, and
                     // the nut does not go to the box. Any later screws in the loop are skipped

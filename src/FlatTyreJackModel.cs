@@ -49,8 +49,8 @@ public class FlatTyreJackModel : MonoBehaviour
             // The jack snaps when its screen position is closer than MinStampDistance to
             // MyJack.MyTransform.
             if (
-                Vector2.Distance(FlatTire.Instance.WorldToScree3(FlatTire.Instance.MyJack.MyTransform),
-                    FlatTire.Instance.WorldToScree3(MyTransfrom)) < FlatTire.Instance.MinStampDistance)
+                Vector2.Distance(FlatTire.Instance.WorldToCanvasPoint(FlatTire.Instance.MyJack.MyTransform),
+                    FlatTire.Instance.WorldToCanvasPoint(MyTransfrom)) < FlatTire.Instance.MinStampDistance)
             {
                 Debug.Log("Innnnnnnnnnnnnnnnnn");
                 FlatTire.Instance.JackFakeInPos();

@@ -61,7 +61,7 @@ public class FlatTyreWrench : MonoBehaviour
                 {
                     if (FlatTire.Instance.MyNuts[i].CurrentState == FlatTureNut.State.OnScrew)
                     {
-                        if (Vector2.Distance(FlatTire.Instance.WorldToScree(FlatTire.Instance.MyNuts[i].MyTransfrom), FlatTire.Instance.WorldToScree(MyTransform)) < FlatTire.Instance.WrenchMinStampDistance)
+                        if (Vector2.Distance(FlatTire.Instance.WorldToCanvasCentered(FlatTire.Instance.MyNuts[i].MyTransfrom), FlatTire.Instance.WorldToCanvasCentered(MyTransform)) < FlatTire.Instance.WrenchMinStampDistance)
                         {
                             Debug.Log("NUT");
                             SetNut(FlatTire.Instance.MyNuts[i]);

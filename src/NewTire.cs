@@ -45,7 +45,7 @@ public class NewTire : MonoBehaviour {
         newPos.z = pos.z;
 
         MyTransform.position = newPos;
-        if (Vector2.Distance(FlatTire.Instance.WorldToScree(MyTransform), FlatTire.Instance.WorldToScree(FlatTire.Instance.MyLent)) < 20)
+        if (Vector2.Distance(FlatTire.Instance.WorldToCanvasCentered(MyTransform), FlatTire.Instance.WorldToCanvasCentered(FlatTire.Instance.MyLent)) < 20)
         {
             FlatTire.Instance.NewTireOnLent();
             _quitTouch(pos, index);

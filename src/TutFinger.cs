@@ -53,7 +53,7 @@ public class TutFinger : MonoBehaviour
 				_t += Time.deltaTime / MoveTime;
 				if (_t > 1)
 					_t = 0;
-				MyRect.anchoredPosition = Vector2.Lerp(FlatTire.Instance.WorldToScree(_from), FlatTire.Instance.WorldToScree(_to), _t);
+				MyRect.anchoredPosition = Vector2.Lerp(FlatTire.Instance.WorldToCanvasCentered(_from), FlatTire.Instance.WorldToCanvasCentered(_to), _t);
 				break;
 		}
 	}
