@@ -97,7 +97,7 @@ public class StoreTabClothes : StoreTab
         {
             if (StoreScene.PriceObjectOffer != 0f)
             {
-                this.OfferText.text = text + " " + MathHelper.GetStringWithComma(Mathf.RoundToInt((float)DataBase.Instance.Clothes[this.CurrentClothId].Price - (float)DataBase.Instance.Clothes[this.CurrentClothId].Price * StoreScene.PriceObjectOffer));
+                this.OfferText.text = text + " " + MathHelper.GetStringWithComma(Mathf.RoundToInt(DataBase.Instance.Clothes[this.CurrentClothId].Price - DataBase.Instance.Clothes[this.CurrentClothId].Price * StoreScene.PriceObjectOffer));
                 this.OfferObj.SetActive(true);
                 this.OfferMode = true;
             }

@@ -92,7 +92,7 @@ public class StoreTabDriver : StoreTab
         {
             if (StoreScene.PriceObjectOffer != 0f)
             {
-                this.OfferText.text = text + " " + MathHelper.GetStringWithComma(Mathf.RoundToInt((float)DataBase.Instance.Drivers[this.CurrentDriverId].Price - (float)DataBase.Instance.Drivers[this.CurrentDriverId].Price * StoreScene.PriceObjectOffer));
+                this.OfferText.text = text + " " + MathHelper.GetStringWithComma(Mathf.RoundToInt(DataBase.Instance.Drivers[this.CurrentDriverId].Price - DataBase.Instance.Drivers[this.CurrentDriverId].Price * StoreScene.PriceObjectOffer));
                 this.OfferObj.SetActive(true);
                 this.OfferMode = true;
             }

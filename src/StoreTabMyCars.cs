@@ -243,11 +243,11 @@ public class StoreTabMyCars : StoreTab
 
         if (this.ChangeConsumbaleValueLerp)
         {
-            this.ConsumableSliders[0].value = Mathf.Lerp(this.ConsumableSliders[0].value, (float)PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].OilValue / 100f, Time.deltaTime * 6f);
-            this.ConsumableSliders[1].value = Mathf.Lerp(this.ConsumableSliders[1].value, (float)PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].PileValue / 100f, Time.deltaTime * 6f);
-            this.ConsumableSliders[2].value = Mathf.Lerp(this.ConsumableSliders[2].value, (float)PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].TireValue / 100f, Time.deltaTime * 6f);
-            this.ConsumableSliders[3].value = Mathf.Lerp(this.ConsumableSliders[3].value, (float)PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].BreakePadValue / 100f, Time.deltaTime * 6f);
-            if (this.ConsumableSliders[0].value == (float)PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].OilValue / 100f)
+            this.ConsumableSliders[0].value = Mathf.Lerp(this.ConsumableSliders[0].value, PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].OilValue / 100f, Time.deltaTime * 6f);
+            this.ConsumableSliders[1].value = Mathf.Lerp(this.ConsumableSliders[1].value, PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].PileValue / 100f, Time.deltaTime * 6f);
+            this.ConsumableSliders[2].value = Mathf.Lerp(this.ConsumableSliders[2].value, PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].TireValue / 100f, Time.deltaTime * 6f);
+            this.ConsumableSliders[3].value = Mathf.Lerp(this.ConsumableSliders[3].value, PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].BreakePadValue / 100f, Time.deltaTime * 6f);
+            if (this.ConsumableSliders[0].value == PlayerInformation.Instance.PlayerCar[this.CurrentShowedCarNumber].OilValue / 100f)
             {
                 ChangeConsumbaleValueLerp = false;
             }
