@@ -398,8 +398,7 @@ public class DailyRewardSystem : MonoBehaviour {
     {
         float size = (MyDailysButton[0].MyRectTransform.sizeDelta.x + DistanceGifts);
         float value = (x / size);
-        int tmpMin = Mathf.RoundToInt(value);
-        return tmpMin;
+        return Mathf.RoundToInt(value);
     }
 
     private float _targetPosition,_startPosition;

@@ -102,8 +102,7 @@ public class GameTimeManager : MonoBehaviour {
 	{
 		get
 		{
-			bool val = (PlayerData.GetInt("tdda",1) == 1);
-			return val;
+			return PlayerData.GetInt("tdda",1) == 1;
 		}
 		set
 		{
@@ -149,8 +148,7 @@ public class GameTimeManager : MonoBehaviour {
 
 	public float GetTimeOfDay()
 	{
-		float a = Mathf.Lerp(StartOfDayTime,EndOfDayTime,CurrentTime / OneDayTime);
-		return a;
+		return Mathf.Lerp(StartOfDayTime,EndOfDayTime,CurrentTime / OneDayTime);
 	}
 
 	public bool IsEndOfDay {

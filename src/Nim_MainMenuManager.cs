@@ -526,8 +526,7 @@ public class Nim_MainMenuManager : MonoBehaviour {
             return PlayerData.GetInt("NaziIsInGame", 0) == 1;
         }
         set {
-            var vvv = value ? 1 : 0;
-            PlayerData.SetInt("NaziIsInGame", vvv);
+            PlayerData.SetInt("NaziIsInGame", value ? 1 : 0);
         }
     }
 
@@ -536,8 +535,7 @@ public class Nim_MainMenuManager : MonoBehaviour {
             return PlayerData.GetInt("NaziIsArraived", 0) == 1;
         }
         set {
-            var vvv = value ? 1 : 0;
-            PlayerData.SetInt("NaziIsArraived", vvv);
+            PlayerData.SetInt("NaziIsArraived", value ? 1 : 0);
         }
     }
 

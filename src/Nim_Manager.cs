@@ -48,8 +48,7 @@ public class Nim_Manager : MonoBehaviour {
     }
 
     public CarType GetAvailbleCarForThisMission() {
-        CarType allowCar = StoryManager.Instance.GetAvialbleCarForStory();
-        return allowCar;
+        return StoryManager.Instance.GetAvialbleCarForStory();
     }
 
     public string GetAvailbleCarNameForThisMission() {

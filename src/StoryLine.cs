@@ -115,8 +115,7 @@ public class StoryLine : MonoBehaviour
             }
             string dialogPatchResource = ConversationPatch.Remove(0, 17);
             dialogPatchResource = dialogPatchResource.Remove(dialogPatchResource.Length - 7, 7);
-            var result = Resources.Load<Conversation>(dialogPatchResource);
-            return result;
+            return Resources.Load<Conversation>(dialogPatchResource);
         }
     }
 

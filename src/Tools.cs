@@ -64,8 +64,7 @@ public class Tools : MonoBehaviour
         }
         // ToString("00") pads to at least two digits but never cuts, so an input of 9000 gives
         // "150:00".
-        string m = Hour.ToString("00") + ":" + Min.ToString("00");
-        return m;
+        return Hour.ToString("00") + ":" + Min.ToString("00");
     }
     #endregion TimeToString
 
