@@ -1416,9 +1416,7 @@ public class CoreManager : MonoBehaviour
                     endMove = true;
                     if (c.BeforeEnterConversation != null)
                     {
-                        Conversation mc =
-                            null;
-                        mc = Instantiate(c.BeforeEnterConversation);
+                        Conversation mc = Instantiate(c.BeforeEnterConversation);
                         mc.Play(delegate
                         {
                             _passengerEndBeforeCall(c,endCinematic);
