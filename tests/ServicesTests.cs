@@ -327,6 +327,8 @@ public class ServicesTests
             Assert.Same(nut, wrench.MyNut);
             TurnRound(wrench, 1, () => nut.HardnessValue < 0.1f);
             Assert.Equal(FlatTureNut.State.InBox, nut.CurrentState);
+            Finger(wrench, MouseOrTouchType.TouchOrMouseDown, OnScreen(wrench.MyTransform)); // a tap on the wrench, its nut loose
+            Finger(wrench, MouseOrTouchType.DetouchOrMouseUp, OnScreen(wrench.MyTransform));
             Game.RunUntil(() => !nut.MyGameObject.activeSelf); // it glides to the helper
         }
         Game.Frames(1);
@@ -362,25 +364,6 @@ public class ServicesTests
         game.MyJack.JackDowned(); // the jack clip's end
         Assert.Equal(FlatTire.MiniGameState.EndMiniGame, game.CurrentState);
         Assert.False(game.MyJack.gameObject.activeSelf);
-        Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
-    }
-
-    [Fact]
-    public void WrenchTappedAgainAfterANutCameLoose()
-    {
-        Game.Start();
-        LoadScene("FlatTyre");
-        FlatTire game = FlatTire.Instance;
-        Game.RunUntil(() => game.CurrentState == FlatTire.MiniGameState.PickUpJack);
-        Drag(game.MyJackFake, game.MyJackFake.MyTransfrom, game.MyJack.MyTransform);
-        game.MyJack.JackUped(); // the jack clip's end
-        FlatTyreWrench wrench = game.MyWrench;
-        FlatTureNut nut = game.MyNuts[0];
-        Drag(wrench, wrench.MyTransform, nut.MyTransfrom);
-        TurnRound(wrench, 1, () => nut.HardnessValue < 0.1f);
-        Assert.Null(nut.MyScrew);
-        Finger(wrench, MouseOrTouchType.TouchOrMouseDown, OnScreen(wrench.MyTransform)); // a tap on the wrench
-        Finger(wrench, MouseOrTouchType.DetouchOrMouseUp, OnScreen(wrench.MyTransform));
         Assert.Equal(0, StandIn.Engine.ExceptionsLogged);
     }
 

@@ -220,17 +220,10 @@ public class StoreTests
         Game.RunUntil(() => Dialog == SubDialogTypes.SuccesfullWatchingAdsForConsumable);
         Assert.Equal(100f, car.BreakePadValue);
         Assert.Equal(1000, Coin);
-    }
 
-    [Fact]
-    public void ANearlyFullTireIsRepairedForItsPrice()
-    {
-        OpenStore(10000);
-        DataBase.CarItem car = PlayerInformation.Instance.PlayerCar[0];
-        car.TireValue = 99.5f;
-        StoreTabMyCars garage = Tab<StoreTabMyCars>(StoreTabs.MyCars);
+        car.TireValue = 99.5f; // nearly full: repaired to full for its price
         garage.OnRepairClick(2);
-        garage.RepairPage.GetComponent<StoreMyCarRepairPage>().myRK[1].OnBuyClick();
+        page.myRK[1].OnBuyClick();
         Assert.Equal(100f, car.TireValue);
     }
 
