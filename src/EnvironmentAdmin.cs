@@ -292,7 +292,7 @@ public class EnvironmentAdmin : MonoBehaviour
 				{
 					if (PoliceActiveObject != ActiveEnvironments [i]
 					    && AmbulnaceActived != ActiveEnvironments [i]
-					    && CarControler.Instance.ThisPassengerIsInCar (ActiveEnvironments [i].GetComponent<Passenger>())) {
+					    && !CarControler.Instance.ThisPassengerIsInCar (ActiveEnvironments [i].GetComponent<Passenger>())) {
 						_les.Add (ActiveEnvironments [i]);
 					}
 				}

@@ -210,6 +210,7 @@ public class MapTests
         repechage.OnClickPayCoin();
         Assert.Equal(1000 - repechage.RepechagePrice, (int)MainManager.Instance.Coin);
         Assert.Equal(GameState.Play, core.CurrentGameState);
+        Assert.DoesNotContain(traffic, core.MyEnvironmentAdmin.ActiveEnvironments); // the road ahead is cleared
         float z = car.CarTransform.position.z;
         MapGame.Drive(core, 0);
         int frames = 0;
