@@ -851,6 +851,12 @@ public class EnvironmentAdmin : MonoBehaviour
 					AmbulanceDetail.BehindMeRefresh();
 					AmblanceActive = true;
 				}
+				else if (AmbulnaceActived != null)
+				{
+					AmbulnaceActived.Deactive();
+					DEACTIVEAralrm();
+					AmbulnaceActived = null;
+				}
 
 			}
 
