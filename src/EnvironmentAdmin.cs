@@ -870,7 +870,7 @@ public class EnvironmentAdmin : MonoBehaviour
 						SearchLastEnvironmentObjectInLine(line).MyTransform.position.z + EndTripDetail.Distance);
 				else
 					EndTripDetail.Last = Mathf.Max(lastObjectZ, CarControler.Instance.FogPosition.position.z + UnityEngine.Random.Range(-FogRandomDistance, FogRandomDistance));
-				if (!this.SearchSections(new float[] { EndTripDetail.Last, EndTripDetail.Last }, new SectionType[1]))
+				if (!this.SearchSections(new float[] { EndTripDetail.Last, EndTripDetail.Last }, new SectionType[] { SectionType.CrossRoad, SectionType.Alley, SectionType.JumpRoad }))
 				{
 					if (InPositionAvailbleChunk(EndTripDetail.Last))
 					{
