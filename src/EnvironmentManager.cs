@@ -167,7 +167,6 @@ public class EnvironmentManager : MonoBehaviour {
             {
                 case ChunkType.Noraml:
                     MakeEndTrip(ExitingPassenger, LastChunk);
-                    EndTripMake = false;
                     break;
                 case ChunkType.CrossRoad:
                     break;
@@ -239,6 +238,7 @@ public class EnvironmentManager : MonoBehaviour {
             {
                 r.Activate(i, lastchunk.MyTransform.position.z, MyLineManager);
                 r.GetComponent<EndTrip>().MyPassenger = p;
+                EndTripMake = false;
             }
         }
         else
