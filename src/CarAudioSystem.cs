@@ -50,9 +50,15 @@ public class CarAudioSystem : MonoBehaviour
     {
         _refrence = this;
     }
+    void OnEnable()
+    {
+        if (_refrence == null)
+            _refrence = this;
+    }
     void OnDisable()
     {
-        Destroy(_refrence);
+        if (_refrence == this)
+            _refrence = null;
     }
     void OnValidate()
     {
