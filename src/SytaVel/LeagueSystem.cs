@@ -306,7 +306,7 @@ namespace SytaVel
             bool lastReady = false;
             GetCurrentDate((d) =>
             {
-                CurrentLeague.Init(LeagueState.Current, GroupMaxSize, GetCurrentMathInfoName(), GetCurrentScoreWeekName(), GetCurrentWeek(d), () =>
+                CurrentLeague.Init(LeagueState.Current, GroupMaxSize, GetCurrentMathInfoName(d), GetCurrentScoreWeekName(d), GetCurrentWeek(d), () =>
                 {
                     currentReady = true;
                     if (lastReady)
@@ -314,7 +314,7 @@ namespace SytaVel
                         Suc();
                     }
                 });
-                LastLeague.Init(LeagueState.Last, GroupMaxSize, GetLastMathInfoName(), GetLastScoreWeekName(), GetLastWeekInt(), () =>
+                LastLeague.Init(LeagueState.Last, GroupMaxSize, GetLastMathInfoName(d), GetLastScoreWeekName(d), GetLastWeekInt(d), () =>
                 {
                     lastReady = true;
                     if (currentReady)
