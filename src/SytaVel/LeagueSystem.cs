@@ -297,6 +297,7 @@ namespace SytaVel
         {
             Debug.LogWarning("Something went wrong with your first API call.  :(");
             Debug.LogError("Here's some debug information:");
+            FailedToConnectToServer(error.ErrorMessage);
         }
         private void InitLeagues(Action Suc)
         {
