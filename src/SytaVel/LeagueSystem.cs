@@ -329,6 +329,7 @@ namespace SytaVel
             }, (error) =>
             {
                 Debug.Log("Cant " + error);
+                FailedToConnectToServer(error);
             });
         }
 
