@@ -329,6 +329,7 @@ namespace SytaVel
             }, (error) =>
             {
                 Debug.Log("Cant " + error);
+                CurrentLeague.LeagueAvailble = LastLeague.LeagueAvailble = AvailbltyState.NotAvailble;
                 FailedToConnectToServer(error);
             });
         }
