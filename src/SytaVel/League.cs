@@ -65,7 +65,11 @@ namespace SytaVel
                         onDone();
                     });
                 });
-            }, LeagueSystem.FailedToConnectToServer);
+            }, (error) =>
+            {
+                LeagueAvailble = AvailbltyState.NotAvailble;
+                LeagueSystem.FailedToConnectToServer(error);
+            });
         }
 
         /// <summary>
