@@ -147,8 +147,8 @@ public class Nim_MainMenuManager : MonoBehaviour {
             diff = 1;
         }
         else {
-            // Calculate DayOfYear diff
-            var newCount = today.DayOfYear - LastRewardDay;
+            // Calculate days since LastRewardDay (a day of last year when it is later in the year than today)
+            var newCount = (today.Date - new DateTime(today.Year - (LastRewardDay > today.DayOfYear ? 1 : 0), 1, 1).AddDays(LastRewardDay - 1)).Days;
             if (newCount > 0) {
                 diff = newCount;
             }

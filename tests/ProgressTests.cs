@@ -188,6 +188,17 @@ public class ProgressTests
         int coin = (int)MainManager.Instance.Coin;
         dialogs.myWindow.OnPositiveButtonClick();
         Assert.Equal(coin + 3 * Nim_MainMenuManager.Instance.RewardInDay, (int)MainManager.Instance.Coin);
+
+        // The last gift taken late last year (five days before its end): each day since is paid.
+        DateTime today = DateTime.UtcNow.AddSeconds(12600);
+        PlayerPrefs.SetInt("GiftDayLastReward", today.AddDays(-today.DayOfYear - 5).DayOfYear);
+        PlayerPrefs.Save();
+        Game.Restart();
+        dialogs = SubDialogSystem.Instance;
+        Game.RunUntil(() => dialogs.CurrentSubDialog == SubDialogTypes.CustomMessage);
+        coin = (int)MainManager.Instance.Coin;
+        dialogs.myWindow.OnPositiveButtonClick();
+        Assert.Equal(coin + (today.DayOfYear + 5) * Nim_MainMenuManager.Instance.RewardInDay, (int)MainManager.Instance.Coin);
     }
 
     [Fact]
