@@ -252,7 +252,7 @@ public class UserManager : MonoBehaviour
                             PhoneNumber = result.Data["PhoneNumber"].Value;
                             MyPhone = int.Parse(PhoneNumber);
 
-                            if (result.Data["MyFriendsPhoneNumber"].Value != null)
+                            if (result.Data.ContainsKey("MyFriendsPhoneNumber") && result.Data["MyFriendsPhoneNumber"].Value != null)
                             {
                                 MyFriendsPhoneNumber =
                                     result.Data["MyFriendsPhoneNumber"].Value.Split(new[] {','});

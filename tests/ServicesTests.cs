@@ -117,6 +117,13 @@ public class ServicesTests
         Assert.Equal(7, user.MyPhone.ToString().Length);
         Assert.Equal(user.MyUsers.PlayfabId, (string)Server()["PhoneNumbers"][user.MyPhone.ToString()]);
 
+        // A second launch, no friend added yet: the server holds no friends key.
+        EditServer(s => ((JObject)s["Players"][user.MyUsers.PlayfabId]["Data"]).Remove("MyFriendsPhoneNumber"));
+        Game.Restart();
+        user = UserManager.Instance;
+        Game.RunUntil(() => user.GetTitleDataUpdated);
+        Assert.Equal(LoginState.Online, UserManager.CurrentLoginState);
+
         // Another player's number on the server.
         EditServer(s =>
         {
