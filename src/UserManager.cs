@@ -649,17 +649,17 @@ public class UserManager : MonoBehaviour
         if (savingData)
             return;
 
-        if (PlayFabUserDataReult.Data["Friendrequest1Use"] != null)
+        if (PlayFabUserDataReult.Data.ContainsKey("Friendrequest1Use"))
         {
             Gift1State = int.Parse(PlayFabUserDataReult.Data["Friendrequest1Use"].Value);
             if (Gift1State == 1)
                 GiftList.Add(1);
         }
 
-        if (PlayFabUserDataReult.Data["Friendrequest1"] != null)
+        if (PlayFabUserDataReult.Data.ContainsKey("Friendrequest1"))
             Gift1NameFriend = PlayFabUserDataReult.Data["Friendrequest1"].Value;
 
-        if (PlayFabUserDataReult.Data["Friendrequest2Use"] != null)
+        if (PlayFabUserDataReult.Data.ContainsKey("Friendrequest2Use"))
         {
             Gift2State = int.Parse(PlayFabUserDataReult.Data["Friendrequest2Use"].Value);
 
@@ -667,10 +667,10 @@ public class UserManager : MonoBehaviour
                 GiftList.Add(2);
         }
 
-        if (PlayFabUserDataReult.Data["Friendrequest2"] != null)
+        if (PlayFabUserDataReult.Data.ContainsKey("Friendrequest2"))
             Gift2NameFriend = PlayFabUserDataReult.Data["Friendrequest2"].Value;
 
-        if (PlayFabUserDataReult.Data["Friendrequest3Use"] != null)
+        if (PlayFabUserDataReult.Data.ContainsKey("Friendrequest3Use"))
         {
             Gift3State = int.Parse(PlayFabUserDataReult.Data["Friendrequest3Use"].Value);
 
@@ -678,7 +678,7 @@ public class UserManager : MonoBehaviour
                 GiftList.Add(3);
         }
 
-        if (PlayFabUserDataReult.Data["Friendrequest3"] != null)
+        if (PlayFabUserDataReult.Data.ContainsKey("Friendrequest3"))
             Gift3NameFriend = PlayFabUserDataReult.Data["Friendrequest3"].Value;
 
         ProcessGift();

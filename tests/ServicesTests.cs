@@ -117,8 +117,8 @@ public class ServicesTests
         Assert.Equal(7, user.MyPhone.ToString().Length);
         Assert.Equal(user.MyUsers.PlayfabId, (string)Server()["PhoneNumbers"][user.MyPhone.ToString()]);
 
-        // A second launch, no friend added yet: the server holds no friends key.
-        EditServer(s => ((JObject)s["Players"][user.MyUsers.PlayfabId]["Data"]).Remove("MyFriendsPhoneNumber"));
+        // A second launch, no friend added yet and no gift sent: the server holds the phone number alone.
+        EditServer(s => s["Players"][user.MyUsers.PlayfabId]["Data"] = new JObject { ["PhoneNumber"] = s["Players"][user.MyUsers.PlayfabId]["Data"]["PhoneNumber"] });
         Game.Restart();
         user = UserManager.Instance;
         Game.RunUntil(() => user.GetTitleDataUpdated);
