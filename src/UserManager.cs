@@ -249,7 +249,7 @@ public class UserManager : MonoBehaviour
 
                         if (result.Data.Count > 0)
                         {
-                            PhoneNumber = result.Data["PhoneNumber"].Value;
+                            PhoneNumber = result.Data.ContainsKey("PhoneNumber") ? result.Data["PhoneNumber"].Value : "0";
                             MyPhone = int.Parse(PhoneNumber);
 
                             if (result.Data.ContainsKey("MyFriendsPhoneNumber") && result.Data["MyFriendsPhoneNumber"].Value != null)

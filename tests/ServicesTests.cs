@@ -124,6 +124,18 @@ public class ServicesTests
         Game.RunUntil(() => user.GetTitleDataUpdated);
         Assert.Equal(LoginState.Online, UserManager.CurrentLoginState);
 
+        // A launch after one whose phone-number call failed: the server holds the gift states saved since, and no number.
+        Game.RunUntil(() => user.GiftStatesUploaded);
+        EditServer(s =>
+        {
+            ((JObject)s["Players"][user.MyUsers.PlayfabId]["Data"]).Remove("PhoneNumber");
+            s["PhoneNumbers"] = new JObject();
+        });
+        Game.Restart();
+        user = UserManager.Instance;
+        Game.RunUntil(() => (string)Server()["PhoneNumbers"][user.MyPhone.ToString()] == user.MyUsers.PlayfabId);
+        Assert.Equal(7, user.MyPhone.ToString().Length);
+
         // Another player's number on the server.
         EditServer(s =>
         {
