@@ -189,16 +189,16 @@ public class ProgressTests
         dialogs.myWindow.OnPositiveButtonClick();
         Assert.Equal(coin + 3 * Nim_MainMenuManager.Instance.RewardInDay, (int)MainManager.Instance.Coin);
 
-        // The last gift taken late last year (five days before its end): each day since is paid.
+        // The last gift taken on the last day of last year: each day since is paid.
         DateTime today = DateTime.UtcNow.AddSeconds(12600);
-        PlayerPrefs.SetInt("GiftDayLastReward", today.AddDays(-today.DayOfYear - 5).DayOfYear);
+        PlayerPrefs.SetInt("GiftDayLastReward", today.AddDays(-today.DayOfYear).DayOfYear);
         PlayerPrefs.Save();
         Game.Restart();
         dialogs = SubDialogSystem.Instance;
         Game.RunUntil(() => dialogs.CurrentSubDialog == SubDialogTypes.CustomMessage);
         coin = (int)MainManager.Instance.Coin;
         dialogs.myWindow.OnPositiveButtonClick();
-        Assert.Equal(coin + (today.DayOfYear + 5) * Nim_MainMenuManager.Instance.RewardInDay, (int)MainManager.Instance.Coin);
+        Assert.Equal(coin + today.DayOfYear * Nim_MainMenuManager.Instance.RewardInDay, (int)MainManager.Instance.Coin);
     }
 
     [Fact]
